@@ -1,0 +1,181 @@
+using System.Collections.ObjectModel;
+using SeldaTro.Valnetia;
+using SeldaTro.Plugin;
+using Valnetia.Models.Valnetia.ValnetiaProduct;
+using Valnetia.Resources;
+using Valnetia.SDK.Valnetia.Kernel.Data.SearchCondition;
+
+namespace Valnetia.ViewModels.PurchaseSale.Remain {
+   public class RemainShipperExOrderViewModel :PropertyChangedBase{
+
+        private ObservableCollection<ProductExchangeOrderViewModel> shipperExchangeOrders = new ObservableCollection<ProductExchangeOrderViewModel>();
+
+   public ObservableCollection<ProductExchangeOrderViewModel> ShipperExchangeOrders {
+      get {
+         return shipperExchangeOrders;
+      }
+
+      set {
+         shipperExchangeOrders = value;
+
+         NotifyPropertyChanged("ShipperExchangeOrders");
+      }
+   }
+   private string shipperId;
+
+   public string ShipperId {
+      get {
+         return shipperId;
+      }
+
+      set {
+         shipperId = value;
+
+         NotifyPropertyChanged("ShipperId");
+      }
+   }
+   private string shipperName;
+
+   public string ShipperName {
+      get {
+         return shipperName;
+      }
+
+      set {
+         shipperName = value;
+
+         NotifyPropertyChanged("ShipperName");
+      }
+   }
+   private string productId;
+
+   public string ProductId {
+      get {
+         return productId;
+      }
+
+      set {
+         productId = value;
+
+         NotifyPropertyChanged("ProductId");
+      }
+   }
+   private string productName;
+
+   public string ProductName {
+      get {
+         return productName;
+      }
+
+      set {
+         productName = value;
+
+         NotifyPropertyChanged("ProductName");
+      }
+   }
+   private string featureName;
+
+   public string FeatureName {
+      get {
+         return featureName;
+      }
+
+      set {
+         featureName = value;
+
+         NotifyPropertyChanged("FeatureName");
+      }
+   }
+   private string featureId;
+
+   public string FeatureId {
+      get {
+         return featureId;
+      }
+
+      set {
+         featureId = value;
+
+         NotifyPropertyChanged("FeatureId");
+      }
+   }
+   private int pageIndex = 1;
+   private int pageSize = 30;
+
+   public int PageIndex {
+      get {
+         return pageIndex;
+      }
+
+      set {
+         pageIndex = value;
+
+         NotifyPropertyChanged("PageIndex");
+      }
+   }
+
+   public int PageSize {
+      get {
+         return pageSize;
+      }
+
+      set {
+         pageSize = value;
+
+         NotifyPropertyChanged("PageSize");
+      }
+   }
+   private double totalCollectVolume;
+
+   public double TotalCollectVolume {
+      get {
+         return totalCollectVolume;
+      }
+
+      set {
+         totalCollectVolume = value;
+
+         NotifyPropertyChanged("TotalCollectVolume");
+      }
+   }
+   private double totalSaleVolume;
+
+   public double TotalSaleVolume {
+      get {
+         return totalSaleVolume;
+      }
+
+      set {
+         totalSaleVolume = value;
+
+         NotifyPropertyChanged("TotalSaleVolume");
+      }
+   }
+   private double totalRemainVolume;
+
+   public double TotalRemainVolume {
+      get {
+         return totalRemainVolume;
+      }
+
+      set {
+         totalRemainVolume = value;
+
+         NotifyPropertyChanged("TotalRemainVolume");
+      }
+   }
+   private decimal totalOrderCount;
+
+   public decimal TotalOrderCount {
+      get {
+         return totalOrderCount;
+      }
+
+      set {
+         totalOrderCount = value;
+
+         NotifyPropertyChanged("TotalOrderCount");
+      }
+   }
+} 
+}

@@ -1,0 +1,9 @@
+namespace SeldaTro.Model.Remote
+{
+    public class AdjustOriginPriceRespRO
+    {
+        public string Id { get; set; }
+
+        public decimal OriginPrice { get; set; }
+    }
+}

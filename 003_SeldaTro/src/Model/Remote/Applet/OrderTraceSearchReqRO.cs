@@ -1,0 +1,26 @@
+using Valnetia.BaseUtils;
+using SeldaTro.Base.Framework.BaseP;
+using Valnetia.SDK.Annotation;
+using Valnetia.SDK.Validator;
+using Valnetia.SDK.Validator.Constraints;
+using NLog;
+using static Valnetia.SDK.Constant.DataDictCode;
+
+
+namespace SeldaTro.Model.Remote.Applet
+{
+    public class OrderTraceSearchReqRO
+    {
+
+        /// <summary>
+        /// 调货单/调货明细/调拨单/调拨明细
+        /// </summary>
+        public int OrderType { get; set; }
+
+        /// <summary>
+        /// 搜索关键字
+        /// </summary>
+        public string Keyword { get; set; }
+    }
+
+}

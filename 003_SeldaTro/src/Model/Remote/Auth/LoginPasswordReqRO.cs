@@ -1,0 +1,12 @@
+namespace SeldaTro.Model.Remote.Auth
+{
+    public class LoginPasswordReqRO
+    {
+        public string Username { get; set; }
+
+        public string Password { get; set; }
+
+        public string DeviceId { get; set; }
+
+    }
+}

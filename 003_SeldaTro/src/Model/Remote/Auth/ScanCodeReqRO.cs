@@ -1,0 +1,15 @@
+using Valnetia.BaseUtils;
+using SeldaTro.Base.Framework.BaseP;
+using SeldaTro.Base.Framework.Entity;
+using Valnetia.SDK.Annotation;
+
+namespace SeldaTro.Model.Remote.Auth
+{
+    public class ScanCodeReqRO
+    {
+
+        public string Secret { get; set; }
+
+    }
+
+}

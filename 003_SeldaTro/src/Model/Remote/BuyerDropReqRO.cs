@@ -1,0 +1,7 @@
+namespace SeldaTro.Model.Remote
+{
+    public class BuyerDropReqRO
+    {
+        public string Name { get; set; }
+    }
+}

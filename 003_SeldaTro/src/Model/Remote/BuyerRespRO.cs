@@ -1,0 +1,25 @@
+namespace SeldaTro.Model.Remote
+{
+    public class BuyerRespRO
+    {
+        public string Id { get; set; }
+
+        public string Name { get; set; }
+
+        public string Phone { get; set; }
+
+        public string Description { get; set; }
+
+        public long? ExchangeOrderCount { get; set; }
+
+        public double? ExchangeOrderVolume { get; set; }
+
+        public double? ExchangeOrderPrice { get; set; }
+
+        public string ExchangeLastTime { get; set; }
+
+        public string AddTime { get; set; }
+
+        public string LastUpdateTime { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace SeldaTro.Model.Remote.Client
+{
+    public class PurchaserAvatarSaveReqRO
+    {
+        public string Avatar { get; set; }
+    }
+}

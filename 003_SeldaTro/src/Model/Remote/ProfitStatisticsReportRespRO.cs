@@ -1,0 +1,35 @@
+namespace SeldaTro.Model.Remote
+{
+    public class ProfitStatisticsReportRespRO
+    {
+        public decimal? ExchangeSalePrice { get; set; }
+
+        public decimal? ExchangeCollectPrice { get; set; }
+
+        public decimal? RemainProfitLossCost { get; set; }
+
+        public decimal? RemainActualCost { get; set; }
+
+        public decimal? GrossProfitPrice { get; set; }
+
+        public decimal? StockOtherPrice { get; set; }
+
+        public decimal? AttendanceSalaryPrice { get; set; }
+
+        public decimal? BusinessProfitPrice { get; set; }
+
+        public decimal? ExpenseIncomePrice { get; set; }
+
+        public decimal? TallyBookIncomePrice { get; set; }
+
+        public decimal? ExpenseOutcomePrice { get; set; }
+
+        public decimal? TallyBookOutcomePrice { get; set; }
+
+        public decimal? RetainedProfitPrice { get; set; }
+
+        public double? ProductProfitRate { get; set; }
+
+        public double? InvestmentRate { get; set; }
+    }
+}

@@ -1,0 +1,9 @@
+namespace SeldaTro.Model.Remote
+{
+    public class PurchaserConfigLockScreenRespRO
+    {
+        public int TimeType { get; set; }
+
+        public int Timeout { get; set; }
+    }
+}

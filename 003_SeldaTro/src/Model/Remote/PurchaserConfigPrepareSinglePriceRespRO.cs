@@ -1,0 +1,7 @@
+namespace SeldaTro.Model.Remote
+{
+    public class PurchaserConfigPrepareSinglePriceRespRO
+    {
+        public string ConfigValue { get; set; }
+    }
+}

@@ -1,0 +1,46 @@
+using Valnetia.BaseUtils;
+using SeldaTro.Base.Framework.BaseP;
+using SeldaTro.Base.Framework.Entity;
+using Valnetia.SDK.Annotation;
+
+namespace SeldaTro.Model.Remote.RDTO
+{
+    public class DeptEditReqRO
+    {
+        /// <summary>
+        /// 部门ID
+        /// </summary>
+        public string Id { get; set; }
+        /// <summary>
+        /// 部门名称
+        /// </summary>
+        public string Name { get; set; }
+
+        /// <summary>
+        ///月薪
+        /// </summary>
+        public decimal AllTimeSalary { get; set; }
+
+        /// <summary>
+        /// 日薪
+        /// </summary>
+        public decimal PartTimeSalary { get; set; }
+
+        /// <summary>
+        /// 小时薪 
+        /// </summary>
+        public decimal EarlyTimeSalary { get; set; }
+
+        /// <summary>
+        /// 状态
+        /// </summary>
+        public int? Status { get; set; }
+
+        /// <summary>
+        /// 备注
+        /// </summary>
+        public string Remark { get; set; }
+
+
+    }
+}

@@ -1,0 +1,36 @@
+using Valnetia.BaseUtils;
+using SeldaTro.Base.Framework.BaseP;
+using SeldaTro.Enum;
+using Valnetia.BizRemote.Exchange.CheckingAccount;
+using Valnetia.SDK.Annotation;
+using Valnetia.SDK.Constant;
+using Newtonsoft.Json;
+using System.Collections.Generic;
+using static Valnetia.SDK.Constant.DataDictCode;
+
+namespace SeldaTro.Model.Remote.RDTO
+{
+    public class ExchangeCollectOrderAddReqRO
+    {
+
+
+        public string FarmerName { get; set; }
+
+        public string FarmerPhone { get; set; }
+
+        public string ShipperId { get; set; }
+
+        public string ProductId { get; set; }
+
+        public string OrderTime { get; set; }
+
+        public string Remark { get; set; }
+
+        public string AccountId { get; set; }
+
+        public int? ClearingMode { get; set; }
+
+        public List<ExchangeCollectOrderItemAddReqRO> ExchangeOrderItemList { get; set; }
+
+    }
+}

@@ -1,0 +1,29 @@
+using System.Collections.Generic;
+using Valnetia.BaseUtils;
+using SeldaTro.Base.Framework.BaseP;
+using Valnetia.SDK.Annotation;
+
+namespace SeldaTro.Model.Remote.RDTO
+{
+    public class ExchangeCollectOrderDelReqRO
+    {
+
+       
+        /// <summary>
+        /// ID
+        /// </summary>
+        public string Id { get; set; }
+
+        /// <summary>
+        /// 是否被删除
+        /// </summary>
+        public int Deleted { get; set; }
+
+        /// <summary>
+        ///申请调货单货物列表
+        /// </summary>
+        public List<ExchangeCollectOrderItemDelReqRO> ExchangeOrderItemList { get; set; }
+
+
+    }
+}

@@ -1,0 +1,69 @@
+using System.Collections.Generic;
+using Valnetia.BaseUtils;
+using SeldaTro.Base.Framework.BaseP;
+using Valnetia.SDK.Annotation;
+
+namespace SeldaTro.Model.Remote.RDTO
+{
+    public class ExchangeCollectOrderEditReqRO
+    {
+
+        /// <summary>
+        /// ID
+        /// </summary>
+        public string Id { get; set; }
+
+
+        /// <summary>
+        /// 农户姓名
+        /// </summary>
+        public string FarmerName { get; set; }
+
+
+        /// <summary>
+        /// 农户电话
+        /// </summary>
+        public string FarmerPhone { get; set; }
+
+
+        /// <summary>
+        /// 中间商ID
+        /// </summary>
+        public string ShipperId { get; set; }
+
+        /// <summary>
+        /// 品种ID
+        /// </summary>
+        public string ProductId { get; set; }
+
+        /// <summary>
+        /// 单据时间
+        /// </summary>
+        public string OrderTime { get; set; }
+
+
+        /// <summary>
+        /// 备注
+        /// </summary>
+        public string Remark { get; set; }
+
+
+        /// <summary>
+        /// 收款账户ID
+        /// </summary>
+        public string AccountId { get; set; }
+
+
+        /// <summary>
+        /// 1 现款 2 欠款
+        /// </summary>
+        public int? ClearingMode { get; set; }
+
+
+        /// <summary>
+        ///申请调货单货物列表
+        /// </summary>
+        public List<ExchangeCollectOrderItemEditReqRO> ExchangeOrderItemList { get; set; }
+
+    }
+}

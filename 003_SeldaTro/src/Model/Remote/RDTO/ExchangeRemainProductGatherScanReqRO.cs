@@ -1,0 +1,43 @@
+using Valnetia.BaseUtils;
+using SeldaTro.Base.Framework.BaseP;
+using Valnetia.SDK.Annotation;
+using Valnetia.SDK.Constant;
+using Valnetia.SDK.Validator;
+using Valnetia.SDK.Validator.Constraints;
+using NLog;
+using System.Collections.Generic;
+
+
+namespace SeldaTro.Model.Remote.RDTO
+{
+    public class ExchangeRemainProductGatherScanReqRO
+    {
+
+        /// <summary>
+        /// 产品规格ID
+        /// </summary>
+        public string FeatureId { get; set; }
+
+        /// <summary>
+        /// 产品品种ID
+        /// </summary>
+        public string ProductId { get; set; }
+
+        /// <summary>
+        /// 中间商ID集合
+        /// </summary>
+        public List<string> ShipperIdList { get; set; }
+
+        /// <summary>
+        /// 第几页
+        /// </summary>
+        public int PageIndex { get; set; } = 1;
+
+
+        /// <summary>
+        /// 每页显示条数
+        /// </summary>
+        public int PageSize { get; set; } = 30;
+
+    }
+}

@@ -1,0 +1,19 @@
+using Valnetia.BaseUtils;
+using SeldaTro.Base.Framework.BaseP;
+using Valnetia.SDK.Annotation;
+using Valnetia.SDK.Validator;
+using Valnetia.SDK.Validator.Constraints;
+using NLog;
+using System.Collections.Generic;
+
+namespace SeldaTro.Model.Remote.RDTO
+{
+    public class ExpenseDelBatchReqRO
+    {
+
+        /// <summary>
+        /// 支出记录ID集合
+        /// </summary>
+        public List<string> IdList { get; set; }
+    }
+}

@@ -1,0 +1,36 @@
+using Valnetia.BaseUtils;
+using SeldaTro.Base.Framework.BaseP;
+using SeldaTro.Base.Framework.Entity;
+using Valnetia.SDK.Annotation;
+
+namespace SeldaTro.Model.Remote.RDTO
+{
+    public class NotepadEditReqRO
+    {
+
+        /// <summary>
+        /// 记事本ID
+        /// </summary>
+        public string Id { get; set; }
+
+        /// <summary>
+        /// 标题
+        /// </summary>
+        public string Title { get; set; }
+
+        /// <summary>
+        /// 内容
+        /// </summary>
+        public string Content { get; set; }
+
+        /// <summary>
+        /// 置顶（1 是 0 否）
+        /// </summary>
+        public int Top { get; set; }
+
+        /// <summary>
+        /// 私人（1 是 0 否）
+        /// </summary>
+        public int Myself { get; set; }
+    }
+}

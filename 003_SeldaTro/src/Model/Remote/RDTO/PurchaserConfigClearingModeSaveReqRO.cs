@@ -1,0 +1,7 @@
+namespace SeldaTro.Model.Remote.RDTO
+{
+    public class PurchaserConfigClearingModeSaveReqRO
+    {
+        public int Payment { get; set; }
+    }
+}

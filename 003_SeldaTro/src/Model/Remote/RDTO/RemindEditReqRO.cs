@@ -1,0 +1,52 @@
+using Valnetia.BaseUtils;
+using SeldaTro.Base.Framework.BaseP;
+using SeldaTro.Base.Framework.Entity;
+using Valnetia.SDK.Annotation;
+
+namespace SeldaTro.Model.Remote.RDTO
+{
+    public class RemindEditReqRO
+    {
+
+        /// <summary>
+        /// 提醒记录ID
+        /// </summary>
+        public string Id { get; set; }
+
+        /// <summary>
+        /// 定时器时间
+        /// </summary>
+        public string RegTime { get; set; }
+
+        /// <summary>
+        /// 标题
+        /// </summary>
+        public string Title { get; set; }
+
+        /// <summary>
+        /// 内容
+        /// </summary>
+        public string Content { get; set; }
+
+        /// <summary>
+        /// 提醒级别（1 普通 2 急件 ）
+        /// </summary>
+        public int RemindLevel { get; set; }
+
+        /// <summary>
+        /// 开启提醒（1 开启 0 不开启 ）
+        /// </summary>
+        public int RemindOpen { get; set; }
+
+        /// <summary>
+        /// 对应的分钟数 
+        /// </summary>
+        public int RemindMinute { get; set; }
+
+        /// <summary>
+        /// 震动次数（只有急件才有）
+        /// </summary>
+        public int RemindFrequency { get; set; }
+
+    }
+}

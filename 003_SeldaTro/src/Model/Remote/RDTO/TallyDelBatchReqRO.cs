@@ -1,0 +1,20 @@
+using Valnetia.BaseUtils;
+using SeldaTro.Base.Framework.BaseP;
+using Valnetia.SDK.Annotation;
+using Valnetia.SDK.Validator;
+using Valnetia.SDK.Validator.Constraints;
+using NLog;
+using System.Collections.Generic;
+
+namespace SeldaTro.Model.Remote.RDTO
+{
+    public class TallyDelBatchReqRO
+    {
+
+        /// <summary>
+        /// 记账ID集合
+        /// </summary>
+        public List<long> IdList { get; set; }
+
+    }
+}

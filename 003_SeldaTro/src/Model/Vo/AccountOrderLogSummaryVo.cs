@@ -1,0 +1,10 @@
+namespace SeldaTro.Model.Vo
+{
+    public class AccountOrderLogSummaryVo
+    {
+        public int OrderCount { get; set; }
+        public decimal InComePrice { get; set; }
+        public decimal ExpendPrice { get; set; }
+        public decimal RemainPrice { get; set; }
+    }
+}

@@ -1,0 +1,9 @@
+namespace SeldaTro.Model.Vo
+{
+    public class SingleLoginVo
+    {
+        public int Status { get; set; }
+
+        public string LoginTime { get; set; }
+    }
+}
