@@ -4,7 +4,7 @@ namespace Valnetia
     /// <summary>
     /// Interaction logic for App.xaml
     /// </summary>
-    public partial class App : Application
+    public partial class ValnetiaApp : Application
     {
     }
 }
