@@ -2,6 +2,7 @@ using SeldaTro.Utils;
 using Valnetia.Skin.Windows.Controls;
 using Valnetia.ViewModels.Upgrade;
 using Lychee.Support;
+using Valnetia.Upgrade.Core;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;

@@ -50,7 +50,7 @@ namespace SeldaTro.Service
                     accountVo.OriginPrice = accountRespRo.OriginPrice.GetValueOrDefault();
                     accountVo.RealPrice = accountRespRo.RealPrice.GetValueOrDefault();
                     accountVo.RemainPrice = accountRespRo.RemainPrice.GetValueOrDefault();
-                    accountVo.Enabled = (bool)accountRespRo.Enabled.GetValueOrDefault();
+                    accountVo.Enabled = accountRespRo.Enabled.GetValueOrDefault();
                     accountVo.Description = accountRespRo.Description;
                     accountVo.AddTime = accountRespRo.AddTime;
                     accountVo.LastUpdateTime = accountRespRo.LastUpdateTime;
@@ -96,7 +96,7 @@ namespace SeldaTro.Service
                     accountVo.OriginPrice = accountRespRo.OriginPrice.GetValueOrDefault();
                     accountVo.RealPrice = accountRespRo.RealPrice.GetValueOrDefault();
                     accountVo.RemainPrice = accountRespRo.RemainPrice.GetValueOrDefault();
-                    accountVo.Enabled = (bool)accountRespRo.Enabled.GetValueOrDefault();
+                    accountVo.Enabled = accountRespRo.Enabled.GetValueOrDefault();
                     accountVo.Description = accountRespRo.Description;
                     accountVo.AddTime = accountRespRo.AddTime;
                     accountVo.LastUpdateTime = accountRespRo.LastUpdateTime;
@@ -142,7 +142,7 @@ namespace SeldaTro.Service
                 Name = respData.Name,
                 OriginPrice = respData.OriginPrice.GetValueOrDefault(),
                 RemainPrice = respData.RemainPrice.GetValueOrDefault(),
-                Enabled = (bool)respData.Enabled.GetValueOrDefault(),
+                Enabled = respData.Enabled.GetValueOrDefault(),
                 AddTime = respData.AddTime,
                 LastUpdateTime = respData.LastUpdateTime,
                 Description = respData.Description

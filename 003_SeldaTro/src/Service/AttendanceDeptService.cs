@@ -1,6 +1,5 @@
 #region
 
-using SeldaTro.Model.Dto;
 using SeldaTro.Model.Remote.RBO;
 using SeldaTro.Model.Remote.RDTO;
 using SeldaTro.Model.Vo;

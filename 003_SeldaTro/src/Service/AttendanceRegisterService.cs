@@ -9,7 +9,6 @@ using SeldaTro.Support;
 using Valnetia.Framework.Stamp;
 using SeldaTro.Utils;
 using NLog;
-using SeldaTro.Model.DO;
 
 namespace SeldaTro.Service
 {
@@ -803,10 +802,10 @@ namespace SeldaTro.Service
                 printer.PageCount = (short)1;
             }
             Boundary boundary1 = new Boundary(0, 30, 0, 3); // 空行
-            printer.PrintText("", "*", boundary1, Align.LEFT);
+            printer.PrintText("", "*", boundary1, Align.Left);
             String topTitle = LocalSession.CompanyName + " 工资条";
-            printer.PrintText(topTitle, "auto", boundary1, 14, Align.CENTER);
-            printer.PrintText("", "*", boundary1, Align.RIGHT);
+            printer.PrintText(topTitle, "auto", boundary1, 14, Align.Center);
+            printer.PrintText("", "*", boundary1, Align.Right);
 
             printer.NewRow();
             // 标题
@@ -891,15 +890,15 @@ namespace SeldaTro.Service
 
             printer.NewRow();
             printer.PrintVerticalLineWidthPen();
-            printer.PrintText("制单单位：" + staffSalaryPrintVo.CompanyName, "3*", boundary2, Align.LEFT);
+            printer.PrintText("制单单位：" + staffSalaryPrintVo.CompanyName, "3*", boundary2, Align.Left);
             printer.PrintVerticalLineWidthPen();
-            printer.PrintText("结算范围：" + staffSalaryPrintVo.StartTime + " 至 " + staffSalaryPrintVo.EndTime, "3*", boundary2, Align.LEFT);
+            printer.PrintText("结算范围：" + staffSalaryPrintVo.StartTime + " 至 " + staffSalaryPrintVo.EndTime, "3*", boundary2, Align.Left);
             printer.PrintVerticalLineWidthPen();
-            printer.PrintText("结算时间：" + staffSalaryPrintVo.AccountTime, "2*", boundary2, Align.LEFT);
+            printer.PrintText("结算时间：" + staffSalaryPrintVo.AccountTime, "2*", boundary2, Align.Left);
             printer.PrintVerticalLineWidthPen();
-            printer.PrintText("制单人：" + staffSalaryPrintVo.WorkerName, "2*", boundary2, Align.LEFT);
+            printer.PrintText("制单人：" + staffSalaryPrintVo.WorkerName, "2*", boundary2, Align.Left);
             printer.PrintVerticalLineWidthPen();
-            printer.PrintText("领款人：" + staffSalaryPrintVo.PayeeName, "2*", boundary2, Align.LEFT);
+            printer.PrintText("领款人：" + staffSalaryPrintVo.PayeeName, "2*", boundary2, Align.Left);
             printer.PrintVerticalLineWidthPen();
             printer.NewRow();
             printer.PrintHorizontalLineWidthPen();

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using SeldaTro.Model.Entity;
 using SeldaTro.Model.Lite;
-using SeldaTro.Model.Lite.RemoteRequest;
 using SeldaTro.Model.Remote;
 using SeldaTro.Model.Remote.Auth;
 using SeldaTro.Model.Vo;
@@ -314,7 +313,7 @@ namespace SeldaTro.Service
             using (LiteDatabase dao = DbCenterUtils.Open())
             {
                 var userLiteCollection = dao.GetCollection<AuthUserLite>("AuthUser");
-                userLiteCollection.Delete(Query.All(1));
+                userLiteCollection.DeleteAll();
 
                 var loginClientRo = loginRespRo.LoginClient;
                 userLite.Id = IdUtils.SimpleGuid();
@@ -350,7 +349,7 @@ namespace SeldaTro.Service
                 userLite.RegisterTime = loginClientRo.RegisterTime;
 
                 var purchaserCompanyLiteCollection = dao.GetCollection<PurchaserCompanyLite>("PurchaserCompany");
-                purchaserCompanyLiteCollection.Delete(Query.All(1));
+                purchaserCompanyLiteCollection.DeleteAll();
                 var loginCompanyRo = loginRespRo.LoginCompany;
                 if (loginCompanyRo != null)
                 {
@@ -375,7 +374,7 @@ namespace SeldaTro.Service
                 userLiteCollection.Insert(userLite);
 
                 var permissionLiteCollection = dao.GetCollection<PermissionLite>("PurchaserPermission");
-                permissionLiteCollection.Delete(Query.All(1));
+                permissionLiteCollection.DeleteAll();
                 var permissionRespRos = loginRespRo.PermissionList;
                 if (permissionRespRos != null)
                 {
@@ -873,7 +872,7 @@ namespace SeldaTro.Service
             {
                 var tb = db.GetCollection<RememberNameLite>("RememberNames");
                 tb.EnsureIndex(x => x.AccountName, true);
-                tb.Delete(Query.All(1));
+                tb.DeleteAll();
                 var lite = new RememberNameLite();
                 lite.Id = Guid.NewGuid();
                 lite.AccountName = accountName;
@@ -894,7 +893,7 @@ namespace SeldaTro.Service
                 var lite = tb.FindOne(x => x.AccountName == accountName);
                 if (lite != null)
                 {
-                    tb.Delete(x => x.AccountName == lite.AccountName);
+                    tb.DeleteMany(x => x.AccountName == lite.AccountName);
                 }
 
                 return lite;

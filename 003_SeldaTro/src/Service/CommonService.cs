@@ -414,7 +414,7 @@ namespace SeldaTro.Service
             {
                 var resultVo = new CheckMemberVo
                 {
-                    Exceed = obj.Exceed ?? false,
+                    Exceed = obj.Exceed ?? 0,
                     MemberType = obj.MemberType ?? 0,
                     RemainDay = obj.RemainDay ?? 0,
                     EffectiveStartTime = obj.EffectiveStartTime,

@@ -1,8 +1,7 @@
 using SeldaTro.Model.Lite;
 using SeldaTro.Model.Vo;
 using SeldaTro.Support;
-using SeldaTro.Support.Exchange;
-using SeldaTro.Support.GBiz;
+using Valnetia.SDK.Inject.Annotation;
 using SeldaTro.Utils;
 using LiteDB;
 using Newtonsoft.Json;
@@ -14,6 +13,7 @@ namespace SeldaTro.Service
     /// <summary>
     /// 数据配置服务
     /// </summary>
+    [InjectService]
     public class DataConfigService
     {
 
@@ -107,7 +107,7 @@ namespace SeldaTro.Service
             //当前配置为最后使用
             if (GetDefaultData().Data.DefaultUnitPriceId == "DEFAULT_LAST_DATA")
             {
-                PurchaserConfigService.SaveFeatureConfigData("collectUnitPrice", productId, productFeatureConfigDataVoList);
+                GBiz.PurchaserConfigService.SaveFeatureConfigData("collectUnitPrice", productId, productFeatureConfigDataVoList);
             }
         }
 
@@ -253,7 +253,7 @@ namespace SeldaTro.Service
         {
             if (GetDefaultData().Data.DefaultUnitPriceId == "DEFAULT_LAST_DATA")
             {
-                PurchaserConfigService.SaveFeatureConfigData("saleUnitPrice", productId, productFeatureConfigDataVoList);
+                GBiz.PurchaserConfigService.SaveFeatureConfigData("saleUnitPrice", productId, productFeatureConfigDataVoList);
             }
         }
 
@@ -447,7 +447,7 @@ namespace SeldaTro.Service
             int result = 0;
             using (var db = DbCenterUtils.Open())
             {
-                LiteCollection<DataConfigLite> dataConfigLiteLiteCollection = db.GetCollection<DataConfigLite>("DataConfig");
+                ILiteCollection<DataConfigLite> dataConfigLiteLiteCollection = db.GetCollection<DataConfigLite>("DataConfig");
                 //判断是存在还是不存在
                 DataConfigLite dataConfigLite = dataConfigLiteLiteCollection
                     .FindOne(dv => dv.DataName == dataName && dv.Username == username);
@@ -509,7 +509,7 @@ namespace SeldaTro.Service
         {
             using (var db = DbCenterUtils.Open())
             {
-                LiteCollection<DataConfigLite> dataConfigLiteLiteCollection = db.GetCollection<DataConfigLite>("DataConfig");
+                ILiteCollection<DataConfigLite> dataConfigLiteLiteCollection = db.GetCollection<DataConfigLite>("DataConfig");
                 //判断是存在还是不存在
                 DataConfigLite dataConfigLite = dataConfigLiteLiteCollection
                     .FindOne(dv => dv.DataName == dataName && dv.Username == username);

@@ -10,15 +10,10 @@ using NPOI.SS.Util;
 using NPOI.SS.UserModel;
 using NPOI.XSSF.UserModel;
 using SeldaTro.Support;
-using SeldaTro.Log;
-using SeldaTro.Local;
 using SeldaTro.Utils;
-using SeldaTro.Model.Full;
-using SeldaTro.Model.Local.Config;
 using SeldaTro.Model.Vo;
 using SeldaTro.Model.Vo.MyApp;
 using Valnetia.SDK.Extension;
-using Valnetia.SDK.Utils;
 using Valnetia.SDK.Inject.Annotation;
 using SeldaTro.Model.Remote.RDTO;
 using SeldaTro.Model.Remote.RBO;
@@ -1264,7 +1259,7 @@ namespace SeldaTro.Service
             var printerPageCount = printerData.SmallPrinterCount;
 
             //创建打印机
-            var printer = PrinterFactory.GetPrinter(printerName, leftMargin, topMargin, (Framework.Stamp.PaperWidth)pageWidth, null);
+            var printer = PrinterFactory.GetPrinter(printerName, leftMargin, topMargin, (Valnetia.Framework.Stamp.PaperWidth)pageWidth, null);
             printer.PrintDocument.DefaultPageSettings.Landscape = true;
             printer.PaperActualWidth = 850;
             printer.DefaultPen.DashStyle = System.Drawing.Drawing2D.DashStyle.Dash;

@@ -8,6 +8,8 @@ using System;
 using System.Collections.Generic;
 using System.Drawing.Printing;
 using System.Linq;
+using SDK = Valnetia.SDK;
+using Framework = Valnetia.Framework;
 
 namespace SeldaTro.Service
 {

@@ -1,6 +1,5 @@
 using SeldaTro.Model;
 using SeldaTro.Model.Entity;
-using SeldaTro.Model.Local.LDTO;
 using SeldaTro.Model.Remote.RBO;
 using SeldaTro.Model.Remote.RDTO;
 using SeldaTro.Model.Vo;
@@ -10,7 +9,6 @@ using SeldaTro.Utils;
 using Valnetia.Framework.Stamp;
 using Valnetia.SDK.Extension;
 using Valnetia.SDK.Inject.Annotation;
-using Valnetia.SDK.Util;
 using NPOI.SS.UserModel;
 using NPOI.SS.Util;
 using NPOI.XSSF.UserModel;
@@ -1038,10 +1036,10 @@ namespace SeldaTro.Service
 
             Boundary headerMargin = new Boundary(0);
             String headerBuyerInfo = exchangeSaleOrderPrintVo.BuyerName + " " + exchangeSaleOrderPrintVo.BuyerPhone;
-            printer.PrintText("买货方: " + headerBuyerInfo, "*", headerMargin, Align.LEFT);
+            printer.PrintText("买货方: " + headerBuyerInfo, "*", headerMargin, Align.Left);
             String headTitle = LocalSession.CompanyName + " " + exchangeSaleOrderPrintVo.ProductName + "出售单";
-            printer.PrintText(headTitle, "auto", headerMargin, Align.CENTER);
-            printer.PrintText(DateUtils.FormatYmh(Convert.ToDateTime(exchangeSaleOrderPrintVo.OrderTime)) + "   " + exchangeSaleOrderPrintVo.Sn, "*", headerMargin, Align.RIGHT);
+            printer.PrintText(headTitle, "auto", headerMargin, Align.Center);
+            printer.PrintText(DateUtils.FormatYmh(Convert.ToDateTime(exchangeSaleOrderPrintVo.OrderTime)) + "   " + exchangeSaleOrderPrintVo.Sn, "*", headerMargin, Align.Right);
             printer.NewRow();
 
             Boundary perMargin = null;
@@ -1142,24 +1140,24 @@ namespace SeldaTro.Service
             if (printerConfig.SmallPrintContactChecked)
             {
                 printer.PrintText("联系人:", "auto", "auto", footMargin, footFont);
-                printer.PrintText(LocalSession.CompanyContact, "100", "auto", footMargin, footFont, Align.LEFT);
+                printer.PrintText(LocalSession.CompanyContact, "100", "auto", footMargin, footFont, Align.Left);
             }
             if (printerConfig.SmallPrintPhoneChecked)
             {
                 printer.PrintText("联系电话:", "auto", "auto", footMargin, footFont);
-                printer.PrintText(LocalSession.CompanyPhone, "130", "auto", footMargin, footFont, Align.LEFT);
+                printer.PrintText(LocalSession.CompanyPhone, "130", "auto", footMargin, footFont, Align.Left);
             }
             if (printerConfig.SmallPrintAddressChecked)
             {
                 printer.PrintText("公司地址:", "auto", "auto", footMargin, footFont);
                 printer.PrintText(LocalSession.AuthUser.CompanyFullAddress, (printerConfig.SmallPrintOrderRemarkChecked ? "auto" :
-                    "*"), "auto", footMargin, footFont, Align.LEFT);
+                    "*"), "auto", footMargin, footFont, Align.Left);
             }
             if (printerConfig.SmallPrintOrderRemarkChecked)
             {
                 printer.PrintText("备注:", "auto", "auto", footMargin, footFont);
                 printer.PrintText(exchangeSaleOrderPrintVo.Remark, "*", "auto", footMargin,
-                    footFont, Align.LEFT);
+                    footFont, Align.Left);
             }
             printer.NewRow();
             if (myBizCard != null)

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using SeldaTro.Model.Dto;
 using SeldaTro.Model.Remote;
 using SeldaTro.Model.Remote.RBO;
 using SeldaTro.Model.Remote.RDTO;

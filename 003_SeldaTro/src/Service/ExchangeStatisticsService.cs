@@ -3,8 +3,6 @@ using SeldaTro.Model.Remote.RDTO;
 using System.Collections.Generic;
 using System.Linq;
 using Valnetia.SDK.Inject.Annotation;
-using SeldaTro.Support.Api;
-using SeldaTro.Control.Vo;
 using SeldaTro.Model.Remote.RBO;
 using SeldaTro.Model.Remote;
 

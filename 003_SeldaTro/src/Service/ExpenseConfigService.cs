@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using SeldaTro.Model.Dto;
 using SeldaTro.Model.Remote;
 using SeldaTro.Model.Remote.RDTO;
 using SeldaTro.Model.Vo;

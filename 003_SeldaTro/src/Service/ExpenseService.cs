@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using SeldaTro.Model.Vo;
 using SeldaTro.Model.Remote;
 using SeldaTro.Model.Remote.RDTO;
-using SeldaTro.Support.GBiz;
+using SeldaTro.Support;
 using Valnetia.SDK.Inject.Annotation;
 
 namespace SeldaTro.Service
@@ -175,12 +175,12 @@ namespace SeldaTro.Service
             if (expenseVo.Type == 1)
             {
                 //设置支出账户Id
-                DataConfigService.SetExpenseExpendAccountId(expenseVo.AccountId);
+                GBiz.DataConfigService.SetExpenseExpendAccountId(expenseVo.AccountId);
             }
             else
             {
                 //设置收入账户Id
-                DataConfigService.SetExpenseIncomeAccountId(expenseVo.AccountId);
+                GBiz.DataConfigService.SetExpenseIncomeAccountId(expenseVo.AccountId);
             }
             return BizVo.Success();
         }

@@ -1,4 +1,3 @@
-using SeldaTro.Model.Remote.QBO;
 using SeldaTro.Model.Vo;
 using Valnetia.SDK.Inject.Annotation;
 using System.Collections.Generic;

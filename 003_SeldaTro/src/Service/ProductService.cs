@@ -4,7 +4,6 @@ using System.Linq;
 using Valnetia.SDK.Extension;
 using SeldaTro.Model.Remote;
 using SeldaTro.Model.Vo;
-using SeldaTro.Model.Local;
 using SeldaTro.Model.Remote.Manage;
 
 namespace SeldaTro.Service

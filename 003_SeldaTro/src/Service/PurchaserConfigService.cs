@@ -199,7 +199,7 @@ namespace SeldaTro.Service
                     }
 
                     //删除老的数据
-                    liteCollection.Delete(x => x.PurchaserId == purchaserId);
+                    liteCollection.DeleteMany(x => x.PurchaserId == purchaserId);
 
                 }
 
@@ -459,7 +459,7 @@ namespace SeldaTro.Service
                         SaveClearingMode(payment);
 
 						//删除老的数据
-						liteCollection.Delete(x => x.PurchaserId == purchaserId);
+						liteCollection.DeleteMany(x => x.PurchaserId == purchaserId);
 					}
 				}
 			} else

@@ -71,7 +71,7 @@ namespace SeldaTro.Service
                             permissionVo.PermsName = item2.PermsName;
                             permissionVo.PermsValue = item2.PermsValue;
                             permissionVo.PermsCode = item2.PermsCode;
-                            permissionVo.Selected = item2.Selected ?? false;
+                            permissionVo.Selected = item2.Selected ?? 0;
                             permissionVo.PermsTypeId = item2.PermsTypeId;
                             permissionVo.AddTime = item2.AddTime;
                             permissionVo.LastUpdateTime = item2.LastUpdateTime;
@@ -116,7 +116,7 @@ namespace SeldaTro.Service
                                     permissionVo.PermsName = item3.PermsName;
                                     permissionVo.PermsValue = item3.PermsValue;
                                     permissionVo.PermsCode = item3.PermsCode;
-                                    permissionVo.Selected = item3.Selected ?? false;
+                                    permissionVo.Selected = item3.Selected ?? 0;
                                     permissionVo.PermsTypeId = item3.PermsTypeId;
                                     permissionVo.AddTime = item3.AddTime;
                                     permissionVo.LastUpdateTime = item3.LastUpdateTime;

@@ -6,7 +6,6 @@ using SeldaTro.Model.Remote.Client;
 using SeldaTro.Model.Remote.Profile;
 using SeldaTro.Model.Remote.RBO;
 using SeldaTro.Support;
-using SeldaTro.Support.GBiz;
 using SeldaTro.Utils;
 using Valnetia.SDK.Inject.Annotation;
 using LiteDB;
@@ -605,7 +604,7 @@ namespace SeldaTro.Service
         {
             SingleLoginVo vo = new SingleLoginVo();
 
-            string deviceId = DeviceService.GetDeviceId();
+            string deviceId = GBiz.DeviceService.GetDeviceId();
 
             var response = PurchaserHttpService.CheckSingleLogin(deviceId);
 

@@ -1,6 +1,5 @@
 using SeldaTro.Model.Remote;
 using SeldaTro.Model.Remote.RDTO;
-using SeldaTro.SyncRefresh.Sdo;
 using Valnetia.SDK.Inject.Annotation;
 using Valnetia.SDK.Remote;
 using Valnetia.SDK.Remote.Annotation;

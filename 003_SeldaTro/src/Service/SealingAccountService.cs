@@ -1,7 +1,6 @@
 using SeldaTro.Model.Remote;
 using SeldaTro.Model.Remote.RDTO;
 using SeldaTro.Model.Vo;
-using SeldaTro.SyncRefresh.Sdo;
 using Valnetia.SDK.Inject.Annotation;
 using Valnetia.SDK.Remote;
 using System.Collections.Generic;

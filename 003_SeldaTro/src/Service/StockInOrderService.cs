@@ -5,7 +5,6 @@ using SeldaTro.Model.Remote.RBO;
 using SeldaTro.Model.Remote.RDTO;
 using SeldaTro.Model.Vo;
 using SeldaTro.Support;
-using SeldaTro.Support.LocalStorage;
 using SeldaTro.Utils;
 using Valnetia.Framework.Stamp;
 using Valnetia.SDK.Inject.Annotation;

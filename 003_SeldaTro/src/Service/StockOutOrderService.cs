@@ -1,6 +1,4 @@
-using SeldaTro.Cache;
 using SeldaTro.Utils;
-using SeldaTro.Model.LocalIgnore;
 using SeldaTro.Model.Lite;
 using SeldaTro.Model.Vo;
 using Valnetia.SDK.Inject.Annotation;
@@ -12,7 +10,6 @@ using SeldaTro.Model.Remote.RDTO;
 using SeldaTro.Model.Remote.RBO;
 using SeldaTro.Model.Remote.Stock;
 using SeldaTro.Support;
-using SeldaTro.Support.GBiz;
 using Valnetia.Framework.Stamp;
 using SeldaTro.Model.Entity;
 
@@ -393,7 +390,7 @@ namespace SeldaTro.Service
                 return BizVo.Failure<string>(httpRemote.Code, httpRemote.Mistake);
             }
 
-            DataConfigService.SetStockOutLastAccountId(stockOutOrderVo.AccountId);
+            GBiz.DataConfigService.SetStockOutLastAccountId(stockOutOrderVo.AccountId);
 
             return BizVo.Success(httpRemote.Data);
         }
@@ -751,7 +748,7 @@ namespace SeldaTro.Service
         public BizVo PrintStockOutOrder(StockOutOrderPrintVo stockOutOrderPrintVo)
         {
             BizVo<PurchaserConfigPrinterVo> purchaserConfigPrinterVoResp =
-                PurchaserConfigService.GetPrinter();
+                GBiz.PurchaserConfigService.GetPrinter();
             if (!purchaserConfigPrinterVoResp.Flag)
             {
                 return BizVo.Failure(purchaserConfigPrinterVoResp.Code,

@@ -1,5 +1,3 @@
-using SeldaTro.Model.Dia;
-using SeldaTro.Model.Explosive;
 using SeldaTro.Model.Lite;
 using SeldaTro.Model.Remote.RBO;
 using SeldaTro.Model.Remote.RDTO;
@@ -8,7 +6,6 @@ using SeldaTro.Support;
 using Valnetia.SDK.Inject.Annotation;
 using Valnetia.SDK.Remote;
 using SeldaTro.Model.Remote;
-using SeldaTro.Model.Service;
 using System.Collections.Generic;
 using System;
 using Valnetia.Framework.Stamp;

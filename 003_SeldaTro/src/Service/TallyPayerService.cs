@@ -1,12 +1,8 @@
 using System;
 using System.Collections.Generic;
-using SeldaTro.Model.Po;
 using SeldaTro.Model.Lite;
 using SeldaTro.Model.Vo;
-using SeldaTro.Model.Dto;
 using SeldaTro.Support;
-using SeldaTro.Support.Utils;
-using SeldaTro.Support.Constant;
 using Valnetia.SDK.Inject.Annotation;
 using Valnetia.Framework.Stamp;
 using SeldaTro.Model.Remote.RBO;

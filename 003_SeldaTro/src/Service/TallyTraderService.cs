@@ -1,10 +1,7 @@
 using System.Collections.Generic;
-using SeldaTro.Model.Po;
 using SeldaTro.Model.Lite;
 using SeldaTro.Model.Vo;
-using SeldaTro.Model.Dto;
 using SeldaTro.Support;
-using SeldaTro.Support.Constant;
 using Valnetia.SDK.Inject.Annotation;
 using SeldaTro.Model.Remote.RDTO;
 using SeldaTro.Model.Remote.RBO;

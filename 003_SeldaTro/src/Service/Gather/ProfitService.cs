@@ -1,18 +1,13 @@
 using System;
 using System.Collections.Generic;
 using System.Windows;
-using SeldaTro.Dao;
 using SeldaTro.Model.Entity;
 using SeldaTro.Model.Lite;
 using SeldaTro.Model.Remote;
-using SeldaTro.Model.Remote.RDO;
 using SeldaTro.Model.Remote.RDTO;
 using SeldaTro.Model.Vo;
 using SeldaTro.Support;
-using SeldaTro.Support.Remote;
-using Valnetia.Framework.LiteDb;
 using Valnetia.Framework.Stamp;
-using Valnetia.Framework.Util;
 using Valnetia.SDK.Inject.Annotation;
 using LiteDB;
 

@@ -1,10 +1,4 @@
-using Valnetia.BaseUtils;
-using SeldaTro.Base.Framework.BaseP;
-using Valnetia.SDK.Annotation;
-using Valnetia.SDK.Validator;
-using Valnetia.SDK.Validator.Constraints;
 using NLog;
-using static Valnetia.SDK.Constant.DataDictCode;
 
 
 namespace SeldaTro.Model.Remote.Applet

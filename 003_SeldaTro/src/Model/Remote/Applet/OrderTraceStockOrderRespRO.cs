@@ -1,10 +1,4 @@
 using System.Collections.Generic;
-using Valnetia.BaseUtils;
-using SeldaTro.Base.Framework.BaseP;
-using Valnetia.SDK.Entity;
-using Valnetia.SDK.ResV3;
-using Valnetia.SDK.Validator;
-using Valnetia.SDK.Validator.Constraints;
 using NLog;
 
 namespace SeldaTro.Model.Remote.Applet

@@ -1,8 +1,3 @@
-using Valnetia.BaseUtils;
-using SeldaTro.Base.Framework.BaseP;
-using SeldaTro.Enum;
-using Valnetia.BizRemote.Exchange.CheckingAccount;
-using Valnetia.SDK.Constant;
 using Newtonsoft.Json;
 
 

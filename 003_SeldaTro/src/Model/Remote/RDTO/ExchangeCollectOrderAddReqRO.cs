@@ -1,12 +1,5 @@
-using Valnetia.BaseUtils;
-using SeldaTro.Base.Framework.BaseP;
-using SeldaTro.Enum;
-using Valnetia.BizRemote.Exchange.CheckingAccount;
-using Valnetia.SDK.Annotation;
-using Valnetia.SDK.Constant;
 using Newtonsoft.Json;
 using System.Collections.Generic;
-using static Valnetia.SDK.Constant.DataDictCode;
 
 namespace SeldaTro.Model.Remote.RDTO
 {

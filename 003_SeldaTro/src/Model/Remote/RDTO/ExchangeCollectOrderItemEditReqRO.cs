@@ -1,7 +1,3 @@
-using Valnetia.BaseUtils;
-using SeldaTro.Base.Framework.BaseP;
-using Valnetia.SDK.Annotation;
-
 namespace SeldaTro.Model.Remote.RDTO
 {
     public class ExchangeCollectOrderItemEditReqRO

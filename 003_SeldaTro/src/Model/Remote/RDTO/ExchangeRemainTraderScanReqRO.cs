@@ -1,9 +1,3 @@
-using Valnetia.BaseUtils;
-using SeldaTro.Base.Framework.BaseP;
-using Valnetia.SDK.Annotation;
-using Valnetia.SDK.Constant;
-using Valnetia.SDK.Validator;
-using Valnetia.SDK.Validator.Constraints;
 using NLog;
 using System.Collections.Generic;
 

@@ -1,6 +1,3 @@
-using Valnetia.BaseUtils;
-using SeldaTro.Base.Framework.BaseP;
-using Valnetia.SDK.Annotation;
 using System.Collections.Generic;
 
 

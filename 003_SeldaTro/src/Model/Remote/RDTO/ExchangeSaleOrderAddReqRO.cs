@@ -1,8 +1,4 @@
 using System.Collections.Generic;
-using Valnetia.BaseUtils;
-using SeldaTro.Base.Framework.BaseP;
-using Valnetia.SDK.Annotation;
-using static Valnetia.SDK.Constant.DataDictCode;
 
 namespace SeldaTro.Model.Remote.RDTO
 {

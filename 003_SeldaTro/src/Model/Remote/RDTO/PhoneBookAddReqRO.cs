@@ -1,9 +1,3 @@
-using Valnetia.BaseUtils;
-using SeldaTro.Base.Framework.BaseP;
-using SeldaTro.Base.Framework.Entity;
-using Valnetia.SDK.Annotation;
-using Valnetia.SDK.Entity;
-
 namespace SeldaTro.Model.Remote.RDTO
 {
     public class PhoneBookAddReqRO

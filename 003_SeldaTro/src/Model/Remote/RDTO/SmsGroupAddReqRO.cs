@@ -1,10 +1,4 @@
 using System.Collections.Generic;
-using Valnetia.BaseUtils;
-using SeldaTro.Base.Framework.BaseP;
-using SeldaTro.Base.Framework.Entity;
-using Valnetia.SDK.Annotation;
-using Valnetia.SDK.Validator;
-using Valnetia.SDK.Validator.Constraints;
 
 namespace SeldaTro.Model.Remote.RDTO
 {

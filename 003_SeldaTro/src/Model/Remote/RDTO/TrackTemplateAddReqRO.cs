@@ -1,8 +1,4 @@
 using System.Collections.Generic;
-using Valnetia.BaseUtils;
-using SeldaTro.Base.Framework.BaseP;
-using SeldaTro.Base.Framework.Entity;
-using Valnetia.SDK.Annotation;
 
 namespace SeldaTro.Model.Remote.RDTO
 {

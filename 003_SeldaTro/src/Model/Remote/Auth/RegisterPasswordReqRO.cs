@@ -1,0 +1,13 @@
+namespace SeldaTro.Model.Remote.Auth
+{
+    public class RegisterPasswordReqRO
+    {
+        public string Ticket { get; set; }
+
+        public string Password { get; set; }
+
+        public string ConfirmPassword { get; set; }
+
+        public string DeviceId { get; set; }
+    }
+}

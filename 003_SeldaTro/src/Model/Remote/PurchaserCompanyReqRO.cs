@@ -1,0 +1,19 @@
+namespace SeldaTro.Model.Remote
+{
+    public class PurchaserCompanyReqRO
+    {
+        public string CompanyName { get; set; }
+
+        public string Phone { get; set; }
+
+        public string Contact { get; set; }
+
+        public string Region { get; set; }
+
+        public string Address { get; set; }
+
+        public string Description { get; set; }
+
+        public string Avatar { get; set; }
+    }
+}

@@ -1,0 +1,10 @@
+namespace SeldaTro.Model.Remote.RDTO
+{
+    public class AccountEditReqRO
+    {
+        public string Id { get; set; }
+        public string Name { get; set; }
+        public string Description { get; set; }
+        public int Enabled { get; set; }
+    }
+}

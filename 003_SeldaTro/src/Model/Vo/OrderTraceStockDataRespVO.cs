@@ -1,0 +1,38 @@
+namespace SeldaTro.Model.Vo
+{
+    /// <summary>
+    /// 订单跟踪记录
+    /// </summary>
+    public class OrderTraceStockDataRespVO
+    {
+        /// <summary>
+        /// 订单编号
+        /// </summary>
+        public string Sn { get; set; }
+
+        /// <summary>
+        /// 标题
+        /// </summary>
+        public string Title { get; set; }
+
+        /// <summary>
+        /// 内容类型
+        /// </summary>
+        public int ContentType { get; set; }
+
+        /// <summary>
+        /// 描述
+        /// </summary>
+        public string Description { get; set; }
+
+        /// <summary>
+        /// 添加时间
+        /// </summary>
+        public string AddTime { get; set; }
+
+        /// <summary>
+        /// 订单信息
+        /// </summary>
+        public OrderTraceStockOrderRespVO StockOrder { get; set; }
+    }
+}

@@ -1,0 +1,26 @@
+using System.Text.RegularExpressions;
+
+namespace SeldaTro.Utils
+{
+    /// <summary>
+    /// 输入校验
+    /// </summary>
+    public static class CheckUtils
+    {
+        /// <summary>
+        /// 是否手机号或固定电话
+        /// </summary>
+        public static bool CheckPhone(string phone)
+        {
+            return phone != null && Regex.IsMatch(phone.Trim(), @"^(1[3-9]\d{9}|0\d{2,3}-?\d{7,8})$");
+        }
+
+        /// <summary>
+        /// 是否全为数字
+        /// </summary>
+        public static bool IsNumeric(string value)
+        {
+            return value != null && Regex.IsMatch(value, @"^\d+$");
+        }
+    }
+}

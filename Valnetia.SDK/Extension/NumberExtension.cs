@@ -1,0 +1,26 @@
+using System;
+
+namespace Valnetia.SDK.Extension
+{
+    /// <summary>
+    /// 数值扩展：转为字符串
+    /// </summary>
+    public static class NumberExtension
+    {
+        /// <summary>
+        /// 数值转为字符串
+        /// </summary>
+        public static string ToStr<T>(this T value, string format = null) where T : struct, IFormattable
+        {
+            return value.ToString(format, null);
+        }
+
+        /// <summary>
+        /// 可空数值转为字符串，空值返回 null
+        /// </summary>
+        public static string ToStr<T>(this T? value, string format = null) where T : struct, IFormattable
+        {
+            return value?.ToString(format, null);
+        }
+    }
+}

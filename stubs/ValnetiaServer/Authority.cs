@@ -1,0 +1,404 @@
+// 后端服务器的替身（stand-in）：账号、短信验证码、票据、登录会话、单点登录与会员（不付费）。
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Newtonsoft.Json.Linq;
+
+namespace ValnetiaServer
+{
+    /// <summary>
+    /// 登录会话：Tenant 为主账号（记录归属），User 为登录者
+    /// </summary>
+    internal class Session
+    {
+        public Account Account;
+        public JObject Staff;
+        public string Tenant => Account.Id;
+        public string UserId => Staff?["Id"].ToString() ?? Account.Id;
+        public string UserName => Staff != null ? StandInServer.Str(Staff, "StaffName") : StandInServer.Str(Account.Client, "Name");
+    }
+
+    /// <summary>
+    /// 主账号
+    /// </summary>
+    internal class Account
+    {
+        public string Id => Client["Id"].ToString();
+        public string Phone => Client["Phone"].ToString();
+        public JObject Client;
+        public string Password;
+        public readonly HashSet<string> Devices = new HashSet<string>();
+    }
+
+    /// <summary>
+    /// 授权（Client/authority）与账号相关的 Main 接口
+    /// </summary>
+    internal class Authority
+    {
+        /// <summary>
+        /// 会员类型：普通会员（新账号）、付费会员
+        /// </summary>
+        private const int OrdinaryMember = 0, PaidMember = 1;
+
+        /// <summary>
+        /// 基本资料里账号自己可改的字段
+        /// </summary>
+        private static readonly string[] ProfileFields = { "Nickname", "Avatar", "Gender", "Region", "Address", "DetailAddress", "Description" };
+
+        private readonly StandInServer _server;
+        private readonly List<Account> _accounts = new List<Account>();
+        private readonly Dictionary<string, JObject> _tickets = new Dictionary<string, JObject>();
+        private readonly Dictionary<string, Session> _sessions = new Dictionary<string, Session>();
+        private readonly Dictionary<string, JObject> _lastLogins = new Dictionary<string, JObject>();
+        private readonly Random _random = new Random();
+        public readonly Dictionary<string, string> Codes = new Dictionary<string, string>();
+
+        public Authority(StandInServer server)
+        {
+            _server = server;
+        }
+
+        public Session Session(string token)
+        {
+            return token != null && _sessions.TryGetValue(token, out var session) ? session : null;
+        }
+
+        private Account ByPhone(string phone) => _accounts.FirstOrDefault(a => a.Phone == phone);
+
+        #region Client/authority
+
+        public JToken Handle(string action, JObject req, string token)
+        {
+            string Field(string name) => StandInServer.Str(req, name);
+            var device = Field("DeviceId");
+            switch (action)
+            {
+                case "sendValidCode":
+                {
+                    var type = StandInServer.Int(req, "CodeType", 0);
+                    var phone = Field("Phone") ?? throw new Refusal("手机号不能为空");
+                    if (type == 1 && ByPhone(phone) != null) throw new Refusal("该手机号已注册");
+                    if ((type == 2 || type == 4) && ByPhone(phone) == null) throw new Refusal("该手机号未注册");
+                    SendCode(phone);
+                    return null;
+                }
+                case "sendForgetCode":
+                    SendCode(Registered(Field("phone")).Phone);
+                    return null;
+                case "register":
+                    CheckCode(Field("Phone"), Field("ValidCode"));
+                    if (ByPhone(Field("Phone")) != null) throw new Refusal("该手机号已注册");
+                    return NewTicket("register", Field("Phone"));
+                case "registerPassword":
+                {
+                    var phone = Ticket(Field("Ticket"), "register")["Phone"].ToString();
+                    var password = NewPassword(req);
+                    if (ByPhone(phone) != null) throw new Refusal("该手机号已注册");
+                    var account = new Account { Password = password, Client = new JObject
+                    {
+                        ["Id"] = Guid.NewGuid().ToString("N"), ["Username"] = phone, ["Phone"] = phone, ["Name"] = phone,
+                        ["ClientType"] = 1, ["MemberType"] = OrdinaryMember, ["SerialNumber"] = _accounts.Count + 1,
+                        ["RegisterTime"] = StandInServer.Now(), ["EffectiveStartTime"] = null, ["EffectiveEndTime"] = null
+                    } };
+                    account.Client["PurchaserId"] = account.Id;
+                    account.Client["PurchaserUsername"] = phone;
+                    if (device != null) account.Devices.Add(device);
+                    _accounts.Add(account);
+                    _tickets.Remove(Field("Ticket"));
+                    return null;
+                }
+                case "loginPassword":
+                {
+                    var username = Field("Username");
+                    var account = _accounts.FirstOrDefault(a => StandInServer.Str(a.Client, "Username") == username || a.Phone == username);
+                    if (account == null) return StaffLogin(username, Field("Password"), device);
+                    if (account.Password != Field("Password")) throw new Refusal("账号或密码错误");
+                    if (device == null || !account.Devices.Contains(device))
+                    {
+                        return new JObject
+                        {
+                            ["NeedDeviceVerify"] = 1, ["DeviceVerifyPhone"] = account.Phone,
+                            ["DeviceVerifyTicket"] = NewTicket("device", account.Phone, device)
+                        };
+                    }
+                    return Login(account, null, device);
+                }
+                case "loginPhone":
+                {
+                    CheckCode(Field("Phone"), Field("LoginCode"));
+                    var account = ByPhone(Field("Phone"));
+                    if (account == null) return new JObject { ["NeedRegister"] = 1, ["RegisterTicket"] = NewTicket("register", Field("Phone")) };
+                    if (device != null) account.Devices.Add(device);
+                    return Login(account, null, device);
+                }
+                case "loginDeviceVerifyCode":
+                {
+                    var ticket = Ticket(Field("Ticket"), "device");
+                    var account = Registered(ticket["Phone"].ToString());
+                    CheckCode(account.Phone, Field("ValidCode"));
+                    _tickets.Remove(Field("Ticket"));
+                    device = StandInServer.Str(ticket, "Device");
+                    if (device != null) account.Devices.Add(device);
+                    return Login(account, null, device);
+                }
+                case "scanCode":
+                    return NewTicket("scan", null, null, Field("Secret") ?? throw new Refusal("二维码密钥不能为空"));
+                case "loginScanCode":
+                {
+                    var ticket = Ticket(Field("Ticket"), "scan");
+                    if (StandInServer.Str(ticket, "Secret") != Field("Secret")) throw new Refusal("二维码无效");
+                    if (DateTime.Now - (DateTime)ticket["Time"] > TimeSpan.FromMinutes(5)) return new JObject { ["NeedScanLogin"] = 1, ["ScanLoginStatus"] = 3 };
+                    if (StandInServer.Str(ticket, "Phone") == null) return new JObject { ["NeedScanLogin"] = 1, ["ScanLoginStatus"] = 0 };
+                    _tickets.Remove(Field("Ticket"));
+                    var account = Registered(ticket["Phone"].ToString());
+                    if (device != null) account.Devices.Add(device);
+                    var answer = Login(account, null, device);
+                    answer["ScanLoginStatus"] = 1;
+                    return answer;
+                }
+                case "checkLogin":
+                {
+                    var session = Session(token) ?? throw new Refusal(8555, "登录已失效，请重新登录");
+                    var password = session.Staff != null ? StandInServer.Str(session.Staff, "Password") : session.Account.Password;
+                    if (password != Field("Password")) throw new Refusal("密码错误");
+                    return null;
+                }
+                case "reLogin":
+                {
+                    var session = Session(token) ?? throw new Refusal(8555, "登录已失效，请重新登录");
+                    return Answer(token, session);
+                }
+                case "logout":
+                    _sessions.Remove(token ?? "");
+                    return null;
+                case "findPassword":
+                    CheckCode(Registered(Field("Phone")).Phone, Field("ValidCode"));
+                    return NewTicket("password", Field("Phone"));
+                case "findNewPassword":
+                {
+                    var account = Registered(Ticket(Field("Ticket"), "password")["Phone"].ToString());
+                    account.Password = NewPassword(req);
+                    if (device != null) account.Devices.Add(device);
+                    _tickets.Remove(Field("Ticket"));
+                    return null;
+                }
+                case "findUsername":
+                    CheckCode(Registered(Field("Phone")).Phone, Field("ValidCode"));
+                    return NewTicket("username", Field("Phone"));
+                case "findNewUsername":
+                {
+                    var account = Registered(Ticket(Field("Ticket"), "username")["Phone"].ToString());
+                    var phone = Field("Phone") ?? throw new Refusal("手机号不能为空");
+                    CheckCode(phone, Field("ValidCode"));
+                    if (ByPhone(phone) != null) throw new Refusal("该手机号已注册");
+                    account.Client["Phone"] = account.Client["Username"] = account.Client["PurchaserUsername"] = phone;
+                    if (device != null) account.Devices.Add(device);
+                    _tickets.Remove(Field("Ticket"));
+                    return null;
+                }
+                default:
+                    throw new Refusal("接口不存在：Client/authority/" + action);
+            }
+        }
+
+        /// <summary>
+        /// 子账号（主账号在 Main/PurchaserStaff 里建的员工）登录，权限取自其角色
+        /// </summary>
+        private JToken StaffLogin(string username, string password, string device)
+        {
+            var staff = _server.Records.All("Main/PurchaserStaff").FirstOrDefault(p =>
+                username != null && (StandInServer.Str(p.Value, "StaffCode") == username || StandInServer.Str(p.Value, "StaffPhone") == username));
+            if (staff.Value == null || StandInServer.Str(staff.Value, "Password") != password) throw new Refusal("账号或密码错误");
+            return Login(_accounts.First(a => a.Id == staff.Key), staff.Value, device);
+        }
+
+        private JObject Login(Account account, JObject staff, string device)
+        {
+            var session = new Session { Account = account, Staff = staff };
+            var token = Guid.NewGuid().ToString("N");
+            _sessions[token] = session;
+            _lastLogins[session.UserId] = new JObject { ["Device"] = device, ["LoginTime"] = StandInServer.Now() };
+            var log = new JObject { ["DeviceDriver"] = device, ["DeviceStatus"] = 1, ["IpAddress"] = "127.0.0.1" };
+            _server.Records.Add(session, _server.Records.List(account.Id, "Main/purchaser/loginLog"), log);
+            return Answer(token, session);
+        }
+
+        /// <summary>
+        /// 登录应答：令牌、登录者、企业、权限，均为账号现有的
+        /// </summary>
+        private JObject Answer(string token, Session session)
+        {
+            var account = session.Account;
+            var client = (JObject)account.Client.DeepClone();
+            var permissions = new JArray();
+            if (session.Staff != null)
+            {
+                var staff = session.Staff;
+                client["Id"] = staff["Id"];
+                client["Name"] = client["Nickname"] = StandInServer.Str(staff, "StaffName");
+                client["Username"] = StandInServer.Str(staff, "StaffCode") ?? StandInServer.Str(staff, "StaffPhone");
+                client["Phone"] = StandInServer.Str(staff, "StaffPhone");
+                client["ClientType"] = 2;
+                var role = _server.Records.List(account.Id, "Main/PurchaserRole").FirstOrDefault(r => r["Id"].ToString() == StandInServer.Str(staff, "RoleId"));
+                foreach (var id in role?["PermissionIdList"] ?? new JArray()) permissions.Add(new JObject { ["Id"] = id });
+            }
+            return new JObject
+            {
+                ["AccessToken"] = token,
+                ["LoginClient"] = client,
+                ["LoginCompany"] = _server.Records.Single(account.Id, "Main/PurchaserCompany", "")?.DeepClone(),
+                ["PermissionList"] = permissions
+            };
+        }
+
+        #endregion
+
+        #region Main 下与账号相关的接口
+
+        /// <summary>
+        /// 账号、会员、单点登录、验证码相关的 Main 接口；其余交给通用记录库（handled 为 false）
+        /// </summary>
+        public JToken HandleMain(Session session, string mapping, string action, JObject req, out bool handled)
+        {
+            var account = session.Account;
+            handled = true;
+            if (action.StartsWith("send") && action.EndsWith("Code"))
+            {
+                SendCode(account.Phone);
+                return null;
+            }
+            if (req.GetValue("ValidCode", StringComparison.OrdinalIgnoreCase) != null)
+            {
+                CheckCode(account.Phone, StandInServer.Str(req, "ValidCode"));
+                req.Remove(req.Properties().First(p => p.Name.Equals("ValidCode", StringComparison.OrdinalIgnoreCase)).Name);
+            }
+            switch (mapping + "/" + action)
+            {
+                case "Main/Common/checkMemberInfo":
+                {
+                    var end = StandInServer.Str(account.Client, "EffectiveEndTime");
+                    var left = end == null ? TimeSpan.Zero : DateTime.Parse(end) - DateTime.Now;
+                    return new JObject
+                    {
+                        ["MemberType"] = account.Client["MemberType"], ["Exceed"] = end == null ? 0 : left > TimeSpan.Zero ? 1 : 2,
+                        ["RemainDay"] = Math.Max(0, (long)left.TotalDays),
+                        ["EffectiveStartTime"] = account.Client["EffectiveStartTime"], ["EffectiveEndTime"] = end
+                    };
+                }
+                case "Main/Common/checkOrderPower":
+                {
+                    var end = StandInServer.Str(account.Client, "EffectiveEndTime");
+                    if (end == null || DateTime.Parse(end) < DateTime.Now) throw new Refusal(20303, "您还不是付费会员，请先开通会员");
+                    return null;
+                }
+                case "Main/purchaser/checkSingleLogin":
+                {
+                    var last = _lastLogins[session.UserId];
+                    return new JObject { ["Status"] = StandInServer.Str(last, "Device") == StandInServer.Str(req, "deviceId") ? 0 : 1, ["LoginTime"] = last["LoginTime"] };
+                }
+                case "Main/purchaser/createMemberPayOrder":
+                    throw new Refusal("支付通道未接入，无法创建支付订单");
+                case "Main/purchaser/checkMemberOrderStatus":
+                    return 0;
+                case "Main/purchaser/loginLog":
+                    return RecordStore.Page(_server.Records.List(account.Id, "Main/purchaser/loginLog").Where(r => StandInServer.Str(r, "UserId") == session.UserId).ToList(), req);
+                case "Main/purchaser/baseInfo":
+                    return session.Staff == null ? account.Client : null;
+                case "Main/purchaser/editBaseInfo":
+                case "Main/purchaser/saveAvatar":
+                    if (session.Staff != null) throw new Refusal("子账号不能修改主账号资料");
+                    foreach (var name in ProfileFields.Where(n => StandInServer.Str(req, n) != null)) account.Client[name] = req.GetValue(name, StringComparison.OrdinalIgnoreCase);
+                    return action == "saveAvatar" ? account.Client["Avatar"] : null;
+                case "Main/purchaser/editPassword":
+                    account.Password = NewPassword(req);
+                    return new JObject { ["Phone"] = account.Phone, ["ChangeTime"] = StandInServer.Now() };
+                case "Main/purchaser/editPhone":
+                {
+                    var phone = StandInServer.Str(req, "Phone") ?? throw new Refusal("手机号不能为空");
+                    CheckCode(account.Phone, StandInServer.Str(req, "OldValidCode"));
+                    CheckCode(phone, StandInServer.Str(req, "NewValidCode"));
+                    if (ByPhone(phone) != null) throw new Refusal("该手机号已注册");
+                    account.Client["Phone"] = account.Client["Username"] = account.Client["PurchaserUsername"] = phone;
+                    return new JObject { ["Phone"] = phone, ["ChangeTime"] = StandInServer.Now() };
+                }
+                case "Main/Software/clearConfirm":
+                    return new JObject { ["Ticket"] = NewTicket("clear", account.Phone) };
+                case "Main/Software/clear":
+                    Ticket(StandInServer.Str(req, "Ticket"), "clear");
+                    _tickets.Remove(StandInServer.Str(req, "Ticket"));
+                    var clears = new Dictionary<string, string[]>
+                    {
+                        ["ExchangeOrderClear"] = new[] { "Main/CollectOrder", "Main/SaleOrder" },
+                        ["StockOrderClear"] = new[] { "Main/StockInOrder", "Main/StockOutOrder" },
+                        ["StockClear"] = new[] { "Main/Stock" }, ["ProductClear"] = new[] { "Main/Product" }, ["ShipperClear"] = new[] { "Main/Shipper" }
+                    };
+                    foreach (var clear in clears.Where(c => StandInServer.Int(req, c.Key, 0) == 1)) foreach (var path in clear.Value) _server.Records.Clear(account.Id, path);
+                    return null;
+            }
+            handled = false;
+            return null;
+        }
+
+        #endregion
+
+        #region 验证码、票据、密码
+
+        private void SendCode(string phone)
+        {
+            var code = _random.Next(100000, 1000000).ToString();
+            Codes[phone] = code;
+            Console.WriteLine("[短信] " + phone + " 验证码：" + code);
+        }
+
+        private void CheckCode(string phone, string code)
+        {
+            if (code == null) throw new Refusal("验证码不能为空");
+            if (phone == null || !Codes.TryGetValue(phone, out var sent) || sent != code) throw new Refusal("验证码错误");
+            Codes.Remove(phone);
+        }
+
+        private Account Registered(string phone)
+        {
+            return ByPhone(phone ?? "") ?? throw new Refusal("该手机号未注册");
+        }
+
+        private string NewTicket(string kind, string phone, string device = null, string secret = null)
+        {
+            var ticket = Guid.NewGuid().ToString("N");
+            _tickets[ticket] = new JObject { ["Kind"] = kind, ["Phone"] = phone, ["Device"] = device, ["Secret"] = secret, ["Time"] = DateTime.Now };
+            return ticket;
+        }
+
+        private JObject Ticket(string ticket, string kind)
+        {
+            if (ticket == null || !_tickets.TryGetValue(ticket, out var found) || found["Kind"].ToString() != kind) throw new Refusal("票证无效或已过期，请返回上一页");
+            return found;
+        }
+
+        private static string NewPassword(JObject req)
+        {
+            var password = StandInServer.Str(req, "Password") ?? throw new Refusal("密码不能为空");
+            if (password != StandInServer.Str(req, "ConfirmPassword")) throw new Refusal("两次密码输入不一致");
+            return password;
+        }
+
+        #endregion
+
+        #region 测试在进程内的调用
+
+        public void MakePaid(string phone, int days)
+        {
+            var client = Registered(phone).Client;
+            client["MemberType"] = PaidMember;
+            client["EffectiveStartTime"] = StandInServer.Now();
+            client["EffectiveEndTime"] = DateTime.Now.AddDays(days).ToString("yyyy-MM-dd HH:mm:ss");
+        }
+
+        public void ConfirmScan(string ticket, string phone)
+        {
+            Ticket(ticket, "scan")["Phone"] = Registered(phone).Phone;
+        }
+
+        #endregion
+    }
+}

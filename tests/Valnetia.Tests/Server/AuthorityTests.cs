@@ -1,0 +1,109 @@
+using SeldaTro.Model.Remote.Auth;
+using SeldaTro.Service;
+using SeldaTro.Support;
+using Xunit;
+
+namespace Valnetia.Tests.Server
+{
+    [Collection("Server")]
+    public class AuthorityTests
+    {
+        private readonly ServerFixture _fixture;
+
+        private static AuthorityService Auth => GBiz.AuthorityService;
+
+        public AuthorityTests(ServerFixture fixture)
+        {
+            _fixture = fixture;
+        }
+
+        [Fact]
+        public void RegistersAndSignsInWithPassword()
+        {
+            var phone = _fixture.NewPhone();
+            Assert.True(Auth.SendRegisterCode(phone).Flag);
+            var ticket = Auth.Register(phone, _fixture.Server.SmsCode(phone));
+            Assert.True(ticket.Flag, ticket.Mistake);
+            Assert.True(Auth.RegisterPassword(ticket.Data, "secret", "secret").Flag);
+
+            var wrong = Auth.Login(phone, "guess");
+            Assert.False(wrong.Flag);
+            Assert.Equal("账号或密码错误", wrong.Mistake);
+
+            Assert.True(Auth.Login(phone, "secret").Flag);
+            Assert.Equal(phone, LocalSession.Username);
+            Assert.Equal(Enums.MemberEnum.MemberTypeEnum.Member, LocalSession.MemberType);
+            Assert.True(GBiz.PurchaserCompanyService.Save("青山果蔬", phone, "张三", "浙江", "一号路", null, null).Flag);
+            Assert.True(Auth.Login(phone, "secret").Flag);
+            Assert.Equal("青山果蔬", LocalSession.Company.CompanyName);
+        }
+
+        [Fact]
+        public void WrongSmsCodeIsRefused()
+        {
+            var phone = _fixture.NewPhone();
+            Assert.True(Auth.SendRegisterCode(phone).Flag);
+            var code = _fixture.Server.SmsCode(phone);
+            var refused = Auth.Register(phone, code == "000000" ? "111111" : "000000");
+            Assert.Equal("验证码错误", refused.Mistake);
+            Assert.True(Auth.Register(phone, code).Flag);
+        }
+
+        [Fact]
+        public void NewDeviceNeedsVerification()
+        {
+            var phone = _fixture.NewPhone();
+            Assert.True(Auth.SendRegisterCode(phone).Flag);
+            var ticket = Auth.Register(phone, _fixture.Server.SmsCode(phone)).Data;
+            var remote = GBiz.GetService<AuthorityHttpService>();
+            remote.RegisterPassword(new RegisterPasswordReqRO { Ticket = ticket, Password = "pw", ConfirmPassword = "pw", DeviceId = "another-machine" });
+
+            var first = Auth.Login(phone, "pw");
+            Assert.Equal(1, first.Data.NeedDeviceVerify);
+            Assert.NotEqual(phone, LocalSession.Username);
+            Assert.True(Auth.SendDeviceVerifyValidCode(first.Data.DeviceVerifyPhone).Flag);
+            var verified = Auth.LoginDeviceVerifyCode(first.Data.DeviceVerifyTicket, phone, _fixture.Server.SmsCode(phone));
+            Assert.True(verified.Flag, verified.Mistake);
+            Assert.Equal(phone, LocalSession.Username);
+            Assert.Equal(0, Auth.Login(phone, "pw").Data.NeedDeviceVerify);
+        }
+
+        [Fact]
+        public void FindingThePasswordChangesIt()
+        {
+            var phone = _fixture.SignIn("old");
+            Assert.True(Auth.SendEditPasswordCode(phone).Flag);
+            var ticket = Auth.FindPassword(phone, _fixture.Server.SmsCode(phone));
+            Assert.True(ticket.Flag, ticket.Mistake);
+            Assert.True(Auth.FindNewPassword(ticket.Data, "new", "new").Flag);
+            Assert.False(Auth.Login(phone, "old").Flag);
+            Assert.True(Auth.Login(phone, "new").Flag);
+        }
+
+        [Fact]
+        public void OrdersNeedAPaidMembership()
+        {
+            var phone = _fixture.SignIn();
+            var refused = GBiz.CommonService.CheckOrderPower();
+            Assert.Equal(20303, refused.Code);
+            Assert.Equal(0, GBiz.CommonService.CheckMemberInfo().Data.MemberType);
+            _fixture.Server.MakePaid(phone, 30);
+            Assert.True(GBiz.CommonService.CheckOrderPower().Flag);
+        }
+
+        [Fact]
+        public void SignInElsewhereIsReported()
+        {
+            var phone = _fixture.SignIn();
+            Assert.Equal(0, GBiz.PurchaserService.CheckSingleLogin().Data.Status);
+            GBiz.GetService<AuthorityHttpService>().LoginPhone(new LoginPhoneReqRO { Phone = phone, LoginCode = SendLoginCode(phone), DeviceId = "another-machine" });
+            Assert.Equal(1, GBiz.PurchaserService.CheckSingleLogin().Data.Status);
+        }
+
+        private string SendLoginCode(string phone)
+        {
+            Assert.True(Auth.SendLoginValidCode(phone).Flag);
+            return _fixture.Server.SmsCode(phone);
+        }
+    }
+}
