@@ -15,10 +15,17 @@ namespace Valnetia.Skin
         /// </summary>
         private static readonly Dictionary<PackIconKind, Geometry> Shapes = new Dictionary<PackIconKind, Geometry>
         {
-            {PackIconKind.Plus, Geometry.Parse("M11,5 H13 V11 H19 V13 H13 V19 H11 V13 H5 V11 H11 Z")},
-            {PackIconKind.Minus, Geometry.Parse("M5,11 H19 V13 H5 Z")},
-            {PackIconKind.Close, Geometry.Parse("M6.4,5 L12,10.6 L17.6,5 L19,6.4 L13.4,12 L19,17.6 L17.6,19 L12,13.4 L6.4,19 L5,17.6 L10.6,12 L5,6.4 Z")}
+            {PackIconKind.Plus, Shape("M11,5 H13 V11 H19 V13 H13 V19 H11 V13 H5 V11 H11 Z")},
+            {PackIconKind.Minus, Shape("M5,11 H19 V13 H5 Z")},
+            {PackIconKind.Close, Shape("M6.4,5 L12,10.6 L17.6,5 L19,6.4 L13.4,12 L19,17.6 L17.6,19 L12,13.4 L6.4,19 L5,17.6 L10.6,12 L5,6.4 Z")}
         };
+
+        private static Geometry Shape(string path)
+        {
+            var geometry = Geometry.Parse(path);
+            geometry.Freeze();
+            return geometry;
+        }
 
         public static readonly DependencyProperty KindProperty = DependencyProperty.Register(
             nameof(Kind), typeof(PackIconKind), typeof(PackIcon),

@@ -2,6 +2,8 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Security.Cryptography;
+using System.Text;
 using Newtonsoft.Json.Linq;
 
 namespace ValnetiaServer
@@ -92,7 +94,7 @@ namespace ValnetiaServer
                 case "registerPassword":
                 {
                     var phone = Ticket(Field("Ticket"), "register")["Phone"].ToString();
-                    var password = NewPassword(req);
+                    var password = NewPassword(req, "CHANGEME");
                     if (ByPhone(phone) != null) throw new Refusal("该手机号已注册");
                     var account = new Account { Password = password, Client = new JObject
                     {
@@ -112,7 +114,7 @@ namespace ValnetiaServer
                     var username = Field("Username");
                     var account = _accounts.FirstOrDefault(a => StandInServer.Str(a.Client, "Username") == username || a.Phone == username);
                     if (account == null) return StaffLogin(username, Field("Password"), device);
-                    if (account.Password != Field("Password")) throw new Refusal("账号或密码错误");
+                    if (account.Password != Plain(Field("Password"))) throw new Refusal("账号或密码错误");
                     if (device == null || !account.Devices.Contains(device))
                     {
                         return new JObject
@@ -159,8 +161,8 @@ namespace ValnetiaServer
                 case "checkLogin":
                 {
                     var session = Session(token) ?? throw new Refusal(8555, "登录已失效，请重新登录");
-                    var password = session.Staff != null ? StandInServer.Str(session.Staff, "Password") : session.Account.Password;
-                    if (password != Field("Password")) throw new Refusal("密码错误");
+                    var password = session.Staff != null ? Plain(StandInServer.Str(session.Staff, "Password")) : session.Account.Password;
+                    if (password != Plain(Field("Password"))) throw new Refusal("密码错误");
                     return null;
                 }
                 case "reLogin":
@@ -177,7 +179,7 @@ namespace ValnetiaServer
                 case "findNewPassword":
                 {
                     var account = Registered(Ticket(Field("Ticket"), "password")["Phone"].ToString());
-                    account.Password = NewPassword(req);
+                    account.Password = NewPassword(req, "YOUR_KEY");
                     if (device != null) account.Devices.Add(device);
                     _tickets.Remove(Field("Ticket"));
                     return null;
@@ -375,11 +377,38 @@ namespace ValnetiaServer
             return found;
         }
 
-        private static string NewPassword(JObject req)
+        /// <summary>
+        /// 新密码：客户端注册时用 DES（密钥 CHANGEME）、找回时用 DES（密钥 YOUR_KEY）、其余用 AES 加密发来，存明文
+        /// </summary>
+        private static string NewPassword(JObject req, string desKey = null)
         {
-            var password = StandInServer.Str(req, "Password") ?? throw new Refusal("密码不能为空");
-            if (password != StandInServer.Str(req, "ConfirmPassword")) throw new Refusal("两次密码输入不一致");
+            var password = Plain(StandInServer.Str(req, "Password") ?? throw new Refusal("密码不能为空"), desKey);
+            if (password != Plain(StandInServer.Str(req, "ConfirmPassword"), desKey)) throw new Refusal("两次密码输入不一致");
             return password;
+        }
+
+        /// <summary>
+        /// 解密客户端发来的密码（AES-128-CBC，密钥与向量为 ValnetiaSeldaTro；或 DES-CBC，密钥与向量为 desKey 的前 8 字节）
+        /// </summary>
+        private static string Plain(string sent, string desKey = null)
+        {
+            if (sent == null) return null;
+            try
+            {
+                var data = Convert.FromBase64String(sent);
+                var key = Encoding.UTF8.GetBytes(desKey ?? "ValnetiaSeldaTro");
+                SymmetricAlgorithm cipher = desKey == null ? (SymmetricAlgorithm)Aes.Create() : DES.Create();
+                Array.Resize(ref key, desKey == null ? 16 : 8);
+                using (cipher)
+                using (var decryptor = cipher.CreateDecryptor(key, key))
+                {
+                    return Encoding.UTF8.GetString(decryptor.TransformFinalBlock(data, 0, data.Length));
+                }
+            }
+            catch (Exception ex) when (ex is FormatException || ex is CryptographicException)
+            {
+                throw new Refusal("密码格式错误");
+            }
         }
 
         #endregion

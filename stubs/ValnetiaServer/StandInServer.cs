@@ -177,6 +177,7 @@ namespace ValnetiaServer
                     if (content.EndsWith("\r\n")) content = content.Substring(0, content.Length - 2);
                     var name = Regex.Match(head, "\\bname=\"?([^\";\r\n]*)").Groups[1].Value;
                     var fileName = Regex.Match(head, "\\bfilename=\"?([^\";\r\n]*)");
+                    if (name.Length == 0) continue;
                     fields[name] = fileName.Success
                         ? AddFile(latin1.GetBytes(content), Encoding.UTF8.GetString(latin1.GetBytes(fileName.Groups[1].Value)))
                         : Encoding.UTF8.GetString(latin1.GetBytes(content));
@@ -194,6 +195,7 @@ namespace ValnetiaServer
             foreach (var pair in body.Split(new[] { '&' }, StringSplitOptions.RemoveEmptyEntries))
             {
                 var kv = pair.Split(new[] { '=' }, 2);
+                if (kv[0].Length == 0) continue;
                 fields[Unescape(kv[0])] = kv.Length > 1 ? Unescape(kv[1]) : "";
             }
             return fields;

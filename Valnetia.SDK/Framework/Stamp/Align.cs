@@ -31,7 +31,6 @@ namespace Valnetia.Framework.Stamp
     /// </summary>
     public enum PaperWidth
     {
-        W58 = 58,
         W80 = 80,
         W110 = 110
     }

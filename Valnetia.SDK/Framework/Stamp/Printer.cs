@@ -11,10 +11,12 @@ namespace Valnetia.Framework.Stamp
     {
         private readonly List<PaintZone> extendPaintZones = new List<PaintZone>();
 
+        private readonly string printerName;
+
         internal Printer(string printerName, float left, float top, PaperWidth paperWidth, PaperSize paperSize)
         {
+            this.printerName = printerName;
             PrintDocument = new PrintDocument();
-            PrintDocument.PrinterSettings.PrinterName = printerName;
             if (paperSize != null)
             {
                 PrintDocument.DefaultPageSettings.PaperSize = paperSize;
@@ -60,8 +62,8 @@ namespace Valnetia.Framework.Stamp
         {
             List<KeyValuePair<List<Cell>, float>> layout = null;
             int next = 0;
+            PrintDocument.PrinterSettings.PrinterName = printerName;
             PrintDocument.PrinterSettings.Copies = PageCount;
-            PrintDocument.BeginPrint += (sender, e) => next = 0;
             PrintDocument.PrintPage += (sender, e) =>
             {
                 Graphics graphics = e.Graphics;

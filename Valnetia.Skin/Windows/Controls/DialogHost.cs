@@ -1,8 +1,11 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
+using System.Windows.Input;
 using System.Windows.Media;
+using System.Windows.Threading;
 using Valnetia.Skin.Helper;
 
 namespace Valnetia.Skin.Windows.Controls
@@ -13,7 +16,6 @@ namespace Valnetia.Skin.Windows.Controls
     public class DialogHost : ContentControl
     {
         private static readonly List<DialogHost> Hosts = new List<DialogHost>();
-        private static readonly Brush MaskBrush = new SolidColorBrush(Color.FromArgb(0x80, 0, 0, 0));
 
         private readonly Grid dialogLayer = new Grid();
         private OverlayAdorner overlay;
@@ -109,7 +111,7 @@ namespace Valnetia.Skin.Windows.Controls
 
             var frame = new Grid { HorizontalAlignment = HorizontalAlignment.Center, VerticalAlignment = VerticalAlignment.Center };
             frame.Children.Add(dialog);
-            var mask = new Border { Background = MaskBrush, Child = frame };
+            var mask = new Border { Background = new SolidColorBrush(Color.FromArgb(0x80, 0, 0, 0)), Child = frame };
             if (closeOnClickAway)
             {
                 mask.MouseLeftButtonDown += (sender, e) =>
@@ -127,6 +129,8 @@ namespace Valnetia.Skin.Windows.Controls
                 overlay = OverlayAdorner.Attach(this, dialogLayer);
             }
 
+            // 焦点移进对话框，免得按键还落在下面打开它的按钮上
+            Dispatcher.BeginInvoke(DispatcherPriority.Loaded, new Action(() => frame.MoveFocus(new TraversalRequest(FocusNavigationDirection.First))));
             OnDialogLoaded?.Invoke(this, new RoutedEventArgs());
         }
 

@@ -1,6 +1,7 @@
 using SeldaTro.Model.Remote.Auth;
 using SeldaTro.Service;
 using SeldaTro.Support;
+using SeldaTro.Utils;
 using Xunit;
 
 namespace Valnetia.Tests.Server
@@ -24,17 +25,17 @@ namespace Valnetia.Tests.Server
             Assert.True(Auth.SendRegisterCode(phone).Flag);
             var ticket = Auth.Register(phone, _fixture.Server.SmsCode(phone));
             Assert.True(ticket.Flag, ticket.Mistake);
-            Assert.True(Auth.RegisterPassword(ticket.Data, "secret", "secret").Flag);
+            Assert.True(Auth.RegisterPassword(ticket.Data, DESUtils.EncryptDES("secret", "CHANGEME"), DESUtils.EncryptDES("secret", "CHANGEME")).Flag);
 
-            var wrong = Auth.Login(phone, "guess");
+            var wrong = Auth.Login(phone, AESUtils.EncodeAES("guess"));
             Assert.False(wrong.Flag);
             Assert.Equal("账号或密码错误", wrong.Mistake);
 
-            Assert.True(Auth.Login(phone, "secret").Flag);
+            Assert.True(Auth.Login(phone, AESUtils.EncodeAES("secret")).Flag);
             Assert.Equal(phone, LocalSession.Username);
             Assert.Equal(Enums.MemberEnum.MemberTypeEnum.Member, LocalSession.MemberType);
             Assert.True(GBiz.PurchaserCompanyService.Save("青山果蔬", phone, "张三", "浙江", "一号路", null, null).Flag);
-            Assert.True(Auth.Login(phone, "secret").Flag);
+            Assert.True(Auth.Login(phone, AESUtils.EncodeAES("secret")).Flag);
             Assert.Equal("青山果蔬", LocalSession.Company.CompanyName);
         }
 
@@ -56,16 +57,16 @@ namespace Valnetia.Tests.Server
             Assert.True(Auth.SendRegisterCode(phone).Flag);
             var ticket = Auth.Register(phone, _fixture.Server.SmsCode(phone)).Data;
             var remote = GBiz.GetService<AuthorityHttpService>();
-            remote.RegisterPassword(new RegisterPasswordReqRO { Ticket = ticket, Password = "pw", ConfirmPassword = "pw", DeviceId = "another-machine" });
+            remote.RegisterPassword(new RegisterPasswordReqRO { Ticket = ticket, Password = DESUtils.EncryptDES("pw", "CHANGEME"), ConfirmPassword = DESUtils.EncryptDES("pw", "CHANGEME"), DeviceId = "another-machine" });
 
-            var first = Auth.Login(phone, "pw");
+            var first = Auth.Login(phone, AESUtils.EncodeAES("pw"));
             Assert.Equal(1, first.Data.NeedDeviceVerify);
             Assert.NotEqual(phone, LocalSession.Username);
             Assert.True(Auth.SendDeviceVerifyValidCode(first.Data.DeviceVerifyPhone).Flag);
             var verified = Auth.LoginDeviceVerifyCode(first.Data.DeviceVerifyTicket, phone, _fixture.Server.SmsCode(phone));
             Assert.True(verified.Flag, verified.Mistake);
             Assert.Equal(phone, LocalSession.Username);
-            Assert.Equal(0, Auth.Login(phone, "pw").Data.NeedDeviceVerify);
+            Assert.Equal(0, Auth.Login(phone, AESUtils.EncodeAES("pw")).Data.NeedDeviceVerify);
         }
 
         [Fact]
@@ -75,9 +76,9 @@ namespace Valnetia.Tests.Server
             Assert.True(Auth.SendEditPasswordCode(phone).Flag);
             var ticket = Auth.FindPassword(phone, _fixture.Server.SmsCode(phone));
             Assert.True(ticket.Flag, ticket.Mistake);
-            Assert.True(Auth.FindNewPassword(ticket.Data, "new", "new").Flag);
-            Assert.False(Auth.Login(phone, "old").Flag);
-            Assert.True(Auth.Login(phone, "new").Flag);
+            Assert.True(Auth.FindNewPassword(ticket.Data, DESUtils.EncryptDES("new", "YOUR_KEY"), DESUtils.EncryptDES("new", "YOUR_KEY")).Flag);
+            Assert.False(Auth.Login(phone, AESUtils.EncodeAES("old")).Flag);
+            Assert.True(Auth.Login(phone, AESUtils.EncodeAES("new")).Flag);
         }
 
         [Fact]

@@ -38,7 +38,7 @@ namespace Valnetia.Tests.Server
         }
 
         /// <summary>
-        /// 在本机注册一个新账号并用密码登录，返回手机号
+        /// 在本机注册一个新账号并用密码登录（密码按注册页、登录页加密），返回手机号
         /// </summary>
         public string SignIn(string password = "pw")
         {
@@ -47,8 +47,8 @@ namespace Valnetia.Tests.Server
             Assert.True(auth.SendRegisterCode(phone).Flag);
             var ticket = auth.Register(phone, Server.SmsCode(phone));
             Assert.True(ticket.Flag, ticket.Mistake);
-            Assert.True(auth.RegisterPassword(ticket.Data, password, password).Flag);
-            var login = auth.Login(phone, password);
+            Assert.True(auth.RegisterPassword(ticket.Data, DESUtils.EncryptDES(password, "CHANGEME"), DESUtils.EncryptDES(password, "CHANGEME")).Flag);
+            var login = auth.Login(phone, AESUtils.EncodeAES(password));
             Assert.True(login.Flag, login.Mistake);
             return phone;
         }

@@ -1,9 +1,6 @@
 using SeldaTro.Model.Vo;
 using SeldaTro.Support;
-using Valnetia.SDK.Bean;
-using Valnetia.Skin.Configuration.SettingModels;
 using Valnetia.Skin.Helper;
-using Valnetia.Skin.Models.Enums;
 using Valnetia.Skin.Windows.Controls;
 using Valnetia.Support;
 using Valnetia.ViewModels.MyApp.Order;

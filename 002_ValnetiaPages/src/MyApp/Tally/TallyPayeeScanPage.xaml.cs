@@ -10,7 +10,6 @@ using Valnetia.Skin.Helper;
 using Valnetia.Skin.Windows.Controls;
 using Valnetia.Support;
 using Valnetia.ViewModels;
-using Valnetia.ViewModels.MyApp.Base;
 using Valnetia.ViewModels.MyApp.Tally;
 
 namespace Valnetia.Pages.MyApp.Tally

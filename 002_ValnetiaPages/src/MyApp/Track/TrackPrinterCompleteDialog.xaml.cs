@@ -2,7 +2,6 @@ using System.Drawing.Printing;
 using System.Windows;
 using System.Windows.Controls;
 using SeldaTro.Model;
-using SeldaTro.Model.Printer;
 using SeldaTro.Support;
 using SeldaTro.Utils;
 using Valnetia.SDK.Future;

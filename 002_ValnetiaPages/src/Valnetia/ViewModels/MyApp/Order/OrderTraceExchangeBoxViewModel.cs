@@ -1,0 +1,13 @@
+using System.Collections.ObjectModel;
+
+namespace Valnetia.ViewModels.MyApp.Order
+{
+    /// <summary>
+    /// 交易订单跟踪记录视图模型
+    /// </summary>
+    public class OrderTraceExchangeBoxViewModel : PropertyChangedBase
+    {
+        /// <summary>跟踪记录</summary>
+        public ObservableCollection<OrderTraceDataViewModel> OrderTraceDataList { get; } = new ObservableCollection<OrderTraceDataViewModel>();
+    }
+}
