@@ -6,6 +6,7 @@ namespace Valnetia.SDK.Future
     public enum WorkItemPriority
     {
         Lowest,
+        Low,
         BelowNormal,
         Normal,
         POST,

@@ -5,6 +5,8 @@ using System.Linq;
 using System.Security.Cryptography;
 using System.Text;
 using Newtonsoft.Json.Linq;
+using static ValnetiaServer.StandInServer;
+using static ValnetiaServer.RecordStore;
 
 namespace ValnetiaServer
 {
@@ -17,7 +19,7 @@ namespace ValnetiaServer
         public JObject Staff;
         public string Tenant => Account.Id;
         public string UserId => Staff?["Id"].ToString() ?? Account.Id;
-        public string UserName => Staff != null ? StandInServer.Str(Staff, "StaffName") : StandInServer.Str(Account.Client, "Name");
+        public string UserName => Staff != null ? Str(Staff, "StaffName") : Str(Account.Client, "Name");
     }
 
     /// <summary>
@@ -47,6 +49,26 @@ namespace ValnetiaServer
         /// </summary>
         private static readonly string[] ProfileFields = { "Nickname", "Avatar", "Gender", "Region", "Address", "DetailAddress", "Description" };
 
+        /// <summary>
+        /// 权限目录：客户端 UI.CheckPerms 检查的权限值，按类型分组（类型名，"权限值 名称"...）
+        /// </summary>
+        private static readonly string[][] Catalogue =
+        {
+            new[] { "采购销售", "purchaserSale:collect:select 查看收货单", "purchaserSale:collect:add 新增收货单", "purchaserSale:collect:update 修改收货单",
+                "purchaserSale:collect:delete 删除收货单", "purchaserSale:collect:export 导出收货单", "purchaserSale:sale:select 查看销售单",
+                "purchaserSale:sale:add 新增销售单", "purchaserSale:sale:update 修改销售单", "purchaserSale:sale:delete 删除销售单", "purchaserSale:sale:export 导出销售单" },
+            new[] { "库存", "stock:in:select 查看入库单", "stock:in:add 新增入库单", "stock:in:cancel 作废入库单", "stock:out:select 查看出库单",
+                "stock:out:add 新增出库单", "stock:out:cancel 作废出库单", "stock:remain 库存余量" },
+            new[] { "报表", "report:statistics 采销统计", "report:profit 利润", "report:remain 余货", "report:shipperRank 货主排行", "report:trendAnalysis 趋势分析",
+                "report:purchaseVolume 采购量", "report:productAnalysis 品种分析", "report:volumeComparison 量比" },
+            new[] { "管理", "manage:product 品种管理", "manage:shipper 货主管理", "manage:farmer 农户管理", "manage:buyer 买家管理", "manage:stock 仓库管理",
+                "manage:account 账户管理", "manage:staff 员工管理", "manage:permission 权限管理" },
+            new[] { "应用", "app:tallyBook 记账本", "app:notepad 记事本", "app:contacts 通讯录", "app:attendance 考勤", "app:dailyIncome 日常收支",
+                "app:remind 提醒", "app:orderTracker 订单追踪", "app:highPigeon 溯源" },
+            new[] { "设置", "setting:company 企业信息", "setting:sealing 封账", "setting:account 账目设置", "setting:stock 库存设置", "setting:reset 数据清理" },
+            new[] { "日志", "log:buyer 购买记录", "log:login 登录日志", "log:operation 操作日志" }
+        };
+
         private readonly StandInServer _server;
         private readonly List<Account> _accounts = new List<Account>();
         private readonly Dictionary<string, JObject> _tickets = new Dictionary<string, JObject>();
@@ -71,13 +93,13 @@ namespace ValnetiaServer
 
         public JToken Handle(string action, JObject req, string token)
         {
-            string Field(string name) => StandInServer.Str(req, name);
+            string Field(string name) => Str(req, name);
             var device = Field("DeviceId");
             switch (action)
             {
                 case "sendValidCode":
                 {
-                    var type = StandInServer.Int(req, "CodeType", 0);
+                    var type = Int(req, "CodeType", 0);
                     var phone = Field("Phone") ?? throw new Refusal("手机号不能为空");
                     if (type == 1 && ByPhone(phone) != null) throw new Refusal("该手机号已注册");
                     if ((type == 2 || type == 4) && ByPhone(phone) == null) throw new Refusal("该手机号未注册");
@@ -100,7 +122,7 @@ namespace ValnetiaServer
                     {
                         ["Id"] = Guid.NewGuid().ToString("N"), ["Username"] = phone, ["Phone"] = phone, ["Name"] = phone,
                         ["ClientType"] = 1, ["MemberType"] = OrdinaryMember, ["SerialNumber"] = _accounts.Count + 1,
-                        ["RegisterTime"] = StandInServer.Now(), ["EffectiveStartTime"] = null, ["EffectiveEndTime"] = null
+                        ["RegisterTime"] = Now(), ["EffectiveStartTime"] = null, ["EffectiveEndTime"] = null
                     } };
                     account.Client["PurchaserId"] = account.Id;
                     account.Client["PurchaserUsername"] = phone;
@@ -112,7 +134,7 @@ namespace ValnetiaServer
                 case "loginPassword":
                 {
                     var username = Field("Username");
-                    var account = _accounts.FirstOrDefault(a => StandInServer.Str(a.Client, "Username") == username || a.Phone == username);
+                    var account = _accounts.FirstOrDefault(a => Str(a.Client, "Username") == username || a.Phone == username);
                     if (account == null) return StaffLogin(username, Field("Password"), device);
                     if (account.Password != Plain(Field("Password"))) throw new Refusal("账号或密码错误");
                     if (device == null || !account.Devices.Contains(device))
@@ -139,7 +161,7 @@ namespace ValnetiaServer
                     var account = Registered(ticket["Phone"].ToString());
                     CheckCode(account.Phone, Field("ValidCode"));
                     _tickets.Remove(Field("Ticket"));
-                    device = StandInServer.Str(ticket, "Device");
+                    device = Str(ticket, "Device");
                     if (device != null) account.Devices.Add(device);
                     return Login(account, null, device);
                 }
@@ -148,9 +170,9 @@ namespace ValnetiaServer
                 case "loginScanCode":
                 {
                     var ticket = Ticket(Field("Ticket"), "scan");
-                    if (StandInServer.Str(ticket, "Secret") != Field("Secret")) throw new Refusal("二维码无效");
+                    if (Str(ticket, "Secret") != Field("Secret")) throw new Refusal("二维码无效");
                     if (DateTime.Now - (DateTime)ticket["Time"] > TimeSpan.FromMinutes(5)) return new JObject { ["NeedScanLogin"] = 1, ["ScanLoginStatus"] = 3 };
-                    if (StandInServer.Str(ticket, "Phone") == null) return new JObject { ["NeedScanLogin"] = 1, ["ScanLoginStatus"] = 0 };
+                    if (Str(ticket, "Phone") == null) return new JObject { ["NeedScanLogin"] = 1, ["ScanLoginStatus"] = 0 };
                     _tickets.Remove(Field("Ticket"));
                     var account = Registered(ticket["Phone"].ToString());
                     if (device != null) account.Devices.Add(device);
@@ -161,7 +183,7 @@ namespace ValnetiaServer
                 case "checkLogin":
                 {
                     var session = Session(token) ?? throw new Refusal(8555, "登录已失效，请重新登录");
-                    var password = session.Staff != null ? Plain(StandInServer.Str(session.Staff, "Password")) : session.Account.Password;
+                    var password = session.Staff != null ? Str(session.Staff, "Password") : session.Account.Password;
                     if (password != Plain(Field("Password"))) throw new Refusal("密码错误");
                     return null;
                 }
@@ -208,10 +230,38 @@ namespace ValnetiaServer
         /// </summary>
         private JToken StaffLogin(string username, string password, string device)
         {
-            var staff = _server.Records.All("Main/PurchaserStaff").FirstOrDefault(p =>
-                username != null && (StandInServer.Str(p.Value, "StaffCode") == username || StandInServer.Str(p.Value, "StaffPhone") == username));
-            if (staff.Value == null || StandInServer.Str(staff.Value, "Password") != password) throw new Refusal("账号或密码错误");
+            var staff = _server.Records.All("Main/PurchaserStaff").FirstOrDefault(p => username != null
+                && (StaffUsername(_accounts.First(a => a.Id == p.Key), p.Value) == username || Str(p.Value, "StaffPhone") == username));
+            if (staff.Value == null || Str(staff.Value, "Password") != Plain(password)) throw new Refusal("账号或密码错误");
+            if (Int(staff.Value, "Status", 1) == 0) throw new Refusal("该账号已停用，请联系主账号");
             return Login(_accounts.First(a => a.Id == staff.Key), staff.Value, device);
+        }
+
+        /// <summary>
+        /// 子账号用户名：主账号用户名:员工编号
+        /// </summary>
+        private static string StaffUsername(Account account, JObject staff)
+        {
+            return Str(account.Client, "PurchaserUsername") + ":" + Str(staff, "StaffCode");
+        }
+
+        /// <summary>
+        /// 权限目录（类型下列权限），selected 中的权限 id 标为选中
+        /// </summary>
+        private static JArray PermissionTypes(JToken selected)
+        {
+            var ids = new HashSet<string>((selected as JArray ?? new JArray()).Select(t => t.ToString()));
+            var id = 0;
+            return new JArray(Catalogue.Select((row, i) => new JObject
+            {
+                ["Id"] = (i + 1).ToString(), ["Name"] = row[0],
+                ["SysPermissionList"] = new JArray(row.Skip(1).Select(perm => new JObject
+                {
+                    ["Id"] = (++id).ToString(), ["PermsName"] = perm.Substring(perm.IndexOf(' ') + 1),
+                    ["PermsValue"] = perm.Substring(0, perm.IndexOf(' ')), ["PermsCode"] = perm.Substring(0, perm.IndexOf(':')),
+                    ["PermsTypeId"] = (i + 1).ToString(), ["Selected"] = ids.Contains(id.ToString()) ? 1 : 0
+                }).ToList())
+            }).ToList());
         }
 
         private JObject Login(Account account, JObject staff, string device)
@@ -219,7 +269,7 @@ namespace ValnetiaServer
             var session = new Session { Account = account, Staff = staff };
             var token = Guid.NewGuid().ToString("N");
             _sessions[token] = session;
-            _lastLogins[session.UserId] = new JObject { ["Device"] = device, ["LoginTime"] = StandInServer.Now() };
+            _lastLogins[session.UserId] = new JObject { ["Device"] = device, ["LoginTime"] = Now() };
             var log = new JObject { ["DeviceDriver"] = device, ["DeviceStatus"] = 1, ["IpAddress"] = "127.0.0.1" };
             _server.Records.Add(session, _server.Records.List(account.Id, "Main/purchaser/loginLog"), log);
             return Answer(token, session);
@@ -237,12 +287,13 @@ namespace ValnetiaServer
             {
                 var staff = session.Staff;
                 client["Id"] = staff["Id"];
-                client["Name"] = client["Nickname"] = StandInServer.Str(staff, "StaffName");
-                client["Username"] = StandInServer.Str(staff, "StaffCode") ?? StandInServer.Str(staff, "StaffPhone");
-                client["Phone"] = StandInServer.Str(staff, "StaffPhone");
+                client["Name"] = client["Nickname"] = Str(staff, "StaffName");
+                client["Username"] = Str(staff, "StaffCode") ?? Str(staff, "StaffPhone");
+                client["Phone"] = Str(staff, "StaffPhone");
                 client["ClientType"] = 2;
-                var role = _server.Records.List(account.Id, "Main/PurchaserRole").FirstOrDefault(r => r["Id"].ToString() == StandInServer.Str(staff, "RoleId"));
-                foreach (var id in role?["PermissionIdList"] ?? new JArray()) permissions.Add(new JObject { ["Id"] = id });
+                var role = _server.Records.List(account.Id, "Main/PurchaserRole").FirstOrDefault(r => r["Id"].ToString() == Str(staff, "RoleId"));
+                var granted = PermissionTypes(role?["PermissionIdList"]).SelectMany(t => t["SysPermissionList"]).Where(p => (int)p["Selected"] == 1);
+                foreach (JObject permission in granted) permissions.Add(new JObject(permission.Properties().Where(p => p.Name != "Selected")));
             }
             return new JObject
             {
@@ -271,14 +322,45 @@ namespace ValnetiaServer
             }
             if (req.GetValue("ValidCode", StringComparison.OrdinalIgnoreCase) != null)
             {
-                CheckCode(account.Phone, StandInServer.Str(req, "ValidCode"));
+                CheckCode(account.Phone, Str(req, "ValidCode"));
                 req.Remove(req.Properties().First(p => p.Name.Equals("ValidCode", StringComparison.OrdinalIgnoreCase)).Name);
             }
+            var roles = _server.Records.List(account.Id, "Main/PurchaserRole");
+            var staffs = _server.Records.List(account.Id, "Main/PurchaserStaff");
+            switch (mapping + "/" + action)
+            {
+                case "Main/PurchaserRole/rolePermission":
+                    return new JObject
+                    {
+                        ["SysPermissionTypeList"] = PermissionTypes(null),
+                        ["PurchaserRoleList"] = new JArray(Enumerable.Reverse(roles).Select(r => new JObject(r.Properties()) { ["SysPermissionTypeList"] = PermissionTypes(r["PermissionIdList"]) }))
+                    };
+                case "Main/PurchaserRole/addRole":
+                case "Main/PurchaserRole/editRole":
+                    if (roles.Any(r => Str(r, "RoleName") == Str(req, "RoleName") && r["Id"].ToString() != Str(req, "RoleId")))
+                    {
+                        throw new Refusal("角色名称已存在");
+                    }
+                    break;
+                case "Main/PurchaserRole/delRole":
+                    if (staffs.Any(p => Str(p, "RoleId") == Str(req, "roleId"))) throw new Refusal("该角色下还有员工，不能删除");
+                    break;
+                case "Main/PurchaserStaff/add":
+                case "Main/PurchaserStaff/edit":
+                {
+                    var id = Str(req, "Id");
+                    if (staffs.Any(p => Str(p, "StaffCode") == Str(req, "StaffCode") && p["Id"].ToString() != id)) throw new Refusal("员工编号已存在");
+                    if (id == null || Str(req, "Password") != null) req["Password"] = NewPassword(req);
+                    req.Remove("ConfirmPassword");
+                    break;
+                }
+            }
+            foreach (var staff in staffs) staff["Username"] = StaffUsername(account, staff);
             switch (mapping + "/" + action)
             {
                 case "Main/Common/checkMemberInfo":
                 {
-                    var end = StandInServer.Str(account.Client, "EffectiveEndTime");
+                    var end = Str(account.Client, "EffectiveEndTime");
                     var left = end == null ? TimeSpan.Zero : DateTime.Parse(end) - DateTime.Now;
                     return new JObject
                     {
@@ -289,52 +371,54 @@ namespace ValnetiaServer
                 }
                 case "Main/Common/checkOrderPower":
                 {
-                    var end = StandInServer.Str(account.Client, "EffectiveEndTime");
+                    var end = Str(account.Client, "EffectiveEndTime");
                     if (end == null || DateTime.Parse(end) < DateTime.Now) throw new Refusal(20303, "您还不是付费会员，请先开通会员");
                     return null;
                 }
                 case "Main/purchaser/checkSingleLogin":
                 {
                     var last = _lastLogins[session.UserId];
-                    return new JObject { ["Status"] = StandInServer.Str(last, "Device") == StandInServer.Str(req, "deviceId") ? 0 : 1, ["LoginTime"] = last["LoginTime"] };
+                    return new JObject { ["Status"] = Str(last, "Device") == Str(req, "deviceId") ? 0 : 1, ["LoginTime"] = last["LoginTime"] };
                 }
                 case "Main/purchaser/createMemberPayOrder":
                     throw new Refusal("支付通道未接入，无法创建支付订单");
                 case "Main/purchaser/checkMemberOrderStatus":
                     return 0;
                 case "Main/purchaser/loginLog":
-                    return RecordStore.Page(_server.Records.List(account.Id, "Main/purchaser/loginLog").Where(r => StandInServer.Str(r, "UserId") == session.UserId).ToList(), req);
+                    return Page(_server.Records.List(account.Id, "Main/purchaser/loginLog").Where(r => Str(r, "UserId") == session.UserId).ToList(), req);
+                case "Main/purchaser/operationLog":
+                    return Page(Match(_server.Records.List(account.Id, mapping + "/" + action), req), req);
                 case "Main/purchaser/baseInfo":
                     return session.Staff == null ? account.Client : null;
                 case "Main/purchaser/editBaseInfo":
                 case "Main/purchaser/saveAvatar":
                     if (session.Staff != null) throw new Refusal("子账号不能修改主账号资料");
-                    foreach (var name in ProfileFields.Where(n => StandInServer.Str(req, n) != null)) account.Client[name] = req.GetValue(name, StringComparison.OrdinalIgnoreCase);
+                    foreach (var name in ProfileFields.Where(n => Str(req, n) != null)) account.Client[name] = req.GetValue(name, StringComparison.OrdinalIgnoreCase);
                     return action == "saveAvatar" ? account.Client["Avatar"] : null;
                 case "Main/purchaser/editPassword":
                     account.Password = NewPassword(req);
-                    return new JObject { ["Phone"] = account.Phone, ["ChangeTime"] = StandInServer.Now() };
+                    return new JObject { ["Phone"] = account.Phone, ["ChangeTime"] = Now() };
                 case "Main/purchaser/editPhone":
                 {
-                    var phone = StandInServer.Str(req, "Phone") ?? throw new Refusal("手机号不能为空");
-                    CheckCode(account.Phone, StandInServer.Str(req, "OldValidCode"));
-                    CheckCode(phone, StandInServer.Str(req, "NewValidCode"));
+                    var phone = Str(req, "Phone") ?? throw new Refusal("手机号不能为空");
+                    CheckCode(account.Phone, Str(req, "OldValidCode"));
+                    CheckCode(phone, Str(req, "NewValidCode"));
                     if (ByPhone(phone) != null) throw new Refusal("该手机号已注册");
                     account.Client["Phone"] = account.Client["Username"] = account.Client["PurchaserUsername"] = phone;
-                    return new JObject { ["Phone"] = phone, ["ChangeTime"] = StandInServer.Now() };
+                    return new JObject { ["Phone"] = phone, ["ChangeTime"] = Now() };
                 }
                 case "Main/Software/clearConfirm":
                     return new JObject { ["Ticket"] = NewTicket("clear", account.Phone) };
                 case "Main/Software/clear":
-                    Ticket(StandInServer.Str(req, "Ticket"), "clear");
-                    _tickets.Remove(StandInServer.Str(req, "Ticket"));
+                    Ticket(Str(req, "Ticket"), "clear");
+                    _tickets.Remove(Str(req, "Ticket"));
                     var clears = new Dictionary<string, string[]>
                     {
                         ["ExchangeOrderClear"] = new[] { "Main/CollectOrder", "Main/SaleOrder" },
                         ["StockOrderClear"] = new[] { "Main/StockInOrder", "Main/StockOutOrder" },
                         ["StockClear"] = new[] { "Main/Stock" }, ["ProductClear"] = new[] { "Main/Product" }, ["ShipperClear"] = new[] { "Main/Shipper" }
                     };
-                    foreach (var clear in clears.Where(c => StandInServer.Int(req, c.Key, 0) == 1)) foreach (var path in clear.Value) _server.Records.Clear(account.Id, path);
+                    foreach (var clear in clears.Where(c => Int(req, c.Key, 0) == 1)) foreach (var path in clear.Value) _server.Records.Clear(account.Id, path);
                     return null;
             }
             handled = false;
@@ -382,8 +466,8 @@ namespace ValnetiaServer
         /// </summary>
         private static string NewPassword(JObject req, string desKey = null)
         {
-            var password = Plain(StandInServer.Str(req, "Password") ?? throw new Refusal("密码不能为空"), desKey);
-            if (password != Plain(StandInServer.Str(req, "ConfirmPassword"), desKey)) throw new Refusal("两次密码输入不一致");
+            var password = Plain(Str(req, "Password") ?? throw new Refusal("密码不能为空"), desKey);
+            if (password != Plain(Str(req, "ConfirmPassword"), desKey)) throw new Refusal("两次密码输入不一致");
             return password;
         }
 
@@ -419,7 +503,7 @@ namespace ValnetiaServer
         {
             var client = Registered(phone).Client;
             client["MemberType"] = PaidMember;
-            client["EffectiveStartTime"] = StandInServer.Now();
+            client["EffectiveStartTime"] = Now();
             client["EffectiveEndTime"] = DateTime.Now.AddDays(days).ToString("yyyy-MM-dd HH:mm:ss");
         }
 

@@ -23,6 +23,7 @@ namespace ValnetiaServer
         private readonly object _sync = new object();
         internal readonly RecordStore Records = new RecordStore();
         internal readonly Authority Authority;
+        internal readonly BizRules Rules;
 
         /// <summary>
         /// 监听地址，如 http://127.0.0.1:8095/
@@ -34,6 +35,7 @@ namespace ValnetiaServer
             Address = "http://127.0.0.1:" + port + "/";
             _listener.Prefixes.Add(Address);
             Authority = new Authority(this);
+            Rules = new BizRules(this);
         }
 
         public static void Main(string[] args)
@@ -94,6 +96,14 @@ namespace ValnetiaServer
             lock (_sync) Authority.ConfirmScan(ticket, phone);
         }
 
+        /// <summary>
+        /// 消费者用手机扫了打印出的溯源码
+        /// </summary>
+        public void ScanTrackCode(string printCode, string provinceCode, string provinceName, string cityName, string districtName)
+        {
+            lock (_sync) Rules.Scan(printCode, provinceCode, provinceName, cityName, districtName);
+        }
+
         #endregion
 
         /// <summary>
@@ -150,7 +160,9 @@ namespace ValnetiaServer
             var session = Authority.Session(token);
             if (session == null) throw new Refusal(8555, "登录已失效，请重新登录");
             var answer = Authority.HandleMain(session, mapping, action, fields, out var handled);
-            return handled ? answer : Records.Handle(this, session, mapping, action, fields);
+            answer = (handled ? answer : Rules.Handle(session, mapping, action, fields))?.DeepClone();
+            (answer as JContainer)?.Descendants().OfType<JProperty>().Where(p => p.Name == "Password").ToList().ForEach(p => p.Remove());
+            return answer;
         }
 
         /// <summary>

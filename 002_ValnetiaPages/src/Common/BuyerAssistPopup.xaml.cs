@@ -65,7 +65,7 @@ namespace Valnetia.Pages.Common
                             {
                                 BuyerViewModel tempBuyerViewModel = new BuyerViewModel
                                 {
-                                    Id = (Decimal)buyerVo.Id,
+                                    Id = buyerVo.Id,
                                     Name = buyerVo.Name,
                                     Phone = buyerVo.Phone
                                 };

@@ -65,7 +65,7 @@ namespace Valnetia.Pages.Common
                             {
                                 FarmerViewModel tempFarmerViewModel = new FarmerViewModel
                                 {
-                                    Id = (Decimal)farmerVo.Id,
+                                    Id = farmerVo.Id,
                                     Name = farmerVo.Name,
                                     Phone = farmerVo.Phone
                                 };

@@ -9,7 +9,6 @@ using Valnetia.ViewModels.Profile;
 using System.Windows;
 using System.Windows.Controls;
 using Valnetia.Skin.Windows.Controls;
-using Valnetia.Support.UI;
 using System.Threading.Tasks;
 
 namespace Valnetia.Pages.Profile {
@@ -224,7 +223,7 @@ namespace Valnetia.Pages.Profile {
                         }
                     }
 
-                    MainForm.RefreshAvatar();
+                    UI.MainForm.RefreshAvatar();
                 }
             }, TaskScheduler.FromCurrentSynchronizationContext());
         }

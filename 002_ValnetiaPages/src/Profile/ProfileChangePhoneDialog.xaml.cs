@@ -185,7 +185,7 @@ namespace Valnetia.Pages.Profile {
             vo.NewPhone = null;
 
             FutureUtils.QueueWorkItem(() => {
-                Biz.Model.Lite.AuthUserLite user = LocalSession.AuthUser;
+                SeldaTro.Model.Lite.AuthUserLite user = LocalSession.AuthUser;
                 if (user != null) {
                     this.Dispatcher.Invoke(() => {
                         vo.Phone = user.Phone;

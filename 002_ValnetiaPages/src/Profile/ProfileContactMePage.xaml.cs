@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Documents;
-using SeldaTro.Model.Enumeration;
 using SeldaTro.Model.Vo;
 using SeldaTro.Support;
 using Valnetia.SDK.Future;

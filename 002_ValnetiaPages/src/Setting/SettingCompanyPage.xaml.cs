@@ -4,7 +4,6 @@ using System.IO;
 using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Controls;
-using SeldaTro.Model.Support;
 using SeldaTro.Model.Vo;
 using SeldaTro.Support;
 using Valnetia.ViewModels;

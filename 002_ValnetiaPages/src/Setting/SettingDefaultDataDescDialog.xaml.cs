@@ -30,7 +30,7 @@ namespace Valnetia.Pages.Setting
             BusyIndicator.Show();
             FutureUtils.QueueWorkItem(new Valnetia.SDK.Future.Action(() =>
             {
-                BizVo<System.Collections.Generic.List<Biz.Model.Vo.DocUrlVO>> resultVo = GBiz.CommonService.GetDocUrlList("help");
+                BizVo<System.Collections.Generic.List<SeldaTro.Model.Vo.DocUrlVO>> resultVo = GBiz.CommonService.GetDocUrlList("help");
 
                 Dispatcher.Invoke(new System.Action(() =>
                 {

@@ -1,7 +1,5 @@
 using SeldaTro.Model.Vo;
 using SeldaTro.Support;
-using Valnetia.Pages.Tool.Social;
-using Valnetia.SDK.Config;
 using Valnetia.SDK.Future;
 using Valnetia.Skin.Windows.Controls;
 using Valnetia.Support;
@@ -88,10 +86,10 @@ namespace Valnetia.Pages.Setting
             SettingDefaultDataViewModel viewModel = this.DataContext as SettingDefaultDataViewModel;
             IWorkItemResult productWir = FutureUtils.QueueWorkItem(new WorkItemCallback(state =>
             {
-                BizVo<List<Biz.Model.Vo.ProductVo>> bizVo = GBiz.ProductService.GetSimpleListWithConfig(null, 1);
+                BizVo<List<SeldaTro.Model.Vo.ProductVo>> bizVo = GBiz.ProductService.GetSimpleListWithConfig(null, 1);
                 if (bizVo.Flag == true)
                 {
-                    List<Biz.Model.Vo.ProductVo> productVoList = bizVo.Data;
+                    List<SeldaTro.Model.Vo.ProductVo> productVoList = bizVo.Data;
                     this.Dispatcher.Invoke(new System.Action(() =>
                     {
                         viewModel.DefaultProductConfigList.Clear();
@@ -111,10 +109,10 @@ namespace Valnetia.Pages.Setting
 
             IWorkItemResult shipperWir = FutureUtils.QueueWorkItem(new WorkItemCallback(state =>
             {
-                BizVo<List<Biz.Model.Vo.ShipperVo>> bizVo = GBiz.ShipperService.GetSimpleList(1);
+                BizVo<List<SeldaTro.Model.Vo.ShipperVo>> bizVo = GBiz.ShipperService.GetSimpleList(1);
                 if (bizVo.Flag == true)
                 {
-                    List<Biz.Model.Vo.ShipperVo> shipperVoList = bizVo.Data;
+                    List<SeldaTro.Model.Vo.ShipperVo> shipperVoList = bizVo.Data;
                     this.Dispatcher.Invoke(new System.Action(() =>
                     {
                         viewModel.DefaultShipperConfigList.Clear();
@@ -134,10 +132,10 @@ namespace Valnetia.Pages.Setting
 
             IWorkItemResult accountWir = FutureUtils.QueueWorkItem(new WorkItemCallback(state =>
             {
-                BizVo<List<Biz.Model.Vo.AccountVo>> bizVo = GBiz.AccountService.GetSimpleList(1);
+                BizVo<List<SeldaTro.Model.Vo.AccountVo>> bizVo = GBiz.AccountService.GetSimpleList(1);
                 if (bizVo.Flag == true)
                 {
-                    List<Biz.Model.Vo.AccountVo> accountVoList = bizVo.Data;
+                    List<SeldaTro.Model.Vo.AccountVo> accountVoList = bizVo.Data;
                     this.Dispatcher.Invoke(new System.Action(() =>
                     {
                         viewModel.DefaultPayeeConfigList.Clear();
@@ -162,9 +160,9 @@ namespace Valnetia.Pages.Setting
             FutureUtils.QueueWorkItem(new Valnetia.SDK.Future.Action(() =>
             {
                 BizVo<DataConfigDefaultDataVo> bizVo = GBiz.DataConfigService.GetDefaultData();
-                BizVo<List<Biz.Model.Vo.ProductVo>> productBizVo = productWir.GetResult() as BizVo<List<Biz.Model.Vo.ProductVo>>;
-                BizVo<List<Biz.Model.Vo.ShipperVo>> shipperBizVo = shipperWir.GetResult() as BizVo<List<Biz.Model.Vo.ShipperVo>>;
-                BizVo<List<Biz.Model.Vo.AccountVo>> accountBizVo = accountWir.GetResult() as BizVo<List<Biz.Model.Vo.AccountVo>>;
+                BizVo<List<SeldaTro.Model.Vo.ProductVo>> productBizVo = productWir.GetResult() as BizVo<List<SeldaTro.Model.Vo.ProductVo>>;
+                BizVo<List<SeldaTro.Model.Vo.ShipperVo>> shipperBizVo = shipperWir.GetResult() as BizVo<List<SeldaTro.Model.Vo.ShipperVo>>;
+                BizVo<List<SeldaTro.Model.Vo.AccountVo>> accountBizVo = accountWir.GetResult() as BizVo<List<SeldaTro.Model.Vo.AccountVo>>;
 
                 Dispatcher.Invoke(new System.Action(() =>
                 {
@@ -173,28 +171,28 @@ namespace Valnetia.Pages.Setting
 
                 if (bizVo.Flag == false)
                 {
-                    Dispatcher.Invoke(new System.Func<SeldaTro.Model.Vo.BizRemoteVo>(() =>
+                    Dispatcher.Invoke(new System.Func<bool>(() =>
                     {
                         return UIHelper.HandleRemoteResult(bizVo);
                     }));
                 }
                 if (productBizVo.Flag == false)
                 {
-                    Dispatcher.Invoke(new System.Func<SeldaTro.Model.Vo.BizRemoteVo>(() =>
+                    Dispatcher.Invoke(new System.Func<bool>(() =>
                     {
                         return UIHelper.HandleRemoteResult(productBizVo);
                     }));
                 }
                 if (shipperBizVo.Flag == false)
                 {
-                    Dispatcher.Invoke(new System.Func<SeldaTro.Model.Vo.BizRemoteVo>(() =>
+                    Dispatcher.Invoke(new System.Func<bool>(() =>
                     {
                         return UIHelper.HandleRemoteResult(shipperBizVo);
                     }));
                 }
                 if (accountBizVo.Flag == false)
                 {
-                    Dispatcher.Invoke(new System.Func<SeldaTro.Model.Vo.BizRemoteVo>(() =>
+                    Dispatcher.Invoke(new System.Func<bool>(() =>
                     {
                         return UIHelper.HandleRemoteResult(accountBizVo);
                     }));

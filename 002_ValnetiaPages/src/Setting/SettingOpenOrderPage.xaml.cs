@@ -1,7 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
 using SeldaTro.Support;
-using Valnetia.Models;
 using Valnetia.SDK.Future;
 using Valnetia.Skin.Windows.Controls;
 using Valnetia.Support;

@@ -32,7 +32,7 @@ namespace Valnetia.Pages.Setting
             BusyIndicator.Show();
             FutureUtils.QueueWorkItem(new Valnetia.SDK.Future.Action(() =>
             {
-                BizVo<System.Collections.Generic.List<Biz.Model.Vo.DocUrlVO>> resultVo = GBiz.CommonService.GetDocUrlList(docName);
+                BizVo<System.Collections.Generic.List<SeldaTro.Model.Vo.DocUrlVO>> resultVo = GBiz.CommonService.GetDocUrlList(docName);
 
                 Dispatcher.Invoke(new System.Action(() =>
                 {

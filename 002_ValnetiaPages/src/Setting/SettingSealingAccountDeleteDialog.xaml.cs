@@ -1,7 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
 using SeldaTro.Model.Vo;
-using SeldaTro.Notifications;
 using SeldaTro.Support;
 using Valnetia.SDK;
 using Valnetia.SDK.Future;

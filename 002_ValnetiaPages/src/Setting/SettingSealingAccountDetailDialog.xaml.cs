@@ -3,7 +3,6 @@ using System.ComponentModel;
 using System.Windows;
 using System.Windows.Controls;
 using SeldaTro.Model.Vo;
-using SeldaTro.Notifications;
 using SeldaTro.Support;
 using SeldaTro.Utils;
 using Valnetia.SDK;

@@ -7,7 +7,6 @@ using SeldaTro.Model.Vo;
 using SeldaTro.Support;
 using Valnetia.SDK.Extension;
 using Valnetia.SDK.Future;
-using Valnetia.SDK.Log;
 using Valnetia.Skin.Windows.Controls;
 using Valnetia.Support;
 using Valnetia.ViewModels;

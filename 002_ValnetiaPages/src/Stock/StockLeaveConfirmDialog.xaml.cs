@@ -69,7 +69,7 @@ namespace Valnetia.Pages.Stock
             if (own is LeftMenuContent)
             {
                 LeftMenuContent leftMenuContent = own as LeftMenuContent;
-                leftMenuContent.Redirect(8);
+                leftMenuContent.Redirect(8, -1);
             }
         }
     }

@@ -153,6 +153,7 @@ namespace SeldaTro.Service
             exchangeReportScanReqRO.ProductId = productId;
             exchangeReportScanReqRO.EndTime = eTime;
             exchangeReportScanReqRO.StartTime = sTime;
+            exchangeReportScanReqRO.FeatureId = searchFeatureId;
 
             RemoteResponse<HttpRemote<ExchangeReportTrendThirtyRespRO>> response = ExchangeReportHttpService.TrendThirtyAvgPriceList(exchangeReportScanReqRO);
 

@@ -33,6 +33,14 @@ namespace SeldaTro.Utils
         }
 
         /// <summary>
+        /// 格式化为“年-月-日”，无日期时为 null
+        /// </summary>
+        public static string FormatYmh(this DateTime? dateTime)
+        {
+            return dateTime?.ToString("yyyy-MM-dd");
+        }
+
+        /// <summary>
         /// 按格式格式化
         /// </summary>
         public static string Format(DateTime dateTime, string format)

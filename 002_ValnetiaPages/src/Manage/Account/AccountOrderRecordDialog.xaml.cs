@@ -13,13 +13,11 @@ using Valnetia.Pages.PurchaseSale.Sale;
 using Valnetia.Pages.Setting;
 using Valnetia.Pages.Stock;
 using Valnetia.SDK.Future;
-using Valnetia.Skin.Enums.Controls;
 using Valnetia.Skin.Helper;
 using Valnetia.Skin.Windows.Controls;
 using Valnetia.Support;
 using Valnetia.ViewModels;
 using Valnetia.ViewModels.Manage.Account;
-using IDialogOwner = Valnetia.Skin.Windows.Controls.IDialogOwner;
 namespace Valnetia.Pages.Manage.Account{
     /// <summary>
     /// AccountOrderRecordDialog.xaml 的交互逻辑

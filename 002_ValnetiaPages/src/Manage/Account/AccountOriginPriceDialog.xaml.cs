@@ -77,7 +77,7 @@ namespace Valnetia.Pages.Manage.Account{
                 {
                     return;
                 }
-                List<Biz.Model.Vo.AccountVo> accountVoList = bizVo.Data;
+                List<SeldaTro.Model.Vo.AccountVo> accountVoList = bizVo.Data;
                 Dispatcher.Invoke(() =>
                 {
                     vm.AccountCollection.Clear();

@@ -5,7 +5,6 @@ using System.Windows.Controls;
 using SeldaTro.Model.Entity;
 using SeldaTro.Model.Vo;
 using SeldaTro.Support;
-using Valnetia.Pages.Staff;
 using Valnetia.SDK.Future;
 using Valnetia.Skin.Helper;
 using Valnetia.Skin.Windows.Controls;

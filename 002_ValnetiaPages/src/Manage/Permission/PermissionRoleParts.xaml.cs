@@ -4,6 +4,7 @@ using SeldaTro.Support;
 using Valnetia.Skin.Windows.Controls;
 using Valnetia.Support;
 using Valnetia.ViewModels;
+using Valnetia.ViewModels.Manage.Permission;
 
 namespace Valnetia.Pages.Manage.Permission
 {

@@ -7,7 +7,6 @@ using Microsoft.Win32;
 using SeldaTro.Model.Vo;
 using SeldaTro.Support;
 using Valnetia.Skin.Windows.Controls;
-using Valnetia.SDK.Kit;
 using Valnetia.SDK.Future;
 using Valnetia.Support;
 using Valnetia.ViewModels;

@@ -42,6 +42,20 @@ namespace Valnetia.Pages.Manage.Product
         }
 
 
+        /// <summary>
+        /// [获取验证码] 删除口令发到主账号手机
+        /// </summary>
+        private void BtnSendValidCode_Click(object sender, RoutedEventArgs e) {
+            FutureUtils.QueueWorkItem(() => {
+                var sendResult = GBiz.ProductService.SendDelValidCode();
+                Dispatcher.Invoke(() => {
+                    if (!UIHelper.HandleRemoteResult(sendResult)) {
+                        Growl.Success("验证码已发送");
+                    }
+                });
+            }, WorkItemPriority.Highest);
+        }
+
         private void BtnClose_OnClick(object sender, RoutedEventArgs e) {
             DialogHost.Hide("MainDialogHost");
         }

@@ -60,6 +60,29 @@ namespace Valnetia.Pages.Manage.Shipper
             }, WorkItemPriority.Normal);
         }
 
+        /// <summary>
+        /// [获取验证码] 删除口令发到主账号手机
+        /// </summary>
+        private void BtnSendValidCode_Click(object sender, System.Windows.RoutedEventArgs e)
+        {
+            lock (beingValidCodeLock)
+            {
+                if (beingValidCode)
+                    return;
+                beingValidCode = true;
+            }
+            FutureUtils.QueueWorkItem(() =>
+            {
+                var bizResult = GBiz.ShipperService.SendDelValidCode();
+                beingValidCode = false;
+                this.Dispatcher.Invoke(() =>
+                {
+                    if (!UIHelper.HandleRemoteResult(bizResult))
+                        Growl.Success("验证码已发送");
+                });
+            }, WorkItemPriority.Normal);
+        }
+
         private void BtnClose_OnClick(object sender, System.Windows.RoutedEventArgs e)
         {
             DialogHost.Hide("MainDialogHost");

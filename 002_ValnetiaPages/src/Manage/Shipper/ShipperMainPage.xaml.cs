@@ -2,7 +2,6 @@ using System;
 using System.Windows;
 using System.Windows.Controls;
 using SeldaTro.Model.Vo;
-using SeldaTro.Model.Vo.Pager;
 using SeldaTro.Support;
 using Valnetia.Skin.Helper;
 using Valnetia.Skin.Windows.Controls;

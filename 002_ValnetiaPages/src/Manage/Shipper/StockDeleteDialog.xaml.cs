@@ -46,6 +46,24 @@ namespace Valnetia.Pages.Manage.Shipper
             }));
         }
 
+        /// <summary>
+        /// [获取验证码] 删除口令发到主账号手机
+        /// </summary>
+        private void BtnSendValidCode_Click(object sender, RoutedEventArgs e)
+        {
+            FutureUtils.QueueWorkItem(new SDK.Future.Action(() =>
+            {
+                var sendResult = GBiz.StockService.SendDelValidCode();
+                Dispatcher.Invoke(new System.Action(() =>
+                {
+                    if (!UIHelper.HandleRemoteResult(sendResult))
+                    {
+                        Growl.Success("验证码已发送");
+                    }
+                }));
+            }));
+        }
+
         private void BtnClose_OnClick(object sender, RoutedEventArgs e)
         {
             DialogHost.Hide("MainDialogHost");

@@ -13,7 +13,7 @@ using Valnetia.SDK.Future;
 using Valnetia.Skin.Windows.Controls;
 using Valnetia.Support;
 using Valnetia.ViewModels;
-using Valnetia.ViewModels.Manage.Shipper;
+using Valnetia.ViewModels.Manage.Staffer;
 
 namespace Valnetia.Pages.Manage.Staffer
 {

@@ -7,6 +7,7 @@ using SeldaTro.Support;
 using Valnetia.Skin.Windows.Controls;
 using Valnetia.Support;
 using Valnetia.ViewModels;
+using Valnetia.ViewModels.Manage.Staffer;
 
 namespace Valnetia.Pages.Manage.Staffer
 {

@@ -4,7 +4,6 @@ using System.Windows;
 using System.Windows.Controls;
 using SeldaTro.Model.Vo;
 using SeldaTro.Support;
-using Valnetia.Misc.Constant;
 using Valnetia.Skin.Helper;
 using Valnetia.Skin.Windows.Controls;
 using Valnetia.Support;

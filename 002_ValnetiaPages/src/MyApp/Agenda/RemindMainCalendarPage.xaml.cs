@@ -9,6 +9,7 @@ using Valnetia.Skin.Windows.Controls;
 using Valnetia.SDK.Future;
 using Valnetia.Support;
 using Valnetia.ViewModels.MyApp.Remind;
+using Action = System.Action;
 
 namespace Valnetia.Pages.MyApp.Agenda
 {
@@ -217,11 +218,11 @@ namespace Valnetia.Pages.MyApp.Agenda
 
                 if (!dayListBizVo.Flag)
                 {
-                    Dispatcher.Invoke(new Func<BizRemoteVo>(() => UIHelper.HandleRemoteResult(dayListBizVo)));
+                    Dispatcher.Invoke(new Func<bool>(() => UIHelper.HandleRemoteResult(dayListBizVo)));
                 }
                 else if (!remindListBizVo.Flag)
                 {
-                    Dispatcher.Invoke(new Func<BizRemoteVo>(() => UIHelper.HandleRemoteResult(remindListBizVo)));
+                    Dispatcher.Invoke(new Func<bool>(() => UIHelper.HandleRemoteResult(remindListBizVo)));
                 }
                 else
                 {

@@ -7,7 +7,6 @@ using Valnetia.SDK.Future;
 using Valnetia.Skin.Helper;
 using Valnetia.Skin.Windows.Controls;
 using Valnetia.Support;
-using Valnetia.Support.UI;
 using Valnetia.ViewModels.MyApp.Attendance;
 
 namespace Valnetia.Pages.MyApp.Attendance
@@ -49,7 +48,7 @@ namespace Valnetia.Pages.MyApp.Attendance
             if (attendViewModel != null)
             {
                 //跳转到考勤登记页面
-                var attendStaffPage = MainForm.MainPageFrame.Content as AttendanceMainPage;
+                var attendStaffPage = UI.MainForm.MainPageFrame.Content as AttendanceMainPage;
                 attendStaffPage?.GotoRegisterPage(attendViewModel.RegTime);
             }           
 

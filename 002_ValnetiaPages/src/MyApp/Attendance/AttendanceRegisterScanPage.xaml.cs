@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
-using SeldaTro.Model.Po.MyApp;
 using SeldaTro.Model.Vo;
 using SeldaTro.Support;
 using SeldaTro.Utils;

@@ -119,7 +119,7 @@ namespace Valnetia.Pages.MyApp.Attendance
             //先查询所有部门
             IWorkItemResult deptWir = FutureUtils.QueueWorkItem((state) =>
             {
-                BizVo<List<DeptVo>> deptBizVo = GBiz.AttendanceDeptService.GetSimpleList();
+                BizVo<List<DeptVo>> deptBizVo = GBiz.AttendanceDeptService.GetSimpleList(null);
                 if (deptBizVo.Flag)
                 {
                     List<DeptVo> deptVoList = deptBizVo.Data;
@@ -200,7 +200,7 @@ namespace Valnetia.Pages.MyApp.Attendance
             StaffDetailViewModel staffDetailViewModel = this.DataContext as StaffDetailViewModel;
             FutureUtils.QueueWorkItem(() =>
             {
-                BizVo<List<DeptVo>> deptBizVo = GBiz.AttendanceDeptService.GetSimpleList();
+                BizVo<List<DeptVo>> deptBizVo = GBiz.AttendanceDeptService.GetSimpleList(null);
                 if (deptBizVo.Flag)
                 {
                     List<DeptVo> deptVoList = deptBizVo.Data;

@@ -11,7 +11,6 @@ using SeldaTro.Model.Vo.MyApp;
 using SeldaTro.Support;
 using SeldaTro.Utils;
 using Valnetia.SDK.Future;
-using Valnetia.SDK.Proxy.Internal;
 using Valnetia.Skin.Windows.Controls;
 using Valnetia.Support;
 using Valnetia.ViewModels.MyApp.Card;

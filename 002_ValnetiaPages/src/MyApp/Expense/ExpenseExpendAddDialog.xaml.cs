@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using SeldaTro.Model.Vo;
 using SeldaTro.Support;
-using Valnetia.Pages.MemberCenter.Capital;
 using Valnetia.SDK.Future;
 using Valnetia.Skin.Windows.Controls;
 using Valnetia.Support;
@@ -100,11 +99,11 @@ namespace Valnetia.Pages.MyApp.Expense
 
                 if (!expenseConfigBizVo.Flag)
                 {
-                    Dispatcher.Invoke(new Func<BizRemoteVo>(() => UIHelper.HandleRemoteResult(expenseConfigBizVo)));
+                    Dispatcher.Invoke(new Func<bool>(() => UIHelper.HandleRemoteResult(expenseConfigBizVo)));
                 }
                 else if (!accountBizVo.Flag)
                 {
-                    Dispatcher.Invoke(new Func<BizRemoteVo>(() => UIHelper.HandleRemoteResult(accountBizVo)));
+                    Dispatcher.Invoke(new Func<bool>(() => UIHelper.HandleRemoteResult(accountBizVo)));
                 }
                 else
                 {
@@ -206,7 +205,7 @@ namespace Valnetia.Pages.MyApp.Expense
 
                 if (!saveResult.Flag)
                 {
-                    Dispatcher.Invoke(new Func<BizRemoteVo>(() => UIHelper.HandleRemoteResult(saveResult)));
+                    Dispatcher.Invoke(new Func<bool>(() => UIHelper.HandleRemoteResult(saveResult)));
                     this.saving = false;
                 }
                 else

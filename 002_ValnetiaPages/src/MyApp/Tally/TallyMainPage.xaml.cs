@@ -5,7 +5,6 @@ using System.Windows.Controls;
 using System.Windows.Documents;
 using System.Windows.Navigation;
 using SeldaTro;
-using Valnetia.Misc;
 using Valnetia.Skin;
 using Valnetia.Skin.Windows.Controls;
 using Valnetia.Support;

@@ -7,7 +7,6 @@ using System.Windows.Documents;
 using SeldaTro;
 using SeldaTro.Model.Vo;
 using SeldaTro.Support;
-using Valnetia.Misc;
 using Valnetia.SDK.Future;
 using Valnetia.Skin.Windows.Controls;
 using Valnetia.Support;

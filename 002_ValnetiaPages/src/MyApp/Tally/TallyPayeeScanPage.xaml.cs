@@ -11,6 +11,7 @@ using Valnetia.Skin.Windows.Controls;
 using Valnetia.Support;
 using Valnetia.ViewModels;
 using Valnetia.ViewModels.MyApp.Tally;
+using Action = System.Action;
 
 namespace Valnetia.Pages.MyApp.Tally
 {

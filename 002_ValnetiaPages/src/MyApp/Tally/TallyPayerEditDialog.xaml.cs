@@ -7,7 +7,6 @@ using SeldaTro;
 using SeldaTro.Model.Vo;
 using SeldaTro.Support;
 using SeldaTro.Utils;
-using Valnetia.Misc;
 using Valnetia.SDK.Future;
 using Valnetia.Skin.Windows.Controls;
 using Valnetia.Support;

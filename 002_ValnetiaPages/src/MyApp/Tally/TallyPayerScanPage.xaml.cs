@@ -10,6 +10,7 @@ using Valnetia.Support;
 using Valnetia.SDK.Future;
 using Valnetia.ViewModels;
 using Valnetia.ViewModels.MyApp.Tally;
+using Action = System.Action;
 
 namespace Valnetia.Pages.MyApp.Tally
 {

@@ -4,7 +4,6 @@ using System.Windows;
 using System.Windows.Controls;
 using SeldaTro.Model.Vo;
 using SeldaTro.Support;
-using Valnetia.Exceptions;
 using Valnetia.SDK.Future;
 using Valnetia.Skin.Helper;
 using Valnetia.Support;

@@ -10,5 +10,9 @@ namespace Valnetia.Pages.MyApp.Track {
             this.InitializeComponent();
         }
 
+        private void BtnClose_OnClick(object sender, System.Windows.RoutedEventArgs e) {
+            TrackDialogHost.Hide();
+        }
+
     }
 }

@@ -42,7 +42,7 @@ namespace Valnetia.Pages.PurchaseSale.Collect
             FutureUtils.QueueWorkItem(new Valnetia.SDK.Future.Action(
                 () =>
                 {
-                    Biz.Model.Vo.BizVo vo = null;
+                    SeldaTro.Model.Vo.BizVo vo = null;
                     if (string.IsNullOrWhiteSpace(viewModel.OrderItemId))
                     {
                         vo =

@@ -18,6 +18,7 @@ using Microsoft.Win32;
 using Valnetia.SDK.Future;
 using SeldaTro.Support;
 using SeldaTro.Utils;
+using Action = System.Action;
 
 namespace Valnetia.Pages.PurchaseSale.Collect
 {

@@ -1,6 +1,5 @@
 using System.Windows;
 using System.Windows.Controls;
-using SeldaTro.Pages.PurchaseSale.Profit;
 using SeldaTro.Support;
 using Valnetia.SDK.Future;
 using Valnetia.Skin.Windows.Controls;

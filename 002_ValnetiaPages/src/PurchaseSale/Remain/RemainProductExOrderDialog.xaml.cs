@@ -3,20 +3,15 @@ using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Controls;
 using SeldaTro.Model.Vo;
-using SeldaTro.Product.Category;
 using SeldaTro.Support;
-using SeldaTro.Trader.Supplier;
 using SeldaTro.Utils;
 using Valnetia.Pages.PurchaseSale.Collect;
-using Valnetia.Pages.PurchaseSale.Purchase;
 using Valnetia.Pages.PurchaseSale.Sale;
 using Valnetia.Skin.Helper;
 using Valnetia.Skin.Windows.Controls;
 using Valnetia.Support;
 using Valnetia.ViewModels;
-using Valnetia.ViewModels.Product.Category;
 using Valnetia.ViewModels.PurchaseSale.Remain;
-using Valnetia.ViewModels.Trader.Supplier;
 
 namespace Valnetia.Pages.PurchaseSale.Remain
 {

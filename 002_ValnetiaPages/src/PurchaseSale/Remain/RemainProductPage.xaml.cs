@@ -12,7 +12,6 @@ using Valnetia.ViewModels;
 using Valnetia.ViewModels.PurchaseSale;
 using Valnetia.ViewModels.PurchaseSale.Remain;
 using Future = Valnetia.SDK.Future;
-using MessageBox=Valnetia.Skin.Windows.Controls.MessageBox;
 
 namespace Valnetia.Pages.PurchaseSale.Remain
 {

@@ -196,7 +196,7 @@ namespace Valnetia.Pages.PurchaseSale.Remain
 
                 if (!mainBizVo.Flag)
                 {
-                    this.Dispatcher.Invoke(new Func<BizRemoteVo>(() =>
+                    this.Dispatcher.Invoke(new Func<bool>(() =>
                     {
                         return UIHelper.HandleRemoteResult(mainBizVo);
                     }));
@@ -205,7 +205,7 @@ namespace Valnetia.Pages.PurchaseSale.Remain
 
                 if (!summaryBizVo.Flag)
                 {
-                    this.Dispatcher.Invoke(new Func<BizRemoteVo>(() =>
+                    this.Dispatcher.Invoke(new Func<bool>(() =>
                     {
                         return UIHelper.HandleRemoteResult(summaryBizVo);
                     }));
@@ -306,7 +306,7 @@ namespace Valnetia.Pages.PurchaseSale.Remain
 
                             if (!mainBizVo.Flag)
                             {
-                                this.Dispatcher.Invoke(new Func<BizRemoteVo>(() =>
+                                this.Dispatcher.Invoke(new Func<bool>(() =>
                                 {
                                     return UIHelper.HandleRemoteResult(mainBizVo);
                                 }));
@@ -315,7 +315,7 @@ namespace Valnetia.Pages.PurchaseSale.Remain
 
                             if (!summaryBizVo.Flag)
                             {
-                                this.Dispatcher.Invoke(new Func<BizRemoteVo>(() =>
+                                this.Dispatcher.Invoke(new Func<bool>(() =>
                                 {
                                     return UIHelper.HandleRemoteResult(summaryBizVo);
                                 }));
@@ -361,7 +361,7 @@ namespace Valnetia.Pages.PurchaseSale.Remain
                 BizVo<List<ProductVo>> bizVo = GBiz.ExchangeRemainService.GetProductSimpleListByShipperId(shipperId);
                 if (!bizVo.Flag)
                 {
-                    this.Dispatcher.Invoke(new Func<BizRemoteVo>(() =>
+                    this.Dispatcher.Invoke(new Func<bool>(() =>
                     {
                         return UIHelper.HandleRemoteResult(bizVo);
                     }));
@@ -669,7 +669,7 @@ namespace Valnetia.Pages.PurchaseSale.Remain
 
                 if (!bizVo.Flag)
                 {
-                    this.Dispatcher.Invoke(new Func<BizRemoteVo>(() =>
+                    this.Dispatcher.Invoke(new Func<bool>(() =>
                     {
                         return UIHelper.HandleRemoteResult(bizVo);
                     }));
@@ -750,7 +750,7 @@ namespace Valnetia.Pages.PurchaseSale.Remain
                 
                 if (!bizVo.Flag)
                 {
-                    this.Dispatcher.Invoke(new Func<BizRemoteVo>(() =>
+                    this.Dispatcher.Invoke(new Func<bool>(() =>
                     {
                         return UIHelper.HandleRemoteResult(bizVo);
                     }));

@@ -17,7 +17,6 @@ using LiveCharts;
 using LiveCharts.Defaults;
 using LiveCharts.Definitions.Series;
 using LiveCharts.Wpf;
-using LiveCharts.Wpf.Components;
 using Action = Valnetia.SDK.Future.Action;
 
 namespace Valnetia.Pages.PurchaseSale.Report

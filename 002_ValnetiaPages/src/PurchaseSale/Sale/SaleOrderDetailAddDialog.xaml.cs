@@ -9,7 +9,6 @@ using SeldaTro.Model.Entity;
 using SeldaTro.Model.Remote.RBO;
 using SeldaTro.Model.Vo;
 using SeldaTro.Support;
-using SeldaTro.Support.Mvc.Bo;
 using SeldaTro.Utils;
 using Valnetia.Pages.Common;
 using Valnetia.Pages.PurchaseSale.Collect;
@@ -21,6 +20,7 @@ using Valnetia.Support;
 using Valnetia.ViewModels;
 using Valnetia.ViewModels.Common;
 using Valnetia.ViewModels.PurchaseSale.Sale;
+using Action = System.Action;
 
 namespace Valnetia.Pages.PurchaseSale.Sale
 {

@@ -303,9 +303,9 @@ namespace Valnetia.Pages.PurchaseSale.Sale {
                                     Id = null,
                                     FeatureName = productFeatureViewModel.FeatureName,
                                     FeatureId = productFeatureViewModel.FeatureId,
-                                    RankDifferPrice = productFeatureViewModel.RankDifferPrice ?? false,
-                                    FixSinglePrice = productFeatureViewModel.FixSinglePrice ?? false,
-                                    PrepareSingleVolume = productFeatureViewModel.PrepareSingleVolume ?? false,
+                                    RankDifferPrice = productFeatureViewModel.RankDifferPrice ?? 0,
+                                    FixSinglePrice = productFeatureViewModel.FixSinglePrice ?? 0,
+                                    PrepareSingleVolume = productFeatureViewModel.PrepareSingleVolume ?? 0,
                                     UnitPrice = "0",
                                     SingleVolume = "0",
                                     DataType = 1

@@ -61,7 +61,7 @@ namespace Valnetia.Support
         }
 
         /// <summary>
-        /// 失败的远程结果交给Handler链处理；成功时什么也不做并返回false
+        /// 失败的远程结果交给Handler链处理并返回true；成功时什么也不做，返回false
         /// </summary>
         public static bool HandleRemoteResult(BizRemoteVo bizRemoteVo)
         {

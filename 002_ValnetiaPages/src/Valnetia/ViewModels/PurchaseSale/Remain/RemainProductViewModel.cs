@@ -1,9 +1,4 @@
 using System.Collections.ObjectModel;
-using SeldaTro.Valnetia;
-using SeldaTro.Plugin;
-using Valnetia.Models.Valnetia.ValnetiaProduct;
-using Valnetia.Resources;
-using Valnetia.SDK.Valnetia.Kernel.Data.SearchCondition;
 
 namespace Valnetia.ViewModels.PurchaseSale.Remain {
    public class RemainProductViewModel :PropertyChangedBase{

@@ -1,4 +1,3 @@
-using Valnetia.SDK.Model;
 
 namespace Valnetia.ViewModels.PurchaseSale.Sale {
     public class SaleOrderDeleteViewModel : PropertyChangedBase {

@@ -1,5 +1,3 @@
-using Valnetia.SDK.Model.PurchaseSale;
-using SeldaTro.PurchaseSale;
 
 namespace Valnetia.ViewModels.PurchaseSale.Sale {
     /// <summary>

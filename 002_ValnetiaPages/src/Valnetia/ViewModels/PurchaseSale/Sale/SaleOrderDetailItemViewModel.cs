@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Valnetia.SDK.Model.PurchaseSale;
 using Valnetia.SDK.Extension;
 using SeldaTro.Utils;
 

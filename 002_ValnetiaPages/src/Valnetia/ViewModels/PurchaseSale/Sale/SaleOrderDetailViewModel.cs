@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
-using SeldaTro.Entity;
 using SeldaTro.Utils;
 using Valnetia.SDK.Extension;
 

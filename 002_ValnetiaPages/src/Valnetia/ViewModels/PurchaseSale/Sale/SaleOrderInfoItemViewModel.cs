@@ -1,5 +1,3 @@
-using SeldaTro.Entity;
-using SeldaTro.Repostory;
 
 namespace Valnetia.ViewModels.PurchaseSale.Sale
 {

@@ -1,7 +1,5 @@
 using System.Collections.ObjectModel;
 using System.Linq;
-using SeldaTro.Entity;
-using SeldaTro.Repostory;
 using SeldaTro.Utils;
 
 namespace Valnetia.ViewModels.PurchaseSale.Sale

@@ -1,0 +1,13 @@
+namespace Valnetia.Pages.PurchaseSale
+{
+    /// <summary>
+    /// 开单对话框的操作方式（视图模型的 ActionMode）
+    /// </summary>
+    public static class BizActionMode
+    {
+        /// <summary>
+        /// 新增
+        /// </summary>
+        public const int ADD = 1;
+    }
+}

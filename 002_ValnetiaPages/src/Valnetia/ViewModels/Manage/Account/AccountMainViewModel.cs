@@ -1,0 +1,55 @@
+using System.Collections.ObjectModel;
+
+namespace Valnetia.ViewModels.Manage.Account
+{
+    /// <summary>
+    /// 账户管理主页视图模型
+    /// </summary>
+    public class AccountMainViewModel : PropertyChangedBase
+    {
+        private string _keyword;
+        /// <summary>
+        /// 搜索关键字
+        /// </summary>
+        public string Keyword
+        {
+            get { return _keyword; }
+            set { _keyword = value; NotifyPropertyChanged("Keyword"); }
+        }
+
+        private int _pageIndex = 1;
+        /// <summary>
+        /// 页码
+        /// </summary>
+        public int PageIndex
+        {
+            get { return _pageIndex; }
+            set { _pageIndex = value; NotifyPropertyChanged("PageIndex"); }
+        }
+
+        private int _pageSize = 20;
+        /// <summary>
+        /// 每页条数
+        /// </summary>
+        public int PageSize
+        {
+            get { return _pageSize; }
+            set { _pageSize = value; NotifyPropertyChanged("PageSize"); }
+        }
+
+        private string _accountId;
+        /// <summary>
+        /// 选中的账户编号
+        /// </summary>
+        public string AccountId
+        {
+            get { return _accountId; }
+            set { _accountId = value; NotifyPropertyChanged("AccountId"); }
+        }
+
+        /// <summary>
+        /// 账户列表
+        /// </summary>
+        public ObservableCollection<AccountViewModel> AccountCollection { get; } = new ObservableCollection<AccountViewModel>();
+    }
+}

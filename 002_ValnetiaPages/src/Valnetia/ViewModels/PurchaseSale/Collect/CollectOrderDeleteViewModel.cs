@@ -1,0 +1,28 @@
+namespace Valnetia.ViewModels.PurchaseSale.Collect
+{
+    /// <summary>
+    /// 收购单删除确认视图模型
+    /// </summary>
+    public class CollectOrderDeleteViewModel : PropertyChangedBase
+    {
+        private string orderId;
+        /// <summary>
+        /// 订单编号
+        /// </summary>
+        public string OrderId
+        {
+            get { return orderId; }
+            set { orderId = value; NotifyPropertyChanged("OrderId"); }
+        }
+
+        private string orderItemId;
+        /// <summary>
+        /// 订单明细编号（为空时删除整单）
+        /// </summary>
+        public string OrderItemId
+        {
+            get { return orderItemId; }
+            set { orderItemId = value; NotifyPropertyChanged("OrderItemId"); }
+        }
+    }
+}

@@ -1,0 +1,114 @@
+namespace Valnetia.ViewModels.Stock
+{
+    /// <summary>
+    /// 入库单商品行：数量或每件重量变化时重算重量并合计整单
+    /// </summary>
+    public class StockInItemViewModel : PropertyChangedBase
+    {
+        private readonly StockInViewModel stockInViewModel;
+        private string id;
+        private string sequence;
+        private string productId;
+        private string productName;
+        private string productFeatureId;
+        private string productFeatureName;
+        private long? amount;
+        private double? singleVolume;
+        private double? volume;
+
+        public StockInItemViewModel(StockInViewModel stockInViewModel)
+        {
+            this.stockInViewModel = stockInViewModel;
+        }
+
+        /// <summary>
+        /// 编号
+        /// </summary>
+        public string Id
+        {
+            get { return id; }
+            set { id = value; NotifyPropertyChanged("Id"); }
+        }
+
+        /// <summary>
+        /// 序号
+        /// </summary>
+        public string Sequence
+        {
+            get { return sequence; }
+            set { sequence = value; NotifyPropertyChanged("Sequence"); }
+        }
+
+        /// <summary>
+        /// 商品编号
+        /// </summary>
+        public string ProductId
+        {
+            get { return productId; }
+            set { productId = value; NotifyPropertyChanged("ProductId"); }
+        }
+
+        /// <summary>
+        /// 商品
+        /// </summary>
+        public string ProductName
+        {
+            get { return productName; }
+            set { productName = value; NotifyPropertyChanged("ProductName"); }
+        }
+
+        /// <summary>
+        /// 规格编号
+        /// </summary>
+        public string ProductFeatureId
+        {
+            get { return productFeatureId; }
+            set { productFeatureId = value; NotifyPropertyChanged("ProductFeatureId"); }
+        }
+
+        /// <summary>
+        /// 规格
+        /// </summary>
+        public string ProductFeatureName
+        {
+            get { return productFeatureName; }
+            set { productFeatureName = value; NotifyPropertyChanged("ProductFeatureName"); }
+        }
+
+        /// <summary>
+        /// 数量
+        /// </summary>
+        public long? Amount
+        {
+            get { return amount; }
+            set { amount = value; NotifyPropertyChanged("Amount"); CalcVolume(); }
+        }
+
+        /// <summary>
+        /// 每件重量
+        /// </summary>
+        public double? SingleVolume
+        {
+            get { return singleVolume; }
+            set { singleVolume = value; NotifyPropertyChanged("SingleVolume"); CalcVolume(); }
+        }
+
+        /// <summary>
+        /// 重量（数量×每件重量）
+        /// </summary>
+        public double? Volume
+        {
+            get { return volume; }
+            set { volume = value; NotifyPropertyChanged("Volume"); }
+        }
+
+        private void CalcVolume()
+        {
+            if (amount.HasValue && singleVolume.HasValue)
+            {
+                Volume = amount.Value * singleVolume.Value;
+            }
+            stockInViewModel.Summary();
+        }
+    }
+}

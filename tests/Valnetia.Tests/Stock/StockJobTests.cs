@@ -1,0 +1,136 @@
+using System.Collections.Generic;
+using System.Linq;
+using SeldaTro.Model.Vo;
+using SeldaTro.Service;
+using SeldaTro.Support;
+using Valnetia.Tests.Server;
+using Xunit;
+
+namespace Valnetia.Tests.Stock
+{
+    /// <summary>
+    /// 出入库（StockMasterPage）：入库单、出库单与它们留下的库存余量
+    /// </summary>
+    [Collection("Server")]
+    public class StockJobTests
+    {
+        private readonly ServerFixture _fixture;
+
+        public StockJobTests(ServerFixture fixture)
+        {
+            _fixture = fixture;
+        }
+
+        private static StockRemainService Remain => GBiz.GetService<StockRemainService>();
+
+        /// <summary>
+        /// 一个账号的仓库、两个客户、收款账户与带两个规格的商品（Manage 里建的）
+        /// </summary>
+        private (string stock, string sun, string zhou, string account, ProductVo apple) Prepare()
+        {
+            _fixture.SignIn();
+            Assert.True(GBiz.StockService.AddStock("一号冷库", 1, null).Flag);
+            Assert.True(GBiz.ShipperService.AddShipper(new ShipperVo { Name = "孙记", Phone = "13800000001", Enabled = 1 }).Flag);
+            Assert.True(GBiz.ShipperService.AddShipper(new ShipperVo { Name = "周家", Enabled = 1 }).Flag);
+            Assert.True(GBiz.AccountService.AddAccount(new AccountVo { Name = "现金", Enabled = 1 }).Flag);
+            var features = new List<ProductFeatureVo> { new ProductFeatureVo { Name = "大果", Sequence = 1 }, new ProductFeatureVo { Name = "中果", Sequence = 2 } };
+            Assert.True(GBiz.ProductService.AddProduct(new ProductVo { Name = "苹果", Enabled = 1, ProductFeatures = features }).Flag);
+            var shippers = GBiz.ShipperService.GetSimpleList(1).Data;
+            var apple = GBiz.ProductService.GetSimpleList().Data.Single();
+            apple.ProductFeatures = GBiz.ProductService.GetProductDetail(apple.Id).Data.ProductFeatures.OrderBy(x => x.Sequence).ToList();
+            return (GBiz.StockService.GetSimpleAll().Data.Single().Id, shippers.Single(x => x.Name == "孙记").Id, shippers.Single(x => x.Name == "周家").Id,
+                GBiz.AccountService.GetSimpleList(1).Data.Single().Id, apple);
+        }
+
+        private static StockInOrderVo InOrder(string stock, string customer, string account, ProductVo product, params long[] amounts)
+        {
+            return new StockInOrderVo
+            {
+                StockId = stock, StockCustomerId = customer, AccountId = account, OrderTime = "2024-05-01", OtherPrice = 5, Status = 2,
+                StockInOrderItemList = amounts.Select((amount, i) => new StockInOrderItemVo
+                {
+                    Sequence = i + 1, ProductId = product.Id, ProductName = product.Name, ProductFeatureId = product.ProductFeatures[i].Id,
+                    ProductFeatureName = product.ProductFeatures[i].Name, Amount = amount, SingleVolume = 20, Volume = amount * 20
+                }).ToList()
+            };
+        }
+
+        /// <summary>
+        /// StockInPage 保存、挂单；StockInDetailPage 列出与合计；StockInOrderInfoDialog 查看、撤销
+        /// </summary>
+        [Fact(Skip = "替身还没有出入库与库存余量的规则，见 /work/notes/server-requests.md 中 h12 的 1-3 条")]
+        public void StockInOrdersAreSavedListedAndBacked()
+        {
+            var (stock, sun, zhou, account, apple) = Prepare();
+            var orders = GBiz.StockInOrderService;
+            Assert.True(orders.HangStockInOrder(InOrder(stock, zhou, account, apple, 3)).Flag);
+            var saved = orders.AddStockInOrder(InOrder(stock, sun, account, apple, 10, 5));
+            Assert.True(saved.Flag, saved.Mistake);
+            Assert.Equal(account, GBiz.DataConfigService.GetStockInLastAccountId());
+
+            var none = new List<string>();
+            var rows = orders.GetAllByPage(null, null, null, -1, none, none, none, none).Data;
+            Assert.Equal(3, rows.Count);
+            Assert.Equal(new[] { 1, 2, 2 }, rows.Select(x => x.Status).OrderBy(x => x));
+            Assert.Equal(15, orders.GetAllSummary(null, null, null, -1, none, none, none, none).Data.TotalInAmount);
+
+            var order = orders.GetStockInOrder(saved.Data).Data;
+            Assert.Equal(new object[] { "一号冷库", "孙记", "现金" }, new object[] { order.StockName, order.StockCustomerName, order.AccountName });
+            Assert.Equal(new[] { 200d, 100d }, order.StockInOrderItemList.OrderBy(x => x.Sequence).Select(x => x.Volume));
+            Assert.True(orders.CancelStockInOrder(saved.Data).Flag);
+            Assert.Equal(3, orders.GetStockInOrder(saved.Data).Data.Status);
+            Assert.Equal(0, Remain.GetStockProductSummary(null, null, none, none, none, none).Data.TotalRemainAmount);
+        }
+
+        /// <summary>
+        /// StockOutPage：只能从有余量的库存、客户中选商品（StockOutProductDialog），超出余量被拒；出库后余量减少，撤销后回来，
+        /// 撤销的单可删除（StockOutDeleteDialog）；StockRemainPage 与入库选规格时看到同样的余量
+        /// </summary>
+        [Fact(Skip = "替身还没有出入库与库存余量的规则，见 /work/notes/server-requests.md 中 h12 的 1-3 条")]
+        public void StockOutTakesFromTheRemainItLeaves()
+        {
+            var (stock, sun, zhou, account, apple) = Prepare();
+            Assert.True(GBiz.StockInOrderService.AddStockInOrder(InOrder(stock, sun, account, apple, 10, 5)).Flag);
+            var outs = GBiz.StockOutOrderService;
+            Assert.Equal("一号冷库", outs.GetStockOutStockList(null, 1).Data.Single().StockName);
+            Assert.Equal("孙记", outs.GetStockOutCustomerList(stock, 1).Data.Single().StockCustomerName);
+            var products = outs.GetStockOutProductList(stock, sun, null).Data;
+            Assert.Equal(new[] { 10L, 5L }, products.OrderBy(x => x.ProductFeatureName == "中果").Select(x => x.Amount));
+            Assert.Empty(outs.GetStockOutProductList(stock, zhou, null).Data);
+
+            var big = apple.ProductFeatures[0];
+            StockOutOrderVo OutOrder(long amount) => new StockOutOrderVo
+            {
+                StockId = stock, StockCustomerId = sun, AccountId = account, OrderTime = "2024-05-02", Status = 2,
+                StockOutOrderItemList = new List<StockOutOrderItemVo> { new StockOutOrderItemVo { Sequence = 1, ProductId = apple.Id, ProductFeatureId = big.Id, Amount = amount, SingleVolume = 20 } }
+            };
+            Assert.False(outs.AddStockOutOrder(OutOrder(12)).Flag);
+            var taken = outs.AddStockOutOrder(OutOrder(4));
+            Assert.True(taken.Flag, taken.Mistake);
+            Assert.Equal(account, GBiz.DataConfigService.GetStockOutLastAccountId());
+
+            var none = new List<string>();
+            Assert.Equal(new[] { 6L, 5L }, Remain.GetAllByPage(null, null, none, none, none, none).Data.OrderBy(x => x.ProductFeatureName == "中果").Select(x => x.Amount));
+            Assert.Equal(11, Remain.GetStockProductSummary(null, null, none, none, none, none).Data.TotalRemainAmount);
+            Assert.Equal(6, Remain.GetRemainAmountByProductId(apple.Id, stock, sun).Data.Single(x => x.FeatureId == big.Id).Amount);
+
+            Assert.True(outs.CancelStockOutOrder(taken.Data).Flag);
+            Assert.Equal(10, Remain.GetRemainAmountByProductId(apple.Id, stock, sun).Data.Single(x => x.FeatureId == big.Id).Amount);
+            Assert.True(outs.DeleteStockOutOrder(taken.Data).Flag);
+            Assert.Empty(outs.GetAllByPage(null, null, null, -1, none, none, none, none).Data);
+        }
+
+        /// <summary>
+        /// 没有商品的入库单、出库单在发出前就被拒；挂单可以没有商品
+        /// </summary>
+        [Fact]
+        public void OrdersWithoutItemsAreRefusedButMayBeHung()
+        {
+            _fixture.SignIn();
+            var empty = new StockInOrderVo { StockInOrderItemList = new List<StockInOrderItemVo>() };
+            Assert.Equal("入库商品不能为空", GBiz.StockInOrderService.AddStockInOrder(empty).Mistake);
+            Assert.Equal("出库商品不能为空", GBiz.StockOutOrderService.AddStockOutOrder(new StockOutOrderVo()).Mistake);
+            Assert.True(GBiz.StockInOrderService.HangStockInOrder(empty).Flag);
+        }
+    }
+}
