@@ -48,6 +48,7 @@ namespace ValnetiaServer
             _records.Join(session.Tenant, list);
             var before = list.ToDictionary(r => r, r => (JObject)r.DeepClone());
             var answer = Route(session, mapping, action, req, list);
+            _records.Join(session.Tenant, list);
             foreach (var r in before.Keys.Union(list).Where(r => !before.ContainsKey(r) || !list.Contains(r) || !JToken.DeepEquals(before[r], r)).ToList())
             {
                 var (old, now) = (before.ContainsKey(r) ? before[r] : null, list.Contains(r) ? r : null);
