@@ -58,7 +58,7 @@ namespace Valnetia.Tests.Stock
         /// <summary>
         /// StockInPage 保存、挂单；StockInDetailPage 列出与合计；StockInOrderInfoDialog 查看、撤销
         /// </summary>
-        [Fact(Skip = "替身还没有出入库与库存余量的规则，见 /work/notes/server-requests.md 中 h12 的 1-3 条")]
+        [Fact]
         public void StockInOrdersAreSavedListedAndBacked()
         {
             var (stock, sun, zhou, account, apple) = Prepare();
@@ -86,7 +86,7 @@ namespace Valnetia.Tests.Stock
         /// StockOutPage：只能从有余量的库存、客户中选商品（StockOutProductDialog），超出余量被拒；出库后余量减少，撤销后回来，
         /// 撤销的单可删除（StockOutDeleteDialog）；StockRemainPage 与入库选规格时看到同样的余量
         /// </summary>
-        [Fact(Skip = "替身还没有出入库与库存余量的规则，见 /work/notes/server-requests.md 中 h12 的 1-3 条")]
+        [Fact]
         public void StockOutTakesFromTheRemainItLeaves()
         {
             var (stock, sun, zhou, account, apple) = Prepare();
