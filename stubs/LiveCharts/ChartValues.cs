@@ -36,17 +36,11 @@ namespace LiveCharts
             var mapper = Charting.GetMapper<T>();
             points = this.Select((value, index) => new ChartPoint
             {
-                Instance = value,
                 Key = index,
                 X = mapper.GetX(value, index),
-                Y = mapper.GetY(value, index),
+                Y = mapper.GetY(value),
                 SeriesView = seriesView
             }).ToList();
-            var sum = points.Sum(x => x.Y);
-            foreach (var point in points)
-            {
-                point.Participation = sum == 0 ? 0 : point.Y / sum;
-            }
         }
 
         public IEnumerable<ChartPoint> GetPoints(ISeriesView seriesView)
@@ -65,11 +59,6 @@ namespace LiveCharts
     public class ChartPoint
     {
         /// <summary>
-        /// 原值
-        /// </summary>
-        public object Instance { get; set; }
-
-        /// <summary>
         /// 在集合中的序号
         /// </summary>
         public int Key { get; set; }
@@ -79,7 +68,7 @@ namespace LiveCharts
         public double Y { get; set; }
 
         /// <summary>
-        /// 占比（饼图：占同一位置所有序列之和；其他：占本序列之和）
+        /// 占比（饼图：占同一位置所有序列之和）
         /// </summary>
         public double Participation { get; set; }
 
@@ -102,9 +91,7 @@ namespace LiveCharts
     public enum LegendLocation
     {
         None,
-        Top,
         Bottom,
-        Left,
         Right
     }
 
@@ -162,7 +149,7 @@ namespace LiveCharts
     public class CartesianMapper<T>
     {
         private Func<T, int, double> x = (value, index) => index;
-        private Func<T, int, double> y = (value, index) => 0;
+        private Func<T, double> y = value => 0;
 
         public CartesianMapper<T> X(Func<T, double> predicate)
         {
@@ -178,12 +165,6 @@ namespace LiveCharts
 
         public CartesianMapper<T> Y(Func<T, double> predicate)
         {
-            y = (value, index) => predicate(value);
-            return this;
-        }
-
-        public CartesianMapper<T> Y(Func<T, int, double> predicate)
-        {
             y = predicate;
             return this;
         }
@@ -193,9 +174,9 @@ namespace LiveCharts
             return x(value, index);
         }
 
-        internal double GetY(T value, int index)
+        internal double GetY(T value)
         {
-            return y(value, index);
+            return y(value);
         }
     }
 }
@@ -216,35 +197,17 @@ namespace LiveCharts.Configurations
 
 namespace LiveCharts.Defaults
 {
-    using System.ComponentModel;
-
     /// <summary>
-    /// 可通知变化的数值
+    /// 数值
     /// </summary>
-    public class ObservableValue : INotifyPropertyChanged
+    public class ObservableValue
     {
-        private double value;
-
-        public ObservableValue()
-        {
-        }
-
         public ObservableValue(double value)
         {
-            this.value = value;
+            Value = value;
         }
 
-        public double Value
-        {
-            get { return value; }
-            set
-            {
-                this.value = value;
-                PropertyChanged?.Invoke(this, new PropertyChangedEventArgs("Value"));
-            }
-        }
-
-        public event PropertyChangedEventHandler PropertyChanged;
+        public double Value { get; }
     }
 }
 

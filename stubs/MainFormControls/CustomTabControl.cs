@@ -1,4 +1,4 @@
-// CustomTabControl（带样式的 TabControl）的替身（stand-in）：自绘圆角标签页，颜色、悬停、关闭按钮取自 DisplayStyleProvider，只有 MainForm 设置的成员。
+// CustomTabControl（带样式的 TabControl）的替身（stand-in）：自绘圆角标签页，颜色、悬停取自 DisplayStyleProvider（MainForm 关掉的关闭按钮、焦点框不画），只有 MainForm 设置的成员。
 using System.Drawing;
 using System.Drawing.Drawing2D;
 
@@ -55,17 +55,6 @@ namespace System.Windows.Forms
             base.OnMouseLeave(e);
         }
 
-        protected override void OnMouseClick(MouseEventArgs e)
-        {
-            var index = TabIndexAt(e.Location);
-            if (DisplayStyleProvider.ShowTabCloser && index >= 0 && CloserRect(GetTabRect(index)).Contains(e.Location))
-            {
-                TabPages.RemoveAt(index);
-                return;
-            }
-            base.OnMouseClick(e);
-        }
-
         protected override void OnDrawItem(DrawItemEventArgs e)
         {
             if (DisplayStyle == TabStyle.None)
@@ -98,20 +87,6 @@ namespace System.Windows.Forms
             var textColor = !page.Enabled ? provider.TextColorDisabled : selected ? provider.TextColorSelected : provider.TextColor;
             TextRenderer.DrawText(g, page.Text, Font, rect, textColor,
                 TextFormatFlags.HorizontalCenter | TextFormatFlags.VerticalCenter | TextFormatFlags.EndEllipsis);
-
-            if (provider.ShowTabCloser)
-            {
-                var closer = CloserRect(rect);
-                using (var pen = new Pen(provider.CloserColor, 1.5f))
-                {
-                    g.DrawLine(pen, closer.Left, closer.Top, closer.Right, closer.Bottom);
-                    g.DrawLine(pen, closer.Right, closer.Top, closer.Left, closer.Bottom);
-                }
-            }
-            if (provider.FocusTrack && selected && Focused)
-            {
-                ControlPaint.DrawFocusRectangle(g, Rectangle.Inflate(rect, -2, -2));
-            }
         }
 
         private int TabIndexAt(Point point)
@@ -124,11 +99,6 @@ namespace System.Windows.Forms
                 }
             }
             return -1;
-        }
-
-        private static Rectangle CloserRect(Rectangle tabRect)
-        {
-            return new Rectangle(tabRect.Right - 12, tabRect.Top + (tabRect.Height - 6) / 2, 6, 6);
         }
 
         private static GraphicsPath TabPath(Rectangle rect, int radius)

@@ -19,8 +19,7 @@ namespace LineNumbers
         {
             None,
             Left,
-            Right,
-            Height
+            Right
         }
 
         private RichTextBox parentRichTextBox;
@@ -102,13 +101,6 @@ namespace LineNumbers
 
         private void Parent_Changed(object sender, EventArgs e)
         {
-            if (Dock == DockStyle.None && parentRichTextBox != null && DockSide != LineNumberDockSide.None)
-            {
-                // 不用 Dock 时贴在 RichTextBox 的一边
-                Top = parentRichTextBox.Top;
-                Height = parentRichTextBox.Height;
-                Left = DockSide == LineNumberDockSide.Right ? parentRichTextBox.Right : parentRichTextBox.Left - Width;
-            }
             Invalidate();
         }
 

@@ -56,7 +56,7 @@ namespace ValnetiaServer
                     }
                     break;
                 case "Applet/TrackSys/video":
-                    return _server.AddFile(new byte[0], "track.mp4");
+                    throw new Refusal("替身服务器上没有介绍视频");
                 case "Applet/TrackPrint/print":
                 {
                     var print = _records.Add(session, list, new JObject

@@ -32,12 +32,11 @@ namespace Lychee.Support
         }
 
         /// <summary>
-        /// 打开压缩包
+        /// 打开压缩包（只用来读）
         /// </summary>
         public static ZipStorer Open(string filename, FileAccess access)
         {
-            var stream = new FileStream(filename, FileMode.Open, access == FileAccess.Read ? FileAccess.Read : FileAccess.ReadWrite);
-            return new ZipStorer(new ZipArchive(stream, access == FileAccess.Read ? ZipArchiveMode.Read : ZipArchiveMode.Update));
+            return new ZipStorer(new ZipArchive(File.OpenRead(filename), ZipArchiveMode.Read));
         }
 
         /// <summary>

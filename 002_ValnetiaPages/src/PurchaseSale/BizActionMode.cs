@@ -1,3 +1,5 @@
+using Valnetia.Support;
+
 namespace Valnetia.Pages.PurchaseSale
 {
     /// <summary>
@@ -8,6 +10,6 @@ namespace Valnetia.Pages.PurchaseSale
         /// <summary>
         /// 新增
         /// </summary>
-        public const int ADD = 1;
+        public const int ADD = (int) EditMode.Add;
     }
 }

@@ -11,10 +11,7 @@ namespace Valnetia.Framework.Stamp
         LeftTop,
         CenterTop,
         RightTop,
-        Middle = Center,
-        LEFT = Left,
-        CENTER = Center,
-        RIGHT = Right
+        Middle = Center
     }
 
     /// <summary>

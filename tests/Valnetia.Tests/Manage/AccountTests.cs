@@ -1,14 +1,13 @@
 using System.Linq;
 using SeldaTro.Model.Vo;
 using SeldaTro.Support;
-using SeldaTro.Utils;
 using Valnetia.Tests.Server;
 using Xunit;
 
 namespace Valnetia.Tests.Manage
 {
     /// <summary>
-    /// 支付账户（AccountMainPage）：列表、新增、编辑、期初金额、互转、流水与合计、删除
+    /// 支付账户（AccountMainPage）：列表、新增、编辑、期初金额、删除（互转、流水与合计见 Server/RulesTests）
     /// </summary>
     [Collection("Server")]
     public class AccountTests
@@ -21,7 +20,7 @@ namespace Valnetia.Tests.Manage
         }
 
         [Fact]
-        public void AccountsAreManagedAndTheirRecordIsSummed()
+        public void AccountsAreAddedEditedAndDeleted()
         {
             _fixture.SignIn();
             var accounts = GBiz.AccountService;
@@ -37,12 +36,6 @@ namespace Valnetia.Tests.Manage
             Assert.True(accounts.EditAccount(detail).Flag);
             Assert.True(accounts.EditAccountOriginPrice(cash, 500m).Flag);
             Assert.Equal(500m, accounts.GetAccountDetail(cash).Data.OriginPrice);
-            Assert.True(accounts.TransferAccountPrice(cash, card, "存入银行", 200m).Flag);
-
-            var today = DateUtils.Format(DateUtils.ToDay(), "yyyy-MM-dd");
-            var logs = GBiz.AccountOrderLogService;
-            Assert.True(logs.GetAllPage("-1", today, today).Flag);
-            Assert.True(logs.GetAllSummary("-1", today, today).Flag);
 
             Assert.True(accounts.RemoveAccount(card).Flag);
             Assert.Equal("记录不存在或已删除", accounts.GetAccountDetail(card).Mistake);

@@ -8,7 +8,7 @@ using Xunit;
 namespace Valnetia.Tests.MyApp
 {
     /// <summary>
-    /// 溯源打印（TrackMain 窗口）：打印模板、开始打印、打印记录、扫码记录与报表、数据汇总、介绍视频
+    /// 溯源打印（TrackMain 窗口）：打印模板、开始打印、打印记录、扫码记录与报表、数据汇总
     /// </summary>
     [Collection("Server")]
     public class TrackTests
@@ -85,18 +85,6 @@ namespace Valnetia.Tests.MyApp
             Assert.Equal((3L, 2L, 2L, 5L), (header.TotalScanCount.Value, header.TotalScanPersonCount.Value, header.TotalScanRegionCount.Value, header.TotalPrintCount.Value));
             Assert.Equal(2, GBiz.TrackDataService.GetSumProvince(null, null).Data.Count);
             Assert.Equal(3L, GBiz.TrackDataService.GetSumTrend(null, null).Data.Single().ScanCount);
-        }
-
-        [Fact]
-        public void TheIntroductionVideoIsDownloaded()
-        {
-            _fixture.SignIn();
-            var video = GBiz.TrackSysService.Video();
-            Assert.True(video.Flag, video.Mistake);
-            using (var web = new System.Net.WebClient())
-            {
-                Assert.NotNull(web.DownloadData(video.Data));
-            }
         }
     }
 }

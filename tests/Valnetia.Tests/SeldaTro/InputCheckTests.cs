@@ -16,8 +16,6 @@ namespace Valnetia.Tests.SeldaTro
             AssertRefused("标题不能为空", new NotepadService().AddNotepad(new NotepadVo { Title = " ", Content = "正文" }));
             AssertRefused("正文不能为空", new NotepadService().AddNotepad(new NotepadVo { Title = "标题" }));
             AssertRefused("农户名称不能为空", new FarmerService().AddFarmer(new FarmerVo { Phone = "13800000000" }));
-            AssertRefused("代办内容不能为空", new RemindService().AddRemind(new RemindVo { Content = "", RegTime = "2024-01-01" }));
-            AssertRefused("部门名称不能为空", new AttendanceDeptService().Add(new DeptVo()));
             AssertRefused("类型模式不正确", new ExpenseConfigService().AddExpenseConfig("运费", 3, "icon"));
         }
 

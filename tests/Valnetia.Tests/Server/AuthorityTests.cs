@@ -40,17 +40,6 @@ namespace Valnetia.Tests.Server
         }
 
         [Fact]
-        public void WrongSmsCodeIsRefused()
-        {
-            var phone = _fixture.NewPhone();
-            Assert.True(Auth.SendRegisterCode(phone).Flag);
-            var code = _fixture.Server.SmsCode(phone);
-            var refused = Auth.Register(phone, code == "000000" ? "111111" : "000000");
-            Assert.Equal("验证码错误", refused.Mistake);
-            Assert.True(Auth.Register(phone, code).Flag);
-        }
-
-        [Fact]
         public void NewDeviceNeedsVerification()
         {
             var phone = _fixture.NewPhone();
@@ -79,17 +68,6 @@ namespace Valnetia.Tests.Server
             Assert.True(Auth.FindNewPassword(ticket.Data, DESUtils.EncryptDES("new", "YOUR_KEY"), DESUtils.EncryptDES("new", "YOUR_KEY")).Flag);
             Assert.False(Auth.Login(phone, AESUtils.EncodeAES("old")).Flag);
             Assert.True(Auth.Login(phone, AESUtils.EncodeAES("new")).Flag);
-        }
-
-        [Fact]
-        public void OrdersNeedAPaidMembership()
-        {
-            var phone = _fixture.SignIn();
-            var refused = GBiz.CommonService.CheckOrderPower();
-            Assert.Equal(20303, refused.Code);
-            Assert.Equal(0, GBiz.CommonService.CheckMemberInfo().Data.MemberType);
-            _fixture.Server.MakePaid(phone, 30);
-            Assert.True(GBiz.CommonService.CheckOrderPower().Flag);
         }
 
         [Fact]

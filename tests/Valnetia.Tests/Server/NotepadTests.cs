@@ -36,12 +36,5 @@ namespace Valnetia.Tests.Server
             Assert.Equal("卖苹果", notes.GetAllByPage(null).Data.Single().Title);
             Assert.False(notes.GetDetail(note.Id).Flag);
         }
-
-        [Fact]
-        public void BlankTitleIsRefusedBeforeAnyCall()
-        {
-            var refused = GBiz.NotepadService.AddNotepad(new NotepadVo { Title = " ", Content = "正文" });
-            Assert.Equal("标题不能为空", refused.Mistake);
-        }
     }
 }

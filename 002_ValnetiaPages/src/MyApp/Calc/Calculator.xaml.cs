@@ -1,4 +1,3 @@
-using System.Globalization;
 using System.Windows;
 using System.Windows.Controls;
 
@@ -12,7 +11,7 @@ namespace Valnetia.Pages.MyApp.Calc
         /// <summary>
         /// 运算符前面的数
         /// </summary>
-        private decimal? stored;
+        private decimal stored;
 
         /// <summary>
         /// 待算的运算符
@@ -32,15 +31,8 @@ namespace Valnetia.Pages.MyApp.Calc
         private void BtnDigit_OnClick(object sender, RoutedEventArgs e)
         {
             string digit = (string)((Button)sender).Content;
-            if (newNumber)
-            {
-                TxtDisplay.Text = digit == "." ? "0." : digit == "00" ? "0" : digit;
-                newNumber = false;
-            }
-            else if (digit != "." || !TxtDisplay.Text.Contains("."))
-            {
-                TxtDisplay.Text = TxtDisplay.Text == "0" && digit != "." ? digit.Substring(0, 1) : TxtDisplay.Text + digit;
-            }
+            TxtDisplay.Text = newNumber || TxtDisplay.Text == "0" ? digit : TxtDisplay.Text + digit;
+            newNumber = false;
         }
 
         private void BtnOperator_OnClick(object sender, RoutedEventArgs e)
@@ -57,7 +49,6 @@ namespace Valnetia.Pages.MyApp.Calc
 
         private void BtnClear_OnClick(object sender, RoutedEventArgs e)
         {
-            stored = null;
             pendingOperator = null;
             newNumber = true;
             TxtDisplay.Text = "0";
@@ -69,32 +60,24 @@ namespace Valnetia.Pages.MyApp.Calc
         private void Calculate()
         {
             decimal current;
-            decimal.TryParse(TxtDisplay.Text, NumberStyles.Number, CultureInfo.InvariantCulture, out current);
-            if (stored == null || pendingOperator == null)
+            decimal.TryParse(TxtDisplay.Text, out current);
+            if (pendingOperator == null)
             {
                 stored = current;
             }
             else if (!newNumber)
             {
-                switch (pendingOperator)
+                if (pendingOperator == "÷" && current == 0)
                 {
-                    case "+": stored += current; break;
-                    case "-": stored -= current; break;
-                    case "×": stored *= current; break;
-                    case "÷":
-                        if (current == 0)
-                        {
-                            stored = null;
-                            newNumber = true;
-                            TxtDisplay.Text = "除数不能为0";
-                            return;
-                        }
-                        stored /= current;
-                        break;
+                    newNumber = true;
+                    TxtDisplay.Text = "除数不能为0";
+                    return;
                 }
+                stored = pendingOperator == "+" ? stored + current : pendingOperator == "-" ? stored - current
+                    : pendingOperator == "×" ? stored * current : stored / current;
             }
             newNumber = true;
-            TxtDisplay.Text = stored.Value.ToString("0.##########", CultureInfo.InvariantCulture);
+            TxtDisplay.Text = stored.ToString("0.##########");
         }
     }
 }

@@ -1,8 +1,6 @@
 using System;
 using System.IO;
 using System.Net;
-using System.Security.Cryptography;
-using System.Text;
 using System.Windows.Media;
 using System.Windows.Media.Imaging;
 
@@ -65,11 +63,7 @@ namespace SeldaTro.Utils
         /// </summary>
         private static string CacheFile(string imageUrl, string ext)
         {
-            using (var md5 = MD5.Create())
-            {
-                var name = BitConverter.ToString(md5.ComputeHash(Encoding.UTF8.GetBytes(imageUrl))).Replace("-", "");
-                return Path.Combine(SystemUtils.ResourcesDir(), "Images", name + ext);
-            }
+            return Path.Combine(SystemUtils.ResourcesDir(), "Images", CommonUtils.GenerateMD5(imageUrl) + ext);
         }
     }
 }

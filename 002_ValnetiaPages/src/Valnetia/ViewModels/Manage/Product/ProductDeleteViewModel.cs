@@ -7,7 +7,7 @@ namespace Valnetia.ViewModels.Manage.Product
     {
         private string _id;
         /// <summary>
-        /// 要删除的商品编号
+        /// 要删除的编号
         /// </summary>
         public string Id
         {

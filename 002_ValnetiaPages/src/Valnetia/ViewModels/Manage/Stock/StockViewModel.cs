@@ -3,28 +3,8 @@ namespace Valnetia.ViewModels.Manage.Stock
     /// <summary>
     /// 仓库视图模型
     /// </summary>
-    public class StockViewModel : PropertyChangedBase
+    public class StockViewModel : Valnetia.ViewModels.Stock.StockViewModel
     {
-        private string _id;
-        /// <summary>
-        /// 仓库编号
-        /// </summary>
-        public string Id
-        {
-            get { return _id; }
-            set { _id = value; NotifyPropertyChanged("Id"); }
-        }
-
-        private string _name;
-        /// <summary>
-        /// 仓库名称
-        /// </summary>
-        public string Name
-        {
-            get { return _name; }
-            set { _name = value; NotifyPropertyChanged("Name"); }
-        }
-
         private int _customerCount;
         /// <summary>
         /// 客户数
