@@ -118,7 +118,7 @@ namespace Valnetia.Pages.Common
                         tryConnectTimer = null;
                     }
 
-                    DialogHost.Hide("MainDialogHost");
+                    DialogHost.Hide("MainDialogHost", this);
 
                     TryConnect();
                 });

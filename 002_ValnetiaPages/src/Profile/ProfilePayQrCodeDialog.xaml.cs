@@ -120,7 +120,7 @@ namespace Valnetia.Pages.Profile
                     }
                     this.Dispatcher.Invoke(new Action(() =>
                     {
-                        DialogHost.Hide("MainDialogHost");
+                        DialogHost.Hide("MainDialogHost", this);
                     }));
                 }
                 else

@@ -77,6 +77,7 @@ namespace Valnetia
         private void CheckLockScreen(object state)
         {
             lockScreenTimer.Change(Timeout.Infinite, Timeout.Infinite);
+            if (actualClosed) return;
             var lockScreenVoResp = GBiz.PurchaserConfigService.GetLockScreen();
             if (lockScreenVoResp.Flag)
             {
@@ -97,7 +98,7 @@ namespace Valnetia
 
         public void LockScreen()
         {
-            if (lockScreenStatus) return;
+            if (lockScreenStatus || actualClosed) return;
 
             lock (lockScreenObject)
             {
@@ -187,6 +188,9 @@ namespace Valnetia
                 e.Cancel = true;
                 return;
             }
+
+            // 退出登录或关闭后不再检查锁屏
+            lockScreenTimer?.Change(Timeout.Infinite, Timeout.Infinite);
 
             if (!isLogout)
             {

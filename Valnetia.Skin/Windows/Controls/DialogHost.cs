@@ -86,6 +86,22 @@ namespace Valnetia.Skin.Windows.Controls
         }
 
         /// <summary>
+        /// 关闭指定宿主上的这一个对话框（不论它上面是否还有别的对话框）
+        /// </summary>
+        public static void Hide(string hostName, UIElement dialog)
+        {
+            UiThread.Run(() =>
+            {
+                var host = Find(hostName);
+                var mask = host?.MaskOf(dialog);
+                if (mask != null)
+                {
+                    host.Remove(mask);
+                }
+            });
+        }
+
+        /// <summary>
         /// 关闭指定宿主上的全部对话框
         /// </summary>
         public static void HideAll(string hostName)
@@ -124,6 +140,11 @@ namespace Valnetia.Skin.Windows.Controls
             }
 
             dialogLayer.Children.Add(mask);
+            // 对话框开着时，下面的内容不接受输入
+            if (Content is UIElement beneath)
+            {
+                beneath.IsEnabled = false;
+            }
             if (overlay == null)
             {
                 overlay = OverlayAdorner.Attach(this, dialogLayer);
@@ -155,6 +176,10 @@ namespace Valnetia.Skin.Windows.Controls
         {
             ((Grid) mask.Child).Children.Clear();
             dialogLayer.Children.Remove(mask);
+            if (dialogLayer.Children.Count == 0 && Content is UIElement beneath)
+            {
+                beneath.IsEnabled = true;
+            }
             if (dialogLayer.Children.Count == 0 && overlay != null)
             {
                 overlay.Detach();

@@ -7,7 +7,7 @@ using System.Windows.Controls;
 namespace Valnetia.Skin.Windows.Controls
 {
     /// <summary>
-    /// 页面框：按程序内的路径（如 /Pages/MyApp/MyAppGuidePage.xaml）载入页面作为内容，
+    /// 页面框：按程序内的路径（如 /Pages/MyApp/MyAppGuidePage.xaml）载入页面作为内容（每个路径的页面只载入一次），
     /// 导航前后触发 Navigating / Navigated，并通知实现了 IPage 的页面
     /// </summary>
     public class PageFrame : ContentControl
@@ -15,6 +15,11 @@ namespace Valnetia.Skin.Windows.Controls
         private static readonly Uri AppBase = new Uri(PackUriHelper.UriSchemePack + "://application:,,,/");
 
         private Uri source;
+
+        /// <summary>
+        /// 载入过的页面，每个路径一个，再次转到时沿用
+        /// </summary>
+        private readonly Dictionary<string, object> pages = new Dictionary<string, object>(StringComparer.OrdinalIgnoreCase);
 
         /// <summary>
         /// 将要离开当前页，可取消
@@ -81,7 +86,12 @@ namespace Valnetia.Skin.Windows.Controls
                 return;
             }
 
-            var page = Application.LoadComponent(new Uri(uri.AbsolutePath, UriKind.Relative));
+            object page;
+            if (!pages.TryGetValue(uri.AbsolutePath, out page))
+            {
+                page = Application.LoadComponent(new Uri(uri.AbsolutePath, UriKind.Relative));
+                pages[uri.AbsolutePath] = page;
+            }
             current?.OnNavigatedFrom(args);
             Content = page;
             source = uri;

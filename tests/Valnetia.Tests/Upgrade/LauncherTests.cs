@@ -14,6 +14,9 @@ namespace Valnetia.Tests.Upgrade
             Directory.CreateDirectory(root);
             var launcher = typeof(Valnetia.Launcher.FolderVersion).Assembly.Location;
             File.Copy(launcher, Path.Combine(root, "Valnetia.Launcher.exe"));
+            // Windows 程序（WinExe）：升级完成后 WaitForInputIdle 等它的界面，控制台程序会抛异常
+            var pe = File.ReadAllBytes(launcher);
+            Assert.Equal(2, BitConverter.ToUInt16(pe, BitConverter.ToInt32(pe, 0x3C) + 24 + 68));
             foreach (var version in new[] { "1.0.0", "1.10.0", "1.9.2" })
             {
                 var dir = Path.Combine(root, "Main", "app." + version);

@@ -88,7 +88,7 @@ namespace Valnetia.Pages.PurchaseSale.Collect
                 Dispatcher.Invoke(() =>
                 {
                     //关闭当前窗体
-                    DialogHost.Hide("MainDialogHost");
+                    DialogHost.Hide("MainDialogHost", this);
                 });
             }
         }

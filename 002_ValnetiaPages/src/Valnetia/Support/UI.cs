@@ -2,6 +2,11 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
 using SeldaTro.Model.Vo;
+using Valnetia.Pages.PurchaseSale.Collect;
+using Valnetia.Pages.PurchaseSale.Remain;
+using Valnetia.Pages.PurchaseSale.Report;
+using Valnetia.Pages.PurchaseSale.Sale;
+using Valnetia.Pages.PurchaseSale.Statistics;
 using Valnetia.Skin.Windows.Controls;
 using Valnetia.Support.DialogHandler;
 
@@ -114,7 +119,7 @@ namespace Valnetia.Support
         }
 
         /// <summary>
-        /// 新的登录窗体显示时，全部Handler回到未弹出的状态
+        /// 新的登录窗体显示时，全部Handler回到未弹出的状态，各页面回到未初始化的状态
         /// </summary>
         public static void ResetFirstRendered()
         {
@@ -122,6 +127,13 @@ namespace Valnetia.Support
             {
                 handler.ResetState();
             }
+            CollectOrderMainPage.FirstRendered = false;
+            SaleOrderMainPage.FirstRendered = false;
+            StatisticsMainPage.FirstRendered = false;
+            RemainFormPage.FirstRendered = false;
+            RemainDetailPage.FirstRendered = false;
+            RemainOrderPage.FirstRendered = false;
+            ReportMainPage.FirstRendered = false;
         }
     }
 }
