@@ -55,6 +55,7 @@ namespace SeldaTro.Service
                     buyerVo.Id = respRO.Id;
                     buyerVo.Name = respRO.Name;
                     buyerVo.Phone = respRO.Phone;
+                    buyerVo.Description = respRO.Description;
                     buyerVo.ExchangeLastTime = respRO.ExchangeLastTime;
                     buyerVo.ExchangeOrderCount = respRO.ExchangeOrderCount.GetValueOrDefault();
                     buyerVo.ExchangeOrderPrice = respRO.ExchangeOrderPrice.GetValueOrDefault();

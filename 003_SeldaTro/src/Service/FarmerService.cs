@@ -55,6 +55,7 @@ namespace SeldaTro.Service
                     farmerVo.Id = respRO.Id;
                     farmerVo.Name = respRO.Name;
                     farmerVo.Phone = respRO.Phone;
+                    farmerVo.Description = respRO.Description;
                     farmerVo.ExchangeLastTime = respRO.ExchangeLastTime;
                     farmerVo.ExchangeOrderCount = respRO.ExchangeOrderCount.GetValueOrDefault();
                     farmerVo.ExchangeOrderPrice = respRO.ExchangeOrderPrice.GetValueOrDefault();

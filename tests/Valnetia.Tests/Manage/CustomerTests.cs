@@ -31,6 +31,7 @@ namespace Valnetia.Tests.Manage
             Assert.True(buyers.AddBuyer(new BuyerVo { Name = "李四商贸", Phone = "13800000002" }).Flag);
             var list = buyers.GetAllByPage(null, -1, -1, 1, 30).Data;
             Assert.Equal(new[] { "李四商贸", "王记果行" }, list.Select(b => b.Name));
+            Assert.Equal(new[] { null, "老客户" }, list.Select(b => b.Description));
 
             var detail = buyers.GetBuyerDetail(list[1].Id).Data;
             Assert.Equal("老客户", detail.Description);
@@ -51,6 +52,7 @@ namespace Valnetia.Tests.Manage
             Assert.True(farmers.AddFarmer(new FarmerVo { Name = "赵大", Phone = "13800000003" }).Flag);
             Assert.True(farmers.AddFarmer(new FarmerVo { Name = "钱二", Phone = "13800000004", Description = "种苹果" }).Flag);
             var qian = farmers.GetAllByPage("钱二").Data.Single();
+            Assert.Equal("种苹果", qian.Description);
 
             var detail = farmers.GetFarmerDetail(qian.Id).Data;
             Assert.Equal("种苹果", detail.Description);

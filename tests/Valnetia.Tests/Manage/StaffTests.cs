@@ -4,6 +4,7 @@ using SeldaTro.Model.Vo;
 using SeldaTro.Support;
 using SeldaTro.Utils;
 using Valnetia.Tests.Server;
+using Valnetia.ViewModels.Manage.Permission;
 using Xunit;
 
 namespace Valnetia.Tests.Manage
@@ -55,6 +56,29 @@ namespace Valnetia.Tests.Manage
             Assert.True(GBiz.AuthorityService.Login(phone, AESUtils.EncodeAES("pw")).Flag);
             Assert.True(roles.DelRole(roles.GetRoles().Data.Single(r => r.RoleName == "仓管").Id).Flag);
             Assert.Equal("收银员", roles.GetRoles().Data.Single().RoleName);
+        }
+
+        /// <summary>
+        /// 编辑角色（PermissionMainPage 照角色建起类型与权限，先勾选再加入）：类型在其权限全部勾选时才勾选，全选在类型全部勾选时才勾选
+        /// </summary>
+        [Fact]
+        public void ATypeIsTickedOnlyWhenAllItsPermissionsAre()
+        {
+            var role = new PermissionRoleEditPartsViewModel();
+            foreach (var ticks in new[] { new[] { true, true }, new[] { true, false } })
+            {
+                var type = new PermsTypePartsViewModel(role);
+                foreach (var tick in ticks)
+                {
+                    type.Permissions.Add(new PermsPartsViewModel(type) { IsSelected = tick });
+                }
+                role.PermissionTypes.Add(type);
+            }
+            Assert.Equal(new[] { true, false }, role.PermissionTypes.Select(t => t.IsSelected));
+            Assert.False(role.IsAllSelected);
+
+            role.PermissionTypes[1].Permissions[1].IsSelected = true;
+            Assert.True(role.IsAllSelected);
         }
     }
 }

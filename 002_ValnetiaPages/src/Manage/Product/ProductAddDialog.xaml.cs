@@ -160,6 +160,7 @@ namespace Valnetia.Pages.Manage.Product
         {
             ProductDetailViewModel vm = this.DataContext as ProductDetailViewModel;
             vm.Reset();
+            vm.Enabled = "1";
         }
 
         private void BtnAddFeature_Click(object sender, RoutedEventArgs e)

@@ -8,6 +8,11 @@ namespace Valnetia.ViewModels.Manage.Permission
     /// </summary>
     public class PermissionRoleEditPartsViewModel : PropertyChangedBase
     {
+        public PermissionRoleEditPartsViewModel()
+        {
+            PermissionTypes.CollectionChanged += (sender, e) => RefreshSelected();
+        }
+
         private string _roleId;
         /// <summary>
         /// 角色编号（新增时为空）

@@ -12,9 +12,10 @@ namespace Valnetia.ViewModels.Manage.Permission
 
         public PermsTypePartsViewModel()
         {
+            Permissions.CollectionChanged += (sender, e) => RefreshSelected();
         }
 
-        public PermsTypePartsViewModel(PermissionRoleEditPartsViewModel parent)
+        public PermsTypePartsViewModel(PermissionRoleEditPartsViewModel parent) : this()
         {
             this.parent = parent;
         }
