@@ -140,7 +140,7 @@ namespace Valnetia.Pages.Stock
                             UIHelper.HandleRemoteResult(orderVo);
                             return;
                         }
-                        FindMasterPage()?.RedirectStockIn(orderVo.Data, 2);
+                        FindMasterPage()?.RedirectStockIn(orderVo.Data, 1);
                     });
                 });
                 return;

@@ -135,7 +135,7 @@ namespace Valnetia.Pages.Stock
                             UIHelper.HandleRemoteResult(orderVo);
                             return;
                         }
-                        FindMasterPage()?.RedirectStockOut(orderVo.Data, 2);
+                        FindMasterPage()?.RedirectStockOut(orderVo.Data, 1);
                     });
                 });
                 return;

@@ -3,6 +3,7 @@ using System.Linq;
 using SeldaTro.Model.Vo;
 using SeldaTro.Service;
 using SeldaTro.Support;
+using SeldaTro.Utils;
 using Valnetia.Tests.Server;
 using Xunit;
 
@@ -80,6 +81,11 @@ namespace Valnetia.Tests.Stock
             Assert.True(orders.CancelStockInOrder(saved.Data).Flag);
             Assert.Equal(3, orders.GetStockInOrder(saved.Data).Data.Status);
             Assert.Equal(0, Remain.GetStockProductSummary(null, null, none, none, none, none).Data.TotalRemainAmount);
+
+            // StockInDetailPage 取出挂单（带着它的 Id）保存后，挂单不再留在列表里
+            var hung = orders.FetchStockInOrder(rows.Single(x => x.Status == 1).Id).Data;
+            Assert.True(orders.AddStockInOrder(hung).Flag);
+            Assert.DoesNotContain(orders.GetAllByPage(null, null, null, -1, none, none, none, none).Data, x => x.Status == 1);
         }
 
         /// <summary>
@@ -104,6 +110,7 @@ namespace Valnetia.Tests.Stock
                 StockId = stock, StockCustomerId = sun, AccountId = account, OrderTime = "2024-05-02", Status = 2,
                 StockOutOrderItemList = new List<StockOutOrderItemVo> { new StockOutOrderItemVo { Sequence = 1, ProductId = apple.Id, ProductFeatureId = big.Id, Amount = amount, SingleVolume = 20 } }
             };
+            Assert.Equal(new[] { true, true, false, false, false }, new[] { " ", "4", "2.5", "1,000", "-1" }.Select(NumberUtils.IsAmountWithBlank));
             Assert.False(outs.AddStockOutOrder(OutOrder(12)).Flag);
             var taken = outs.AddStockOutOrder(OutOrder(4));
             Assert.True(taken.Flag, taken.Mistake);
@@ -118,6 +125,11 @@ namespace Valnetia.Tests.Stock
             Assert.Equal(10, Remain.GetRemainAmountByProductId(apple.Id, stock, sun).Data.Single(x => x.FeatureId == big.Id).Amount);
             Assert.True(outs.DeleteStockOutOrder(taken.Data).Flag);
             Assert.Empty(outs.GetAllByPage(null, null, null, -1, none, none, none, none).Data);
+
+            // StockOutDetailPage 取出挂单（带着它的 Id）保存后，挂单不再留在列表里
+            var hungId = outs.HangStockOutOrder(OutOrder(2)).Data;
+            Assert.True(outs.AddStockOutOrder(outs.FetchStockOutOrder(hungId).Data).Flag);
+            Assert.Equal(new[] { 2 }, outs.GetAllByPage(null, null, null, -1, none, none, none, none).Data.Select(x => x.Status));
         }
 
         /// <summary>
