@@ -435,14 +435,22 @@ namespace SeldaTro.Service
                         StockOrderVo.StockName = StockOrderRo.StockName;
                         StockOrderVo.StockCustomerId = StockOrderRo.StockCustomerId;
                         StockOrderVo.StockCustomerName = StockOrderRo.StockCustomerName;
+                        StockOrderVo.StockCustomerPhone = StockOrderRo.StockCustomerPhone;
                         StockOrderVo.OrderTime = StockOrderRo.OrderTime;
-                        StockOrderVo.AccountId = StockOrderRo.Id;
+                        StockOrderVo.AccountId = StockOrderRo.AccountId;
                         StockOrderVo.AccountName = StockOrderRo.AccountName;
                         StockOrderVo.Source = StockOrderRo.Source;
                         StockOrderVo.Remark = StockOrderRo.Remark;
                         StockOrderVo.OtherPrice = StockOrderRo.OtherPrice;
                         StockOrderVo.WorkerId = StockOrderRo.WorkerId;
                         StockOrderVo.WorkerName = StockOrderRo.WorkerName;
+                        StockOrderVo.StockNameChanged = StockOrderRo.StockNameChanged;
+                        StockOrderVo.OrderTimeChanged = StockOrderRo.OrderTimeChanged;
+                        StockOrderVo.StockCustomerNameChanged = StockOrderRo.StockCustomerNameChanged;
+                        StockOrderVo.StockCustomerPhoneChanged = StockOrderRo.StockCustomerPhoneChanged;
+                        StockOrderVo.RemarkChanged = StockOrderRo.RemarkChanged;
+                        StockOrderVo.AccountNameChanged = StockOrderRo.AccountNameChanged;
+                        StockOrderVo.OtherPriceChanged = StockOrderRo.OtherPriceChanged;
 
                         var itemRos = StockOrderRo.StockOrderItemList;
                         List<OrderTraceStockOrderItemRespVO> itemVos = new List<OrderTraceStockOrderItemRespVO>();
@@ -461,6 +469,11 @@ namespace SeldaTro.Service
                                 itemVo.Amount = itemRo.Amount;
                                 itemVo.SingleVolume = itemRo.SingleVolume;
                                 itemVo.Volume = itemRo.Volume;
+                                itemVo.ProductNameChanged = itemRo.ProductNameChanged;
+                                itemVo.ProductFeatureNameChanged = itemRo.ProductFeatureNameChanged;
+                                itemVo.AmountChanged = itemRo.AmountChanged;
+                                itemVo.SingleVolumeChanged = itemRo.SingleVolumeChanged;
+                                itemVo.VolumeChanged = itemRo.VolumeChanged;
 
                                 itemVos.Add(itemVo);
                             }
@@ -531,8 +544,9 @@ namespace SeldaTro.Service
                     StockOrderVo.StockName = track.StockName;
                     StockOrderVo.StockCustomerId = track.StockCustomerId;
                     StockOrderVo.StockCustomerName = track.StockCustomerName;
+                    StockOrderVo.StockCustomerPhone = track.StockCustomerPhone;
                     StockOrderVo.OrderTime = track.OrderTime;
-                    StockOrderVo.AccountId = track.Id;
+                    StockOrderVo.AccountId = track.AccountId;
                     StockOrderVo.AccountName = track.AccountName;
                     StockOrderVo.Source = track.Source;
                     StockOrderVo.Remark = track.Remark;

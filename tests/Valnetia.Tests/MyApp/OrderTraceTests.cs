@@ -45,7 +45,10 @@ namespace Valnetia.Tests.MyApp
         {
             _fixture.SignIn();
             Assert.True(GBiz.StockService.AddStock("一号冷库", 1, null).Flag);
-            Assert.True(GBiz.ShipperService.AddShipper(new ShipperVo { Name = "孙记", Enabled = 1 }).Flag);
+            Assert.True(GBiz.ShipperService.AddShipper(new ShipperVo { Name = "孙记", Phone = "13800000001", Enabled = 1 }).Flag);
+            Assert.True(GBiz.AccountService.AddAccount(new AccountVo { Name = "现金", Enabled = 1 }).Flag);
+            var sun = GBiz.ShipperService.GetSimpleList(1).Data.Single().Id;
+            var account = GBiz.AccountService.GetSimpleList(1).Data.Single().Id;
             var features = new List<ProductFeatureVo> { new ProductFeatureVo { Name = "大果", Sequence = 1 }, new ProductFeatureVo { Name = "中果", Sequence = 2 } };
             Assert.True(GBiz.ProductService.AddProduct(new ProductVo { Name = "苹果", Enabled = 1, ProductFeatures = features }).Flag);
             var apple = GBiz.ProductService.GetSimpleList().Data.Single();
@@ -53,19 +56,24 @@ namespace Valnetia.Tests.MyApp
             var orders = GBiz.StockInOrderService;
             var id = orders.AddStockInOrder(new StockInOrderVo
             {
-                StockId = GBiz.StockService.GetSimpleAll().Data.Single().Id, StockCustomerId = GBiz.ShipperService.GetSimpleList(1).Data.Single().Id,
-                OrderTime = "2024-05-01", Status = 2,
+                StockId = GBiz.StockService.GetSimpleAll().Data.Single().Id, StockCustomerId = sun,
+                AccountId = account, OrderTime = "2024-05-01", Status = 2,
                 StockInOrderItemList = features.Select((f, i) => new StockInOrderItemVo
                 {
                     Sequence = i + 1, ProductId = apple.Id, ProductName = apple.Name, ProductFeatureId = f.Id, ProductFeatureName = f.Name, Amount = 10, SingleVolume = 20, Volume = 200
                 }).ToList()
             }).Data;
+            var shipper = GBiz.ShipperService.GetShipperDetail(sun).Data;
+            shipper.Phone = "13800000002";
+            Assert.True(GBiz.ShipperService.EditShipper(shipper).Flag);
             Assert.True(orders.CancelStockInOrder(id).Flag);
 
             var sn = orders.GetStockInOrder(id).Data.Sn;
             var traces = GBiz.OrderTraceService.StockList(3, sn).Data;
             Assert.Equal(new[] { "新增入库单", "撤销入库单" }, traces.Select(x => x.Title));
             Assert.Equal(new[] { 10L, 10L }, traces[0].StockOrder.StockOrderItemList.Select(x => x.Amount.Value));
+            var cancel = traces[1].StockOrder;
+            Assert.Equal(("13800000002", 1, account), (cancel.StockCustomerPhone, cancel.StockCustomerPhoneChanged.GetValueOrDefault(), cancel.AccountId));
             Assert.Empty(GBiz.OrderTraceService.StockList(4, sn).Data);
         }
     }

@@ -49,10 +49,10 @@ namespace Valnetia.Pages.MyApp.Track
             var trackScanRecordViewModel = this.DataContext as TrackScanRecordViewModel;
             if (e.Parameters.ContainsKey("keyword"))
             {
-                trackScanRecordViewModel.StartDateTime = DateTime.Now;
-                trackScanRecordViewModel.EndDateTime = DateTime.Now;
+                trackScanRecordViewModel.StartDateTime = DateTime.TryParse(e.Parameters["startTime"], out var startTime) ? startTime : (DateTime?)null;
+                trackScanRecordViewModel.EndDateTime = DateTime.TryParse(e.Parameters["endTime"], out var endTime) ? endTime : (DateTime?)null;
                 trackScanRecordViewModel.Keyword=e.Parameters["keyword"];
-                this.RioBtnToDay.IsChecked = true;
+                this.RioBtnCustom.IsChecked = true;
                 this.RefreshData();
                 return;
             }
