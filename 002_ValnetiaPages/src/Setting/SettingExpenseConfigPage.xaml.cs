@@ -167,6 +167,11 @@ namespace Valnetia.Pages.Setting
 
         private void DataGrid_OnScrollChanged(object sender, ScrollChangedEventArgs e)
         {
+            var scrollViewer = e.OriginalSource as ScrollViewer;
+            if (e.VerticalChange != 0 && e.VerticalOffset == scrollViewer.ScrollableHeight && this.canRefreshPage)
+            {
+                this.RefreshPageData();
+            }
         }
 
 

@@ -246,7 +246,59 @@ namespace Valnetia.Pages.MyApp.Contacts
         /// </summary>
         private void DataGrid_OnScrollChanged(object sender, ScrollChangedEventArgs e)
         {
-            
+            var scrollViewer = e.OriginalSource as ScrollViewer;
+            if (e.VerticalChange != 0 && e.VerticalOffset == scrollViewer.ScrollableHeight && canRefreshPage)
+            {
+                RefreshPageData();
+            }
+        }
+
+        /// <summary>
+        /// 加载下一页数据
+        /// </summary>
+        private void RefreshPageData()
+        {
+            var phoneBookMainViewModel = (this.DataContext as PhoneBookMainViewModel);
+            var pageIndex = phoneBookMainViewModel.PageIndex += 1;
+            var pageSize = phoneBookMainViewModel.PageSize;
+            var keyword = phoneBookMainViewModel.Keyword;
+            var searchPhoneBookGroupId = phoneBookMainViewModel.SearchPhoneBookGroupId;
+            FutureUtils.QueueWorkItem(() => {
+                var bizVo = GBiz.PhoneBookService.GetAllByPage(keyword, searchPhoneBookGroupId, pageIndex, pageSize);
+                //错误提示
+                if (!bizVo.Flag)
+                {
+                    this.Dispatcher.Invoke(() => UIHelper.HandleRemoteResult(bizVo));
+                    return;
+                }
+                var phoneBookVoList = bizVo.Data;
+                if (phoneBookVoList == null || phoneBookVoList.Count == 0)
+                {
+                    canRefreshPage = false;
+                    return;
+                }
+                this.Dispatcher.Invoke(() =>
+                {
+                    foreach (var phoneBookVo in phoneBookVoList)
+                    {
+                        phoneBookMainViewModel.PhoneBooks.Add(new PhoneBookViewModel
+                        {
+                            Id = phoneBookVo.Id.GetValueOrDefault(),
+                            ContactName = phoneBookVo.ContactName,
+                            ContactPhone = phoneBookVo.ContactPhone,
+                            Gender = phoneBookVo.Gender ?? 1,
+                            Address = phoneBookVo.Address,
+                            Remark = phoneBookVo.Remark,
+                            PhoneBookGroupId = phoneBookVo.PhoneBookGroupId.GetValueOrDefault(),
+                            PhoneBookGroupName = phoneBookVo.PhoneBookGroupName,
+                            WorkerId = phoneBookVo.WorkerId,
+                            WorkerName = phoneBookVo.WorkerName
+                        });
+                    }
+                    //刷新全选状态
+                    phoneBookMainViewModel.RefreshAllCheck();
+                });
+            });
         }
 
         /// <summary>

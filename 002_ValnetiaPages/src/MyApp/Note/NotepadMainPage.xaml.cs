@@ -166,6 +166,45 @@ namespace Valnetia.Pages.MyApp.Note
 
         private void RefreshPageData()
         {
+            NoteMainViewModel noteMainViewModel = DataContext as NoteMainViewModel;
+            var keyword = noteMainViewModel.Keyword;
+            var pageIndex = noteMainViewModel.PageIndex += 1;
+            var pageSize = noteMainViewModel.PageSize;
+
+            FutureUtils.QueueWorkItem(() =>
+            {
+                var result = GBiz.NotepadService.GetAllByPage(keyword, pageIndex, pageSize);
+                if (!result.Flag)
+                {
+                    Dispatcher.Invoke(() => UIHelper.HandleRemoteResult(result));
+                    return;
+                }
+
+                var notepadVoList = result.Data;
+                if (notepadVoList != null && notepadVoList.Count > 0)
+                {
+                    Dispatcher.Invoke(() =>
+                    {
+                        foreach (var notepadVo in notepadVoList)
+                        {
+                            noteMainViewModel.Notepads.Add(new NotepadViewModel
+                            {
+                                Id = notepadVo.Id,
+                                Title = notepadVo.Title,
+                                UserId = notepadVo.UserId,
+                                UserName = notepadVo.UserName,
+                                AddTime = notepadVo.AddTime,
+                                Top = notepadVo.Top ?? 0,
+                                Myself = notepadVo.Myself ?? 0
+                            });
+                        }
+                    });
+                }
+                else
+                {
+                    canRefreshPage = false;
+                }
+            }, priority: WorkItemPriority.AboveNormal);
         }
 
         #endregion
