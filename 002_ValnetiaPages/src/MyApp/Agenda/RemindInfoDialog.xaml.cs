@@ -43,6 +43,7 @@ namespace Valnetia.Pages.MyApp.Agenda
                 remindMainListPage.Del(this, vm.RemainViewModel);
                 return;
             }
+            (owner as RemindMainCalendarPage)?.Del(this, vm.RemainViewModel);
         }
 
         public void Close()
@@ -60,6 +61,7 @@ namespace Valnetia.Pages.MyApp.Agenda
                 remindMainListPage.RefreshData();
                 return;
             }
+            (owner as RemindMainCalendarPage)?.RefreshData();
         }
 
         private void BtnEdit_Click(object sender, RoutedEventArgs e)
@@ -114,6 +116,7 @@ namespace Valnetia.Pages.MyApp.Agenda
                     {
                         remindMainListPage.RefreshData();
                     }
+                    (owner as RemindMainCalendarPage)?.RefreshData();
 
                     DialogHost.Hide("MainDialogHost");
                 });

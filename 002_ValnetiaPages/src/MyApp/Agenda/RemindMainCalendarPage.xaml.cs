@@ -399,5 +399,16 @@ namespace Valnetia.Pages.MyApp.Agenda
 
             DialogHost.Show(_remindEditDialog);
         }
+
+        /// <summary>
+        /// 删除日程
+        /// </summary>
+        public void Del(object own, RemainViewModel remainViewModel)
+        {
+            remainDeleteDialog = remainDeleteDialog ?? new RemainDeleteDialog();
+            remainDeleteDialog.Own = own;
+            remainDeleteDialog.DataContext = remainViewModel;
+            DialogHost.Show(remainDeleteDialog);
+        }
     }
 }
