@@ -86,6 +86,10 @@ namespace Valnetia.Pages.MyApp.Contacts
                             PhoneBookDetailDialog phoneBookDetailDialog = own as PhoneBookDetailDialog;
                             phoneBookDetailDialog.RefreshPhoneBookGroup();
                         }
+                        else if (own is PhoneBookMoveDialog)
+                        {
+                            (own as PhoneBookMoveDialog).RefreshPhoneBookGroup();
+                        }
                     });
                 }, WorkItemPriority.Normal);
             }

@@ -19,6 +19,7 @@ namespace Valnetia.Pages.MyApp.Contacts
     public partial class PhoneBookMoveDialog : Border
     {
         private PhoneBookMainPage phoneBookMainPage;
+        private PhoneBookGroupDetailDialog phoneBookGroupDetailDialog;
 
         public PhoneBookMoveDialog(PhoneBookMainPage phoneBookMainPage)
             : base()
@@ -108,6 +109,19 @@ namespace Valnetia.Pages.MyApp.Contacts
         }
 
         private void BtnAddGroup_Click(object sender, RoutedEventArgs e) {
+            if (phoneBookGroupDetailDialog == null) {
+                phoneBookGroupDetailDialog = new PhoneBookGroupDetailDialog(this);
+            }
+            phoneBookGroupDetailDialog.PrepareAdd();
+            DialogHost.Show(phoneBookGroupDetailDialog);
+        }
+
+        /// <summary>
+        /// 新增分组后重新列出分组
+        /// </summary>
+        public void RefreshPhoneBookGroup() {
+            PhoneBookMoveDialog_OnLoaded(this, null);
+            phoneBookMainPage.RefreshGroupData();
         }
 
         private void BtnItemClose_OnClick(object sender, RoutedEventArgs e) {
