@@ -1,10 +1,11 @@
+using System;
 using System.Windows;
 using System.Windows.Controls;
 
 namespace Valnetia.Pages.MyApp.Calc
 {
     /// <summary>
-    /// 计算器：数字、加减乘除、等于、清除
+    /// 计算器：数字、小数点、加减乘除、等于、清除
     /// </summary>
     public partial class Calculator : Window
     {
@@ -33,6 +34,19 @@ namespace Valnetia.Pages.MyApp.Calc
             string digit = (string)((Button)sender).Content;
             TxtDisplay.Text = newNumber || TxtDisplay.Text == "0" ? digit : TxtDisplay.Text + digit;
             newNumber = false;
+        }
+
+        private void BtnPoint_OnClick(object sender, RoutedEventArgs e)
+        {
+            if (newNumber)
+            {
+                TxtDisplay.Text = "0";
+                newNumber = false;
+            }
+            if (!TxtDisplay.Text.Contains("."))
+            {
+                TxtDisplay.Text += ".";
+            }
         }
 
         private void BtnOperator_OnClick(object sender, RoutedEventArgs e)
@@ -73,8 +87,17 @@ namespace Valnetia.Pages.MyApp.Calc
                     TxtDisplay.Text = "除数不能为0";
                     return;
                 }
-                stored = pendingOperator == "+" ? stored + current : pendingOperator == "-" ? stored - current
-                    : pendingOperator == "×" ? stored * current : stored / current;
+                try
+                {
+                    stored = pendingOperator == "+" ? stored + current : pendingOperator == "-" ? stored - current
+                        : pendingOperator == "×" ? stored * current : stored / current;
+                }
+                catch (OverflowException)
+                {
+                    newNumber = true;
+                    TxtDisplay.Text = "数值超出范围";
+                    return;
+                }
             }
             newNumber = true;
             TxtDisplay.Text = stored.ToString("0.##########");
