@@ -344,11 +344,11 @@ namespace SeldaTro.Service
         public String GetTallyPayerAccountId()
         {
             DataConfigDefaultDataVo dataConfigDefaultData = GetDefaultData().Data;
-            if (dataConfigDefaultData.DefaultPayeeAccountId == "DEFAULT_LAST_DATA")
+            if (dataConfigDefaultData.DefaultPayAccountId == "DEFAULT_LAST_DATA")
             {
                 return GetDataConfigValue("UsedTallyPayerAccount");
             }
-            return dataConfigDefaultData.DefaultPayeeAccountId;
+            return dataConfigDefaultData.DefaultPayAccountId;
         }
 
         /// <summary>
@@ -357,7 +357,7 @@ namespace SeldaTro.Service
         /// <param name="accountId">结算账户Id</param>
         public void SetTallyPayerAccountId(string accountId)
         {
-            if (GetDefaultData().Data.DefaultPayeeAccountId == "DEFAULT_LAST_DATA")
+            if (GetDefaultData().Data.DefaultPayAccountId == "DEFAULT_LAST_DATA")
             {
                 SetDataConfig("UsedTallyPayerAccount", accountId);
             }

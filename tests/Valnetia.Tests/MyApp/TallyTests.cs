@@ -34,7 +34,9 @@ namespace Valnetia.Tests.MyApp
             var cash = Cash();
             var payers = GBiz.TallyPayerService;
             Assert.Equal("客户名称不能为空", payers.Add(new TallyPayerVo { TraderName = " ", Money = 5m }).Mistake);
+            GBiz.DataConfigService.SaveDefaultData("DEFAULT_LAST_DATA", "DEFAULT_NONE_DATA", "A1", "DEFAULT_LAST_DATA", "DEFAULT_LAST_DATA");
             Assert.True(payers.Add(new TallyPayerVo { TraderName = "张三", TraderPhone = "13800000001", Money = 120m, AccountId = cash.Id, TraderTime = "2024-05-01" }).Flag);
+            Assert.Equal(cash.Id, GBiz.DataConfigService.GetTallyPayerAccountId());
             Assert.True(payers.Add(new TallyPayerVo { TraderName = "李四", Money = 80.5m, AccountId = cash.Id, TraderTime = "2024-05-02", Remark = "运费" }).Flag);
             var list = payers.GetAllByPage("2024-01-01", "2024-12-31", "", null).Data;
             Assert.Equal(new[] { "李四", "张三" }, list.Select(x => x.TraderName));
