@@ -34,7 +34,15 @@ namespace Valnetia.ViewModels.Upgrade
         public bool Forced
         {
             get { return _forced; }
-            set { _forced = value; this.NotifyPropertyChanged("Forced"); }
+            set { _forced = value; this.NotifyPropertyChanged("Forced"); this.NotifyPropertyChanged("Ignorable"); }
+        }
+
+        /// <summary>
+        /// 是否可忽略此版本（非强制升级）
+        /// </summary>
+        public bool Ignorable
+        {
+            get { return !_forced; }
         }
 
         private string _fileUrl;
