@@ -16,11 +16,11 @@ namespace Valnetia.SDK.Extension
         }
 
         /// <summary>
-        /// 可空数值转为字符串，空值返回 null
+        /// 可空数值转为字符串（不取整），空值返回 emptyValue（默认 null）
         /// </summary>
-        public static string ToStr<T>(this T? value, string format = null) where T : struct, IFormattable
+        public static string ToStr<T>(this T? value, string emptyValue = null) where T : struct, IFormattable
         {
-            return value?.ToString(format, null);
+            return value.HasValue ? value.Value.ToString(null, null) : emptyValue;
         }
     }
 }

@@ -188,7 +188,7 @@ namespace ValnetiaServer
         }
 
         /// <summary>
-        /// 单据明细按单重新计算：重量 = 单重×件数 + 尾数，金额 = 单价×重量（抹零结算取整元，否则到分）；单据合计
+        /// 单据明细按单重新计算：重量 = 单重×件数 + 尾数，金额 = 单价×重量（抹零方式：1 直接抹零、2 四舍五入、3 逢分进位到元，未设置到分）；单据合计
         /// </summary>
         private static void Total(JObject order)
         {
@@ -196,7 +196,9 @@ namespace ValnetiaServer
             {
                 var volume = (double)Decimal(item, "SingleVolume") * Int(item, "Amount", 0) + (double)Decimal(item, "RemnantVolume");
                 item["Volume"] = volume;
-                item["Price"] = Math.Round(Decimal(item, "UnitPrice") * (decimal)volume, Int(order, "ClearingMode", 0) == 1 ? 0 : 2, MidpointRounding.AwayFromZero);
+                var price = Decimal(item, "UnitPrice") * (decimal)volume;
+                var mode = Int(order, "ClearingMode", 0);
+                item["Price"] = mode == 1 ? Math.Truncate(price) : mode == 3 ? Math.Ceiling(price) : Math.Round(price, mode == 2 ? 0 : 2, MidpointRounding.AwayFromZero);
                 item["OrderId"] = order["Id"].ToString();
                 item["OrderSn"] = order["Sn"];
             }

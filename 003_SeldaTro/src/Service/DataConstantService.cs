@@ -93,19 +93,19 @@ namespace SeldaTro.Service
         }
 
         /// <summary>
-        /// 结算方式（1 现款 2 欠款）
+        /// 抹零方式（1 直接抹零 2 四舍五入 3 逢分进位）
         /// </summary>
         public List<DataConstantVo> GetClearModes()
         {
-            return Create("现款", "1", "欠款", "2");
+            return Create("直接抹零", "1", "四舍五入", "2", "逢分进位", "3");
         }
 
         /// <summary>
-        /// 订单类型：0-收购订单；1-销售订单
+        /// 订单类型：1-收购订单；2-销售订单
         /// </summary>
         public List<DataConstantVo> GetOrderTypes()
         {
-            return Create("收购订单", "0", "销售订单", "1");
+            return Create("收购订单", "1", "销售订单", "2");
         }
 
         /// <summary>

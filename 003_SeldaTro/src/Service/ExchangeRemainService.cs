@@ -163,6 +163,7 @@ namespace SeldaTro.Service
                 RemainShipperInfoVo remainShipperInfoVo = new RemainShipperInfoVo();
                 remainShipperInfoVo.ShipperId = exchangeRemainShipperRespRO.ShipperId;
                 remainShipperInfoVo.ShipperName = exchangeRemainShipperRespRO.ShipperName;
+                remainShipperInfoVo.ShipperPhone = exchangeRemainShipperRespRO.ShipperPhone;
                 remainShipperInfoVo.ShipperImgUrl = exchangeRemainShipperRespRO.ShipperImgUrl;
 
                 remainShipperInfoVo.ProductNumber = exchangeRemainShipperRespRO.ProductCount.GetValueOrDefault();
@@ -404,6 +405,7 @@ namespace SeldaTro.Service
                         OrderType = traderRespRO.OrderType.GetValueOrDefault(),
                         OrderTime = traderRespRO.OrderTime,
                         TotalVolume = traderRespRO.Volume.GetValueOrDefault(),
+                        TotalPrice = traderRespRO.Price.GetValueOrDefault(),
                         RemainVolume = traderRespRO.RemainVolume.GetValueOrDefault(),
                         RemainTonnage = traderRespRO.RemainTonnage.GetValueOrDefault()
                     };
@@ -696,6 +698,7 @@ namespace SeldaTro.Service
                         OrderType = traderRespRO.OrderType.GetValueOrDefault(),
                         OrderTime = traderRespRO.OrderTime,
                         TotalVolume = traderRespRO.Volume.GetValueOrDefault(),
+                        TotalPrice = traderRespRO.Price.GetValueOrDefault(),
                         RemainVolume = traderRespRO.RemainVolume.GetValueOrDefault(),
                         RemainTonnage = traderRespRO.RemainTonnage.GetValueOrDefault()
                     };
@@ -783,10 +786,14 @@ namespace SeldaTro.Service
                 productFeatureRemainSummaryVo.CollectVolume = exchangeRemainFormRespRO.CollectVolume.GetValueOrDefault();
                 productFeatureRemainSummaryVo.CollectPrice = exchangeRemainFormRespRO.CollectPrice.GetValueOrDefault();
                 productFeatureRemainSummaryVo.CollectAvgPrice = exchangeRemainFormRespRO.CollectAvgPrice.GetValueOrDefault();
+                productFeatureRemainSummaryVo.CollectAmount = exchangeRemainFormRespRO.CollectAmount.GetValueOrDefault();
+                productFeatureRemainSummaryVo.CollectTunnage = exchangeRemainFormRespRO.CollectTonnage.GetValueOrDefault();
 
                 productFeatureRemainSummaryVo.SaleVolume = exchangeRemainFormRespRO.SaleVolume.GetValueOrDefault();
                 productFeatureRemainSummaryVo.SalePrice = exchangeRemainFormRespRO.SalePrice.GetValueOrDefault();
                 productFeatureRemainSummaryVo.SaleAvgPrice = exchangeRemainFormRespRO.SaleAvgPrice.GetValueOrDefault();
+                productFeatureRemainSummaryVo.SaleAmount = exchangeRemainFormRespRO.SaleAmount.GetValueOrDefault();
+                productFeatureRemainSummaryVo.SaleTunnage = exchangeRemainFormRespRO.SaleTonnage.GetValueOrDefault();
 
                 productFeatureRemainSummaryVo.RemainVolume = exchangeRemainFormRespRO.RemainVolume.GetValueOrDefault();
                 productFeatureRemainSummaryVo.RemainPrice = exchangeRemainFormRespRO.RemainPrice.GetValueOrDefault();

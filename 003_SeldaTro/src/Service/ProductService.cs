@@ -183,7 +183,7 @@ namespace SeldaTro.Service
                                 if (featureConfig!=null)
                                 {
                                     productFeature.PrepareSingleVolume = featureConfig.PrepareSingleVolume.ToDouble();
-                                    productFeature.FixSinglePrice = featureConfig.FixSinglePrice.ToDecimal();
+                                    productFeature.FixSinglePrice = string.IsNullOrWhiteSpace(featureConfig.FixSinglePrice) ? (decimal?)null : featureConfig.FixSinglePrice.ToDecimal();
                                     productFeature.RankDifferPrice = featureConfig.RankDifferPrice.ToDecimal();
                                     productFeature.LastCollectUnitPrice = featureConfig.LastCollectUnitPrice.ToDecimal();
                                     productFeature.LastSaleUnitPrice = featureConfig.LastSaleUnitPrice.ToDecimal();

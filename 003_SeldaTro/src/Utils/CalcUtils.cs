@@ -63,11 +63,18 @@ namespace SeldaTro.Utils
         }
 
         /// <summary>
-        /// 金额 = 单价 × 重量；现款（结算方式1）按给定位数取整，欠款保留到分
+        /// 金额 = 单价 × 重量；抹零方式（1 直接抹零 2 四舍五入 3 逢分进位）按给定位数取，未设置保留到分
         /// </summary>
         public static decimal MultiplyValue(decimal unitPrice, double volume, int clearingMode, int digits = 2)
         {
-            return Round(unitPrice * (decimal)volume, clearingMode == 1 ? digits : 2);
+            decimal value = unitPrice * (decimal)volume, scale = (decimal)Math.Pow(10, digits);
+            switch (clearingMode)
+            {
+                case 1: return Math.Truncate(value * scale) / scale;
+                case 2: return Round(value, digits);
+                case 3: return Math.Ceiling(value * scale) / scale;
+                default: return Round(value, 2);
+            }
         }
     }
 }

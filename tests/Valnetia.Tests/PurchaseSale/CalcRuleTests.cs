@@ -1,3 +1,4 @@
+using System.Linq;
 using SeldaTro.Utils;
 using Xunit;
 
@@ -9,11 +10,13 @@ namespace Valnetia.Tests.PurchaseSale
     public class CalcRuleTests
     {
         [Fact]
-        public void AmountIsRoundedToWholeYuanOnlyForCashClearing()
+        public void AmountFollowsTheClearingMode()
         {
-            // 开单明细行：金额 = 单价 × 重量，按结算方式取整（1 现款取整到元，其余到分），五入远离零
-            Assert.Equal(258m, CalcUtils.MultiplyValue(2.55m, 101, 1, 0));
-            Assert.Equal(257.55m, CalcUtils.MultiplyValue(2.55m, 101, 2, 0));
+            // 开单明细行：金额 = 单价 × 重量，按设置页的抹零方式取到元（1 直接抹零、2 四舍五入、3 逢分进位），未设置（0）保留到分
+            // 2.12×5 = 10.60：10、11、11；2.08×5 = 10.40：10、10、11；2.55×101 = 257.55
+            Assert.Equal(new[] { 10m, 11m, 11m }, new[] { 1, 2, 3 }.Select(mode => CalcUtils.MultiplyValue(2.12m, 5, mode, 0)));
+            Assert.Equal(new[] { 10m, 10m, 11m }, new[] { 1, 2, 3 }.Select(mode => CalcUtils.MultiplyValue(2.08m, 5, mode, 0)));
+            Assert.Equal(257.55m, CalcUtils.MultiplyValue(2.55m, 101, 0, 0));
             Assert.Equal(0.13m, CalcUtils.MultiplyValue(0.125m, 1, 2));
         }
 

@@ -71,10 +71,17 @@ namespace Valnetia.Tests.PurchaseSale
             Assert.Equal(2, summary.TotalShipperNumber);
             var form = remain.GetFormByPage(from, to, trade.Product.Id, None, None).Data;
             Assert.Equal(new[] { 360d, 160d }, form.Select(f => f.RemainVolume));
+            // 收、售吨数：一级收560斤、售200斤，二级收160斤
+            Assert.Equal(new[] { 0.28d, 0.08d }, form.Select(f => f.CollectTunnage));
+            Assert.Equal(new[] { 0.1d, 0d }, form.Select(f => f.SaleTunnage));
 
-            // 按收购商、按商品
+            // 按收购商（带电话）、按商品
+            var oldWang = GBiz.ShipperService.GetShipperDetail(trade.Other.Id).Data;
+            oldWang.Phone = "13800000001";
+            Assert.True(GBiz.ShipperService.EditShipper(oldWang).Flag);
             var shippers = remain.GetRemainInfoByShipperPage(null).Data;
             Assert.Equal(460d, shippers.Single(s => s.ShipperId == trade.Main.Id).RemainVolume);
+            Assert.Equal("13800000001", shippers.Single(s => s.ShipperId == trade.Other.Id).ShipperPhone);
             Assert.Equal(new[] { 300d, 160d }, remain.GetProductListByShipperId(trade.Main.Id, None, None).Data.Select(p => p.RemainVolume));
             var first = remain.GetRemainProductByPage(null).Data.Single(p => p.ProductFeatureName == "一级");
             Assert.Equal(2, first.ShipperNumber);
@@ -85,10 +92,14 @@ namespace Valnetia.Tests.PurchaseSale
             // 按订单（交易商）：主号的一级，先收后卖
             var traders = remain.GetTraderListByProductShipper(trade.Main.Id, trade.Product.Id, first.ProductFeatureId).Data;
             Assert.Equal(new[] { 2, 1 }, traders.Select(t => t.OrderType));
+            Assert.Equal(new[] { 640m, 1250m }, traders.Select(t => t.TotalPrice));
             Assert.Equal(300d, remain.GetTraderListSummaryByProductShipper(trade.Main.Id, trade.Product.Id, first.ProductFeatureId).Data.TotalRemainVolume);
-            var orders = remain.GetTraderSummaryBy(from, to, None, None, new List<int> { 1 }).Data;
+            // 订单类型下拉框：选“收购订单”得两张收购单，选“销售订单”得一张出售单
+            var types = GBiz.DataConstantService.GetOrderTypes().ToDictionary(t => t.DataName, t => new List<int> { int.Parse(t.DataValue) });
+            var orders = remain.GetTraderSummaryBy(from, to, None, None, types["收购订单"]).Data;
             Assert.Equal(2, orders.TotalCollectOrderNumber);
             Assert.Equal(0, orders.TotalSaleOrderNumber);
+            Assert.Equal(new[] { 2 }, remain.GetTraderListBy(from, to, None, None, types["销售订单"]).Data.Select(o => o.OrderType));
         }
 
         [Fact]

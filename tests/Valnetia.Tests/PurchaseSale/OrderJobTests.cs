@@ -1,7 +1,9 @@
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using SeldaTro.Model.Vo;
 using SeldaTro.Support;
+using Valnetia.SDK.Extension;
 using Valnetia.Tests.Server;
 using Xunit;
 
@@ -31,10 +33,17 @@ namespace Valnetia.Tests.PurchaseSale
             Assert.Equal(20303, GBiz.CommonService.CheckOrderPower().Code);
             _fixture.Server.MakePaid(trade.Phone, 30);
             Assert.True(GBiz.CommonService.CheckOrderPower().Flag);
+            // 设置页：单价默认取上次使用的，一级预设每件25.5斤，不设固定单价
+            Assert.True(GBiz.DataConfigService.SaveDefaultData("DEFAULT_LAST_DATA", "DEFAULT_LAST_DATA", "DEFAULT_LAST_DATA", "DEFAULT_LAST_DATA", "DEFAULT_LAST_DATA").Flag);
+            Assert.True(GBiz.PurchaserConfigService.SavePrepareSingleVolume(trade.Product.Id, new List<ProductFeatureConfigDataVo> { new ProductFeatureConfigDataVo { Id = trade.Product.ProductFeatures[0].Id, PrepareSingleVolume = "25.5" } }).Flag);
 
             var orders = GBiz.ExchangeCollectOrderService;
             var added = orders.AddCollectOrder(trade.Collect("张三", trade.Main, (10, 50, 2.5m), (4, 40, 2m)));
             Assert.True(added.Flag, added.Mistake);
+            // 再开单：每行单价 = 固定单价 ?? 上次收购单价，每件重量为预设（未设为0），照对话框的写法
+            var features = GBiz.ProductService.GetSimpleListWithConfig(null, 1).Data.Single().ProductFeatures;
+            Assert.Equal(new[] { "2.5", "2" }, features.Select(f => (f.FixSinglePrice ?? f.LastCollectUnitPrice ?? 0).ToStr()));
+            Assert.Equal(new[] { "25.5", "0" }, features.Select(f => f.PrepareSingleVolume.ToStr("0")));
             Assert.True(orders.AddCollectOrder(trade.Collect("李四", trade.Other, (2, 30, 3m))).Flag);
 
             var list = orders.GetAllByPage(today, today, null, None, None, None, NoVolumes, None).Data;
@@ -71,6 +80,16 @@ namespace Valnetia.Tests.PurchaseSale
             Assert.True(orders.RemoveCollectOrder(list[0].Id).Flag);
             Assert.False(orders.GetOrderDetail(list[0].Id).Flag);
             Assert.Single(orders.GetAllByPage(today, today, null, None, None, None, NoVolumes, None).Data);
+
+            // 抹零方式（Trade 开单用 1 直接抹零）：2.12×5 = 10.60、2.08×5 = 10.40 记为10、10；改为 3 逢分进位记为11、11；详情显示设置页的名称
+            var cents = trade.Collect("王二", trade.Main, (1, 5, 2.12m), (1, 5, 2.08m));
+            cents.Id = orders.AddCollectOrder(cents).Data;
+            Assert.Equal(new[] { 10m, 10m }, orders.GetOrderDetail(cents.Id).Data.ExchangeOrderItemList.Select(i => i.Price.Value));
+            cents.ClearingMode = 3;
+            Assert.True(orders.EditCollectOrder(cents).Flag);
+            var ceiled = orders.GetOrderDetail(cents.Id).Data;
+            Assert.Equal(new[] { 11m, 11m }, ceiled.ExchangeOrderItemList.Select(i => i.Price.Value));
+            Assert.Equal("逢分进位", GBiz.DataConstantService.GetClearModes().Single(m => m.DataValue == ceiled.ClearingMode.ToString()).DataName);
         }
 
         [Fact]
@@ -95,7 +114,7 @@ namespace Valnetia.Tests.PurchaseSale
             var orders = GBiz.ExchangeSaleOrderService;
             var added = orders.AddSaleOrder(trade.Sale("王五", trade.Main, (4, 50, 3.2m), (1, 40, 2.5m)));
             Assert.True(added.Flag, added.Mistake);
-            Assert.True(orders.AddSaleOrder(trade.Sale("赵六", trade.Main, (2, 50, 3m))).Flag);
+            Assert.True(orders.AddSaleOrder(trade.Sale("赵六", trade.Main, (4, 25, 3m))).Flag);
             remain = GBiz.ExchangeRemainService.GetFeatureRemainListBy(trade.Product.Id, trade.Main.Id).Data;
             Assert.Equal(new[] { 200d, 120d }, remain.Select(r => r.RemainVolume));
 
@@ -106,6 +125,9 @@ namespace Valnetia.Tests.PurchaseSale
             Assert.Equal(340d, summary.TotalVolume);
             Assert.Equal(1040m, summary.TotalPrice);
             Assert.Single(orders.GetAllByPage(today, today, null, None, None, new List<string> { trade.Product.ProductFeatures[1].Id }, NoVolumes, None).Data);
+            // 单量下拉框列出销售用过的每件重量（收购只用过40、50），选25斤找到赵六的单
+            Assert.Equal(new[] { 25d, 40d, 50d }, GBiz.CommonService.GetSaleSingleVolumeList(today, today).Data);
+            Assert.Equal("赵六", orders.GetAllByPage(today, today, null, None, None, None, new List<double> { 25 }, None).Data.Single().BuyerName);
 
             var wang = orders.GetOrderDetail(added.Data).Data;
             var edit = trade.Sale("王五", trade.Main, (5, 50, 3.2m), (1, 40, 2.5m));

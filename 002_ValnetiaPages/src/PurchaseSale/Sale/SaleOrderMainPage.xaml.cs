@@ -564,7 +564,7 @@ namespace Valnetia.Pages.PurchaseSale.Sale
 
             FutureUtils.QueueWorkItem(() =>
             {
-                BizVo<List<double>> vo = GBiz.CommonService.GetCollectSingleVolumeList(sTime, eTime);
+                BizVo<List<double>> vo = GBiz.CommonService.GetSaleSingleVolumeList(sTime, eTime);
 
                 this.Dispatcher.BeginInvoke(new System.Action(() =>
                 {
@@ -1230,7 +1230,7 @@ namespace Valnetia.Pages.PurchaseSale.Sale
                 var accountIdList = GetSearchAccountIdList();
                 var singleVolumeList = GetSearchSingleVolumeList();
                 viewModel.SaveFilePath = saveFileName;
-                FutureUtils.QueueWorkItem(() =>
+                _downloadExcelWir = FutureUtils.QueueWorkItem(() =>
                 {
                     BizVo vo = GBiz.ExchangeSaleOrderService.ExportLocal(sTime, eTime, keyword, shipperIdList, productIdList, productFeatureIdList, singleVolumeList, accountIdList, saveFileName, (downloadSize, downloadMaxSize, step) =>
                     {

@@ -36,6 +36,16 @@ namespace SeldaTro.Model.Remote.RBO
         public decimal? CollectAvgPrice { get; set; }
 
         /// <summary>
+        /// 收购件数
+        /// </summary>
+        public long? CollectAmount { get; set; }
+
+        /// <summary>
+        /// 收购吨数（单位：吨）
+        /// </summary>
+        public double? CollectTonnage { get; set; }
+
+        /// <summary>
         /// 销售体积（单位：斤）
         /// </summary>
         public double? SaleVolume { get; set; }
@@ -49,6 +59,16 @@ namespace SeldaTro.Model.Remote.RBO
         /// 销售平均价格（单位：元）
         /// </summary>
         public decimal? SaleAvgPrice { get; set; }
+
+        /// <summary>
+        /// 销售件数
+        /// </summary>
+        public long? SaleAmount { get; set; }
+
+        /// <summary>
+        /// 销售吨数（单位：吨）
+        /// </summary>
+        public double? SaleTonnage { get; set; }
 
         /// <summary>
         /// 剩余体积（单位：斤）

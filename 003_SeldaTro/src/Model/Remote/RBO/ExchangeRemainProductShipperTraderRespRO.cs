@@ -36,6 +36,11 @@ namespace SeldaTro.Model.Remote.RBO
         public double? Tonnage { get; set; }
 
         /// <summary>
+        /// 金额，单位：元
+        /// </summary>
+        public decimal? Price { get; set; }
+
+        /// <summary>
         /// 剩余体积（单位：斤）
         /// </summary>
         public double? RemainVolume { get; set; }
