@@ -41,7 +41,7 @@ namespace Valnetia.Pages.PurchaseSale.Profit
 
         private void BtnClose_OnClick(object sender, RoutedEventArgs e)
         {
-            DialogHost.Hide("MainDialogHost");
+            _profitMainPage.GoProfitTablePage();
         }
 
         private void ProfitStatisticsDialog_OnLoaded(object sender, RoutedEventArgs e)
