@@ -63,9 +63,9 @@ namespace SeldaTro.Utils
         }
 
         /// <summary>
-        /// 金额 = 单价 × 重量；抹零方式（1 直接抹零 2 四舍五入 3 逢分进位）按给定位数取，未设置保留到分
+        /// 金额 = 单价 × 重量；抹零方式（1 直接抹零 2 四舍五入 3 逢分进位）按给定位数（默认0位，到元）取，未设置保留到分
         /// </summary>
-        public static decimal MultiplyValue(decimal unitPrice, double volume, int clearingMode, int digits = 2)
+        public static decimal MultiplyValue(decimal unitPrice, double volume, int clearingMode, int digits = 0)
         {
             decimal value = unitPrice * (decimal)volume, scale = (decimal)Math.Pow(10, digits);
             switch (clearingMode)

@@ -17,7 +17,7 @@ namespace Valnetia.Tests.PurchaseSale
             Assert.Equal(new[] { 10m, 11m, 11m }, new[] { 1, 2, 3 }.Select(mode => CalcUtils.MultiplyValue(2.12m, 5, mode, 0)));
             Assert.Equal(new[] { 10m, 10m, 11m }, new[] { 1, 2, 3 }.Select(mode => CalcUtils.MultiplyValue(2.08m, 5, mode, 0)));
             Assert.Equal(257.55m, CalcUtils.MultiplyValue(2.55m, 101, 0, 0));
-            Assert.Equal(0.13m, CalcUtils.MultiplyValue(0.125m, 1, 2));
+            Assert.Equal(0.13m, CalcUtils.MultiplyValue(0.125m, 1, 2, 2));
         }
 
         [Fact]
