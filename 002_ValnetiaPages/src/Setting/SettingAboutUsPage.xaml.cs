@@ -46,7 +46,7 @@ namespace Valnetia.Pages.Setting
                 var latest = bizVo.Data;
                 Dispatcher.Invoke(() =>
                 {
-                    if (string.IsNullOrWhiteSpace(latest.Version) || new Version(latest.Version) <= Assembly.GetExecutingAssembly().GetName().Version)
+                    if (string.IsNullOrWhiteSpace(latest?.Version) || new Version(latest.Version) <= Assembly.GetExecutingAssembly().GetName().Version)
                     {
                         Growl.Success("当前已是最新版本");
                         return;
