@@ -202,7 +202,7 @@ namespace Valnetia.Pages.Setting
                         {
                             var item = new SettingExpenseConfigItemViewModel()
                             {
-                                Serial = this.serial++,
+                                Serial = expenseConfigVo.Serial.GetValueOrDefault(),
                                 Id = expenseConfigVo.Id,
                                 ExpenseName = expenseConfigVo.Name,
                                 IconPath = expenseConfigVo.Icon,
