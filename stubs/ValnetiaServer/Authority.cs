@@ -20,6 +20,18 @@ namespace ValnetiaServer
         public string Tenant => Account.Id;
         public string UserId => Staff?["Id"].ToString() ?? Account.Id;
         public string UserName => Staff != null ? Str(Staff, "StaffName") : Str(Account.Client, "Name");
+        public string Device;
+        public string LoginTime;
+
+        /// <summary>
+        /// 登录时本用户在其他设备上仍有效的会话的登录时间（checkSingleLogin 据此提醒），没有时为 null
+        /// </summary>
+        public string OtherLoginTime;
+
+        /// <summary>
+        /// 被挤下线时此后每次请求的应答（8556 他处登录、8557 密码已改、8558 手机号已换），有效时为 null
+        /// </summary>
+        public Refusal Displaced;
     }
 
     /// <summary>
@@ -73,7 +85,6 @@ namespace ValnetiaServer
         private readonly List<Account> _accounts = new List<Account>();
         private readonly Dictionary<string, JObject> _tickets = new Dictionary<string, JObject>();
         private readonly Dictionary<string, Session> _sessions = new Dictionary<string, Session>();
-        private readonly Dictionary<string, JObject> _lastLogins = new Dictionary<string, JObject>();
         private readonly Random _random = new Random();
         public readonly Dictionary<string, string> Codes = new Dictionary<string, string>();
 
@@ -84,7 +95,9 @@ namespace ValnetiaServer
 
         public Session Session(string token)
         {
-            return token != null && _sessions.TryGetValue(token, out var session) ? session : null;
+            var session = token != null && _sessions.TryGetValue(token, out var found) ? found : null;
+            if (session?.Displaced != null) throw session.Displaced;
+            return session;
         }
 
         private Account ByPhone(string phone) => _accounts.FirstOrDefault(a => a.Phone == phone);
@@ -202,6 +215,7 @@ namespace ValnetiaServer
                 {
                     var account = Registered(Ticket(Field("Ticket"), "password")["Phone"].ToString());
                     account.Password = NewPassword(req, "YOUR_KEY");
+                    Displace(account, null, new Refusal(8557, "登录密码已在其他地方修改，请重新登录"));
                     if (device != null) account.Devices.Add(device);
                     _tickets.Remove(Field("Ticket"));
                     return null;
@@ -216,6 +230,7 @@ namespace ValnetiaServer
                     CheckCode(phone, Field("ValidCode"));
                     if (ByPhone(phone) != null) throw new Refusal("该手机号已注册");
                     account.Client["Phone"] = account.Client["Username"] = account.Client["PurchaserUsername"] = phone;
+                    Displace(account, null, new Refusal(8558, "登录手机号已在其他地方更换，请重新登录"));
                     if (device != null) account.Devices.Add(device);
                     _tickets.Remove(Field("Ticket"));
                     return null;
@@ -266,10 +281,12 @@ namespace ValnetiaServer
 
         private JObject Login(Account account, JObject staff, string device)
         {
-            var session = new Session { Account = account, Staff = staff };
+            var session = new Session { Account = account, Staff = staff, Device = device, LoginTime = Now() };
+            var others = _sessions.Values.Where(s => s.Displaced == null && s.UserId == session.UserId && s.Device != device).ToList();
+            session.OtherLoginTime = others.Select(s => s.LoginTime).Max();
+            others.ForEach(s => s.Displaced = new Refusal(8556, "您的账号已在其他设备登录"));
             var token = Guid.NewGuid().ToString("N");
             _sessions[token] = session;
-            _lastLogins[session.UserId] = new JObject { ["Device"] = device, ["LoginTime"] = Now() };
             var log = new JObject { ["DeviceDriver"] = device, ["DeviceStatus"] = 1, ["IpAddress"] = "127.0.0.1" };
             _server.Records.Add(session, _server.Records.List(account.Id, "Main/purchaser/loginLog"), log);
             return Answer(token, session);
@@ -320,6 +337,7 @@ namespace ValnetiaServer
                 SendCode(account.Phone);
                 return null;
             }
+            if (mapping + "/" + action == "Main/purchaser/editPassword") NewPassword(req);
             if (req.GetValue("ValidCode", StringComparison.OrdinalIgnoreCase) != null)
             {
                 CheckCode(account.Phone, Str(req, "ValidCode"));
@@ -376,16 +394,16 @@ namespace ValnetiaServer
                     return null;
                 }
                 case "Main/purchaser/checkSingleLogin":
-                {
-                    var last = _lastLogins[session.UserId];
-                    return new JObject { ["Status"] = Str(last, "Device") == Str(req, "deviceId") ? 0 : 1, ["LoginTime"] = last["LoginTime"] };
-                }
+                    return new JObject { ["Status"] = session.OtherLoginTime == null ? 0 : 1, ["LoginTime"] = session.OtherLoginTime };
                 case "Main/purchaser/createMemberPayOrder":
                     throw new Refusal("支付通道未接入，无法创建支付订单");
                 case "Main/purchaser/checkMemberOrderStatus":
                     return 0;
                 case "Main/purchaser/loginLog":
-                    return Page(_server.Records.List(account.Id, "Main/purchaser/loginLog").Where(r => Str(r, "UserId") == session.UserId).ToList(), req);
+                {
+                    var logs = _server.Records.List(account.Id, "Main/purchaser/loginLog").Where(r => Str(r, "UserId") == session.UserId).ToList();
+                    return Page(Match(logs, new JObject { ["DeviceStatus"] = req["Device"], ["StartTime"] = req["StartTime"], ["EndTime"] = req["EndTime"] }), req);
+                }
                 case "Main/purchaser/operationLog":
                     return Page(Match(_server.Records.List(account.Id, mapping + "/" + action), req), req);
                 case "Main/purchaser/baseInfo":
@@ -393,10 +411,11 @@ namespace ValnetiaServer
                 case "Main/purchaser/editBaseInfo":
                 case "Main/purchaser/saveAvatar":
                     if (session.Staff != null) throw new Refusal("子账号不能修改主账号资料");
-                    foreach (var name in ProfileFields.Where(n => Str(req, n) != null)) account.Client[name] = req.GetValue(name, StringComparison.OrdinalIgnoreCase);
+                    foreach (var name in ProfileFields.Where(n => req.GetValue(n, StringComparison.OrdinalIgnoreCase) != null)) account.Client[name] = req.GetValue(name, StringComparison.OrdinalIgnoreCase);
                     return action == "saveAvatar" ? account.Client["Avatar"] : null;
                 case "Main/purchaser/editPassword":
                     account.Password = NewPassword(req);
+                    Displace(account, session, new Refusal(8557, "登录密码已在其他地方修改，请重新登录"));
                     return new JObject { ["Phone"] = account.Phone, ["ChangeTime"] = Now() };
                 case "Main/purchaser/editPhone":
                 {
@@ -405,18 +424,21 @@ namespace ValnetiaServer
                     CheckCode(phone, Str(req, "NewValidCode"));
                     if (ByPhone(phone) != null) throw new Refusal("该手机号已注册");
                     account.Client["Phone"] = account.Client["Username"] = account.Client["PurchaserUsername"] = phone;
+                    Displace(account, session, new Refusal(8558, "登录手机号已在其他地方更换，请重新登录"));
                     return new JObject { ["Phone"] = phone, ["ChangeTime"] = Now() };
                 }
                 case "Main/Software/clearConfirm":
                     return new JObject { ["Ticket"] = NewTicket("clear", account.Phone) };
                 case "Main/Software/clear":
                     Ticket(Str(req, "Ticket"), "clear");
+                    if (Str(req, "ConfirmWord") != "确认清除") throw new Refusal("请输入“确认清除”");
                     _tickets.Remove(Str(req, "Ticket"));
                     var clears = new Dictionary<string, string[]>
                     {
                         ["ExchangeOrderClear"] = new[] { "Main/CollectOrder", "Main/SaleOrder" },
                         ["StockOrderClear"] = new[] { "Main/StockInOrder", "Main/StockOutOrder" },
-                        ["StockClear"] = new[] { "Main/Stock" }, ["ProductClear"] = new[] { "Main/Product" }, ["ShipperClear"] = new[] { "Main/Shipper" }
+                        ["StockClear"] = new[] { "Main/Stock" }, ["ProductClear"] = new[] { "Main/Product" }, ["ShipperClear"] = new[] { "Main/Shipper" },
+                        ["UsernameClear"] = new[] { "Main/PurchaserStaff" }
                     };
                     foreach (var clear in clears.Where(c => Int(req, c.Key, 0) == 1)) foreach (var path in clear.Value) _server.Records.Clear(account.Id, path);
                     return null;
@@ -441,6 +463,14 @@ namespace ValnetiaServer
             if (code == null) throw new Refusal("验证码不能为空");
             if (phone == null || !Codes.TryGetValue(phone, out var sent) || sent != code) throw new Refusal("验证码错误");
             Codes.Remove(phone);
+        }
+
+        /// <summary>
+        /// 挤下线：主账号（子账号的会话除外）除 keep 外仍有效的会话，此后每次请求以 refusal 作答
+        /// </summary>
+        private void Displace(Account account, Session keep, Refusal refusal)
+        {
+            foreach (var s in _sessions.Values.Where(s => s.Account == account && s.Staff == null && s != keep && s.Displaced == null)) s.Displaced = refusal;
         }
 
         private Account Registered(string phone)
@@ -497,7 +527,7 @@ namespace ValnetiaServer
 
         #endregion
 
-        #region 测试在进程内的调用
+        #region 测试在进程内的调用（ConfirmScan 另由 App/scan/confirmLogin 经 HTTP 调用）
 
         public void MakePaid(string phone, int days)
         {

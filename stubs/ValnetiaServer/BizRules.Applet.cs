@@ -28,6 +28,12 @@ namespace ValnetiaServer
             string Field(string name) => Str(req, name);
             var keyed = Match(staffs, new JObject { ["keyword"] = req["keyword"] });
             var scans = Match(_records.List(session.Tenant, "Applet/TrackScan"), req);
+            if (mapping == "Applet/TallyPayee" || mapping == "Applet/TallyPayer")
+            {
+                var total = 0m;
+                foreach (var r in list.OrderBy(r => Str(r, "TraderTime")).ThenBy(r => (long)r["Id"])) r["AccumulateMoney"] = total += Decimal(r, "Money");
+            }
+            foreach (var contact in _records.List(session.Tenant, "Applet/PhoneBook").Where(c => Int(c, "PhoneBookGroupId", 0) == 0)) contact["PhoneBookGroupName"] = "未分组";
             switch (mapping + "/" + action)
             {
                 case "Applet/SmsGroup/send":
@@ -43,6 +49,16 @@ namespace ValnetiaServer
                 case "Applet/TallyPayer/edit":
                     req["TraderId"] = Trader(session, "Applet/TallyTrader", Field("TraderName"), Field("TraderPhone"))["Id"];
                     break;
+                case "Applet/TallyPayee/list":
+                case "Applet/TallyPayer/list":
+                    Number(Match(list, req), "Serial");
+                    break;
+                case "Applet/PhoneBook/list" when Field("phoneBookGroupId") == "0":
+                case "Applet/PhoneBook/listExport" when Field("phoneBookGroupId") == "0":
+                    _records.Join(session.Tenant, list);
+                    return Listed(_server, action, Match(list, req).Where(c => Int(c, "PhoneBookGroupId", 0) == 0).ToList(), req);
+                case "Applet/Notepad/list":
+                    return Page(Match(list, req).OrderBy(n => Int(n, "Top", 0)).ToList(), req);
                 case "Applet/TallyTrader/list":
                     foreach (var trader in list)
                     {

@@ -39,6 +39,13 @@ namespace ValnetiaServer
                 handled = false;
                 return null;
             }
+            if (mapping == "Main/Shipper")
+            {
+                var traded = Lines(tenant);
+                foreach (var shipper in list) shipper["RemainVolume"] = Measure(traded.Where(l => Str(l, "ShipperId") == shipper["Id"].ToString()).ToList())["RemainVolume"];
+                handled = false;
+                return null;
+            }
             if (mapping == "Main/CollectOrder" || mapping == "Main/SaleOrder")
             {
                 var who = mapping == "Main/CollectOrder" ? "Farmer" : "Buyer";
@@ -75,8 +82,18 @@ namespace ValnetiaServer
                     case "listSummary":
                     {
                         var ids = Match(list, req).Select(o => o["Id"].ToString()).ToList();
-                        return Summary(Lines(tenant).Where(l => ids.Contains(l["Id"].ToString())).ToList());
+                        return Summary(Match(Lines(tenant), Narrowing(req)).Where(l => ids.Contains(l["Id"].ToString())).ToList());
                     }
+                    case "list":
+                    case "listExport":
+                        _records.Join(tenant, list);
+                        return Listed(_server, action, Match(list, req).Select(o =>
+                        {
+                            var narrowed = (JObject)o.DeepClone();
+                            narrowed["ExchangeOrderItemList"] = new JArray(Match((narrowed["ExchangeOrderItemList"] ?? new JArray()).OfType<JObject>().ToList(), Narrowing(req)));
+                            Total(narrowed);
+                            return narrowed;
+                        }).ToList(), req);
                 }
             }
             if (!mapping.StartsWith("Gather/") && mapping != "Main/Home" && action != "listSingleVolume")
@@ -94,7 +111,7 @@ namespace ValnetiaServer
             {
                 lines = lines.GroupBy(l => string.Join("|", l["ShipperId"], l["ProductId"], l["FeatureId"])).Where(g => (double)Measure(g.ToList())["RemainVolume"] != 0).SelectMany(g => g).ToList();
             }
-            var end = Field("EndTime") == null ? DateTime.Today : DateTime.Parse(Field("EndTime")).Date;
+            var end = Field("EndTime") == null || DateTime.Parse(Field("EndTime")).Date > DateTime.Today ? DateTime.Today : DateTime.Parse(Field("EndTime")).Date;
             switch (action)
             {
                 case "all":
@@ -279,6 +296,14 @@ namespace ValnetiaServer
             m["ProfitRate"] = Price(sale) == 0 ? 0 : Math.Round(profit / Price(sale), 4);
             m["TotalAssetPrice"] = Price(sale) + (decimal)m["RemainPrice"];
             return m;
+        }
+
+        /// <summary>
+        /// 只按明细的字段（规格、每件重量）收窄的条件
+        /// </summary>
+        private static JObject Narrowing(JObject req)
+        {
+            return new JObject(req.Properties().Where(p => p.Name == "FeatureIdList" || p.Name == "SingleVolumeList"));
         }
 
         /// <summary>

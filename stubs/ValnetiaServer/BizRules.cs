@@ -25,6 +25,30 @@ namespace ValnetiaServer
             ["Applet/TallyPayer"] = r => -Decimal(r, "Money")
         };
 
+        /// <summary>
+        /// 记账路径的记录在账户流水里的单据类型代码（账户流水的“查看单据”按它打开单据）
+        /// </summary>
+        private static readonly Dictionary<string, string> DataTypeCodes = new Dictionary<string, string>
+        {
+            ["Main/Expense"] = "expense", ["Main/CollectOrder"] = "collect", ["Main/SaleOrder"] = "sale", ["Applet/TallyPayee"] = "tallyPayee", ["Applet/TallyPayer"] = "tallyPayer"
+        };
+
+        /// <summary>
+        /// 地区表（编码 名称）：省的编码以 0000 结尾，市以 00 结尾，其余为区县；下级编码以上级编码的前 2（市）或前 4（区县）位开头
+        /// </summary>
+        private static readonly string[] Regions =
+        {
+            "110000 北京市", "110100 北京市", "110105 朝阳区", "110108 海淀区",
+            "330000 浙江省", "330100 杭州市", "330102 上城区", "330106 西湖区", "330200 宁波市", "330203 海曙区", "330212 鄞州区",
+            "370000 山东省", "370200 青岛市", "370202 市南区", "370600 烟台市", "370602 芝罘区", "370686 栖霞市",
+            "610000 陕西省", "610100 西安市", "610112 未央区", "610500 渭南市", "610528 富平县"
+        };
+
+        /// <summary>
+        /// 收支类别的图标：支出（类型 1）、收入（类型 2）各一组名称
+        /// </summary>
+        private static readonly string[][] IconNames = { new[] { "餐饮", "交通", "运费", "工资", "房租", "水电", "其他" }, new[] { "货款", "利息", "补贴", "其他" } };
+
         private readonly Random _random = new Random();
         private readonly StandInServer _server;
         private readonly RecordStore _records;
@@ -45,6 +69,7 @@ namespace ValnetiaServer
             var kind = Array.FindIndex(OrderKinds, k => k.StartsWith(mapping + " "));
             MoneyPaths.TryGetValue(mapping, out var money);
             if (money == null && kind < 0 || action.Contains("list")) return Route(session, mapping, action, req, list);
+            if (kind >= 0 && Str(req, "OrderTime") != null) req["OrderTime"] = DateTime.Parse(Str(req, "OrderTime")).ToString("yyyy-MM-dd HH:mm:ss");
             _records.Join(session.Tenant, list);
             var before = list.ToDictionary(r => r, r => (JObject)r.DeepClone());
             var answer = Route(session, mapping, action, req, list);
@@ -54,8 +79,8 @@ namespace ValnetiaServer
                 var (old, now) = (before.ContainsKey(r) ? before[r] : null, list.Contains(r) ? r : null);
                 if (kind >= 0) Trace(session, kind, old, now);
                 if (money == null || old != null && now != null && Str(old, "AccountId") == Str(now, "AccountId") && money(old) == money(now)) continue;
-                if (old != null) Post(session, Find(accounts, Str(old, "AccountId"), false), -money(old), "撤销", Str(r, "Description"), r);
-                if (now != null) Post(session, Find(accounts, Str(now, "AccountId"), false), money(now), money(now) >= 0 ? "收入" : "支出", Str(r, "Description"), r);
+                if (old != null) Post(session, Find(accounts, Str(old, "AccountId"), false), -money(old), "撤销", Str(r, "Description"), r, DataTypeCodes[mapping]);
+                if (now != null) Post(session, Find(accounts, Str(now, "AccountId"), false), money(now), money(now) >= 0 ? "收入" : "支出", Str(r, "Description"), r, DataTypeCodes[mapping]);
             }
             return answer;
         }
@@ -89,6 +114,16 @@ namespace ValnetiaServer
                     }
                 }
             }
+            if (mapping == "Main/Stock")
+            {
+                var remains = Remains(session.Tenant);
+                foreach (var stock in list)
+                {
+                    var own = remains.Where(r => Str(r, "StockId") == stock["Id"].ToString()).ToList();
+                    stock["Volume"] = own.Sum(r => (double)r["Volume"]);
+                    stock["CustomCount"] = own.Where(r => (long)r["Amount"] != 0).Select(r => Str(r, "StockCustomerId")).Distinct().Count();
+                }
+            }
             switch (mapping + "/" + action)
             {
                 case "Main/Remind/add":
@@ -112,7 +147,37 @@ namespace ValnetiaServer
                 case "Main/ExpenseConfig/simpleList":
                     req["Type"] = req["expenseConfigType"];
                     req.Remove("expenseConfigType");
+                    Number(Match(list, req), "Serial");
                     break;
+                case "Main/ExpenseConfig/add":
+                case "Main/ExpenseConfig/edit":
+                    req["Icon"] = new[] { 1, 2 }.SelectMany(ExpenseIcons).FirstOrDefault(i => (string)i["Id"] == Str(req, "IconId"))?["Icon"];
+                    break;
+                case "Main/ExpenseIcon/listAll":
+                    return new JArray(ExpenseIcons(Int(req, "expenseType", 1)));
+                case "Main/Expense/list":
+                    Number(Match(list, req), "RowNum");
+                    break;
+                case "Main/ProductFeature/listByProduct":
+                {
+                    var ids = (req["ProductIdList"] as JArray ?? new JArray()).Select(t => t.ToString()).ToList();
+                    return new JArray(_records.List(session.Tenant, "Main/Product").Where(p => ids.Count == 0 || ids.Contains(p["Id"].ToString()))
+                        .SelectMany(p => (p["ProductFeatureList"] ?? new JArray()).OfType<JObject>().OrderBy(f => Int(f, "Sequence", 0))
+                            .Select(f => new JObject(f.Properties()) { ["ProductId"] = p["Id"].ToString(), ["ProductName"] = p["Name"] })));
+                }
+                case "Main/Common/provinceList":
+                case "Main/Common/cityList":
+                case "Main/Common/countyList":
+                {
+                    var parent = action == "provinceList" ? null : Str(req, action == "cityList" ? "provinceCode" : "cityCode") ?? "";
+                    return new JArray(Regions.Select(r => r.Split(' ')).Where(r => Parent(r[0]) == parent)
+                        .Select(r => new JObject { ["Code"] = r[0], ["Name"] = r[1], ["SuperCode"] = parent, ["Level"] = action == "provinceList" ? 1 : action == "cityList" ? 2 : 3 }));
+                }
+                case "Main/PurchaserCompany/save":
+                    req["DetailAddress"] = req["FullAddress"] = FullAddress(Str(req, "Region"), Str(req, "Address"));
+                    break;
+                case "Main/Software/release":
+                    return _server.Release ?? new JObject();
                 case "Main/OrderTrace/list":
                 case "Main/OrderTrace/exchangeList":
                 case "Main/OrderTrace/stockList":
@@ -171,7 +236,7 @@ namespace ValnetiaServer
         /// <summary>
         /// 记一笔账户流水：余额加上 price，流水记下变动后的余额与来源记录（没有账户时不记）
         /// </summary>
-        private void Post(Session session, JObject account, decimal price, string typeName, string description, JObject data = null)
+        private void Post(Session session, JObject account, decimal price, string typeName, string description, JObject data = null, string typeCode = "account")
         {
             if (account == null) return;
             account["RemainPrice"] = Decimal(account, "RemainPrice") + price;
@@ -180,7 +245,7 @@ namespace ValnetiaServer
             {
                 ["AccountId"] = account["Id"].ToString(), ["AccountName"] = account["Name"], ["AccountOriginPrice"] = Decimal(account, "OriginPrice"),
                 ["Price"] = price, ["AccumulatePrice"] = account["RemainPrice"], ["DataTypeName"] = typeName,
-                ["DataNo"] = data?["Sn"], ["DataId"] = data?["Id"], ["Description"] = description
+                ["DataNo"] = data?["Sn"], ["DataId"] = data?["Id"], ["DataTypeCode"] = typeCode, ["Description"] = description
             });
         }
 
@@ -196,6 +261,35 @@ namespace ValnetiaServer
         private static JObject Find(List<JObject> list, string id, bool need = true)
         {
             return list.FirstOrDefault(r => r["Id"].ToString() == id) ?? (need ? throw new Refusal("记录不存在或已删除") : (JObject)null);
+        }
+
+        /// <summary>
+        /// 地区编码的上级编码：省为 null，市为所在省，区县为所在市
+        /// </summary>
+        private static string Parent(string code)
+        {
+            return code.EndsWith("0000") ? null : code.EndsWith("00") ? code.Substring(0, 2) + "0000" : code.Substring(0, 4) + "00";
+        }
+
+        /// <summary>
+        /// 完整地址：地区（省编码/市编码/区县编码）各级的名称，加上详细地址
+        /// </summary>
+        private static string FullAddress(string region, string address)
+        {
+            var names = (region ?? "").Split('/').Select(code => Regions.FirstOrDefault(r => r.StartsWith(code + " "))?.Split(' ')[1]);
+            return string.Concat(names) + address;
+        }
+
+        /// <summary>
+        /// 一种类型（1 支出、2 收入）的收支图标：Id、名称、图标地址、次序
+        /// </summary>
+        private IEnumerable<JObject> ExpenseIcons(int type)
+        {
+            return IconNames[type == 2 ? 1 : 0].Select((name, i) => new JObject
+            {
+                ["Id"] = (type * 100 + i + 1).ToString(), ["Name"] = name, ["Icon"] = _server.Address + "icons/expense-" + (type * 100 + i + 1) + ".png",
+                ["IconType"] = 1, ["Type"] = type, ["Sort"] = i + 1
+            });
         }
 
         internal static decimal Decimal(JObject record, string name)

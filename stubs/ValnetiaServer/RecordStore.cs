@@ -41,6 +41,11 @@ namespace ValnetiaServer
         };
 
         /// <summary>
+        /// 没有记录时应答空记录（而不是 null）的查看动作
+        /// </summary>
+        private static readonly string[] EmptyViews = { "view", "info", "getStockConfig" };
+
+        /// <summary>
         /// 不是过滤条件的请求字段
         /// </summary>
         private static readonly string[] NotFilters = { "keyword", "pageindex", "pagesize" };
@@ -179,7 +184,7 @@ namespace ValnetiaServer
             {
                 if (keyName != null) return Need(targets)[0];
                 var verb = new[] { "view", "detail", "get", "info", "first", "fetch", "copy" }.First(v => action.StartsWith(v));
-                var found = Single(session.Tenant, mapping, action.Substring(verb.Length)) ?? list.FirstOrDefault() ?? (action == "view" ? new JObject() : null);
+                var found = Single(session.Tenant, mapping, action.Substring(verb.Length)) ?? list.FirstOrDefault() ?? (EmptyViews.Contains(action) ? new JObject() : null);
                 return action == "getOrderSetting" ? found?.Properties().FirstOrDefault(p => !Stamps.Contains(p.Name))?.Value : found;
             }
             if (action == "cancelTop") fields["Top"] = 0;
@@ -305,6 +310,22 @@ namespace ValnetiaServer
             var index = Math.Max(1, Int(fields, "pageIndex", 1));
             var newest = Enumerable.Reverse(list);
             return new JArray(size > 0 ? newest.Skip((index - 1) * size).Take(size) : newest);
+        }
+
+        /// <summary>
+        /// 行号：按应答的次序（新记录在前）从 1 编号，写入 name
+        /// </summary>
+        public static void Number(List<JObject> list, string name)
+        {
+            for (var i = 0; i < list.Count; i++) list[i][name] = list.Count - i;
+        }
+
+        /// <summary>
+        /// 这些记录作为列表（分页）或导出文件（动作名以 Export 结尾）作答
+        /// </summary>
+        public static JToken Listed(StandInServer server, string action, List<JObject> list, JObject fields)
+        {
+            return action.EndsWith("Export") ? (JToken)server.AddFile(Csv(list), action + ".csv") : Page(list, fields);
         }
 
         /// <summary>

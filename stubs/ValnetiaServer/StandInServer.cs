@@ -1,5 +1,6 @@
 // 后端服务器的替身（stand-in）：真正的后端服务器拿不到，本程序在 HttpListener 上代答客户端的接口。
-// 启动：mono stubs/ValnetiaServer/bin/Debug/net48/ValnetiaServer.exe [端口]，默认端口 8095，只监听 127.0.0.1。
+// 启动：mono stubs/ValnetiaServer/bin/Debug/net48/ValnetiaServer.exe [端口] [--release 版本 zip文件]，默认端口 8095，只监听 127.0.0.1；
+// 给了 --release 时，Main/Software/release 应答这个版本，其 zip 由本程序的文件存储提供下载。
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -30,6 +31,11 @@ namespace ValnetiaServer
         /// </summary>
         public string Address { get; }
 
+        /// <summary>
+        /// 启动时给出的新版本（Main/Software/release 的应答），没有时为 null
+        /// </summary>
+        internal JObject Release { get; private set; }
+
         public StandInServer(int port)
         {
             Address = "http://127.0.0.1:" + port + "/";
@@ -40,7 +46,9 @@ namespace ValnetiaServer
 
         public static void Main(string[] args)
         {
-            var server = new StandInServer(args.Length > 0 ? int.Parse(args[0]) : 8095);
+            var release = Array.IndexOf(args, "--release");
+            var server = new StandInServer(args.Length > 0 && release != 0 ? int.Parse(args[0]) : 8095);
+            if (release >= 0) server.Offer(args[release + 1], args[release + 2]);
             server.Start();
             Console.WriteLine("Valnetia 后端服务器替身已启动：" + server.Address + "（Ctrl+C 退出）");
             var exit = new ManualResetEvent(false);
@@ -70,7 +78,7 @@ namespace ValnetiaServer
             _listener.Close();
         }
 
-        #region 测试在进程内的调用（短信网关、支付、手机扫码都在外部）
+        #region 测试在进程内的调用（短信网关、支付、手机扫码都在外部；手机扫码另由 App/scan/* 经 HTTP 收下）
 
         /// <summary>
         /// 最近发给该手机号的短信验证码
@@ -105,6 +113,18 @@ namespace ValnetiaServer
         }
 
         #endregion
+
+        /// <summary>
+        /// 提供一个新版本：zip 存入文件存储，版本说明、是否强制（否）与下载地址作为 release 的应答
+        /// </summary>
+        private void Offer(string version, string zip)
+        {
+            Release = new JObject
+            {
+                ["Id"] = version, ["Version"] = version, ["Title"] = "Valnetia " + version, ["Description"] = "Valnetia " + version + "（" + Path.GetFileName(zip) + "）",
+                ["Forced"] = 0, ["FileUrl"] = AddFile(File.ReadAllBytes(zip), Path.GetFileName(zip))
+            };
+        }
 
         /// <summary>
         /// 存一个文件供下载，返回下载地址
@@ -157,6 +177,16 @@ namespace ValnetiaServer
             if (cut <= 0) throw new Refusal("接口不存在：" + path);
             string mapping = path.Substring(0, cut), action = path.Substring(cut + 1);
             if (mapping == "Client/authority") return Authority.Handle(action, fields, token);
+            if (path == "App/scan/confirmLogin")
+            {
+                Authority.ConfirmScan(Str(fields, "Ticket"), Str(fields, "Phone"));
+                return null;
+            }
+            if (path == "App/scan/trackCode")
+            {
+                Rules.Scan(Str(fields, "PrintCode"), Str(fields, "ProvinceCode"), Str(fields, "ProvinceName"), Str(fields, "CityName"), Str(fields, "DistrictName"));
+                return null;
+            }
             var session = Authority.Session(token);
             if (session == null) throw new Refusal(8555, "登录已失效，请重新登录");
             var answer = Authority.HandleMain(session, mapping, action, fields, out var handled);
