@@ -85,6 +85,7 @@ namespace Valnetia.Tests.Login
         {
             var phone = _fixture.SignIn("pw");
             var taken = _fixture.SignIn("pw");
+            Assert.True(Auth.Login(phone, AESUtils.EncodeAES("pw")).Flag);
             Assert.Equal("该手机号未注册", Auth.FindUsername(_fixture.NewPhone(), "0").Mistake);
             Assert.True(Auth.SendFindUsernameCode(phone).Flag);
             var ticket = Auth.FindUsername(phone, SmsCode(phone));
@@ -95,6 +96,8 @@ namespace Valnetia.Tests.Login
             var newPhone = _fixture.NewPhone();
             Assert.True(Auth.SendFindNewUsernameCode(newPhone).Flag);
             Assert.True(Auth.FindNewUsername(ticket.Data, newPhone, SmsCode(newPhone)).Flag);
+            // 登录着的会话此后收到 8558（OtherChangePhoneAlertDialogHandler 弹出重新登录）
+            Assert.Equal(8558, GBiz.PurchaserService.CheckSingleLogin().Code);
 
             Assert.False(Auth.Login(phone, AESUtils.EncodeAES("pw")).Flag);
             Assert.True(Auth.Login(newPhone, AESUtils.EncodeAES("pw")).Flag);

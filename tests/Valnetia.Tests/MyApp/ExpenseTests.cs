@@ -38,6 +38,7 @@ namespace Valnetia.Tests.MyApp
             Assert.True(expenses.AddExpense(new ExpenseVo { Type = 2, Code = sales, Money = 300m, AddTime = "2024-05-02", AccountId = cash.Id, AccountName = cash.Name, Description = "苹果" }).Flag);
             var list = expenses.GetAllByPage(null, -1, "2024-01-01", "2024-12-31", new List<string>()).Data;
             Assert.Equal(new[] { 300m, 25.5m }, list.Select(e => e.Money.Value));
+            Assert.Equal(new[] { 1L, 2L }, list.Select(e => e.RowNum));
 
             var income = expenses.GetDetail(list[0].Id).Data;
             Assert.Equal("苹果", income.Description);

@@ -25,11 +25,12 @@ namespace Valnetia.Tests.MyApp
             var notes = GBiz.NotepadService;
             Assert.True(notes.AddNotepad(new NotepadVo { Title = "月底盘点", Content = "冷库", Top = 1 }).Flag);
             Assert.True(notes.AddNotepad(new NotepadVo { Title = "联系司机", Content = "周三" }).Flag);
-            var id = notes.GetAllByPage(null).Data[1].Id;
+            var id = notes.GetAllByPage(null).Data[0].Id;
             Assert.Equal(1, notes.GetDetail(id).Data.Top);
 
             Assert.True(notes.CancelTop(id).Flag);
             Assert.Equal(0, notes.GetDetail(id).Data.Top);
+            Assert.Equal(id, notes.GetAllByPage(null).Data[1].Id);
         }
     }
 }

@@ -51,7 +51,7 @@ namespace Valnetia.Tests.MyApp
             Assert.True(books.AddPhoneBook(new PhoneBookVo { ContactName = "小刘", ContactPhone = "13900000005", Gender = 2, PhoneBookGroupId = 0 }).Flag);
             Assert.Equal("老陈", books.GetAllByPage(null, groupId).Data.Single().ContactName);
             var all = books.GetAllByPage(null, 0).Data;
-            Assert.Equal(2, all.Count);
+            Assert.Equal("小刘", all.Single().ContactName);
 
             var liu = books.GetDetail(all[0].Id.Value).Data;
             liu.Remark = "夜班";
@@ -59,14 +59,17 @@ namespace Valnetia.Tests.MyApp
             Assert.Equal("夜班", books.GetDetail(liu.Id.Value).Data.Remark);
             Assert.True(books.Move(liu.Id.ToString(), groupId).Flag);
             Assert.Equal(2, books.GetAllByPage(null, groupId).Data.Count);
+            Assert.Empty(books.GetAllByPage(null, 0).Data);
+            Assert.True(books.Move(liu.Id.ToString(), 0).Flag);
+            Assert.Equal("未分组", books.GetAllByPage(null, 0).Data.Single().PhoneBookGroupName);
 
             var file = Path.Combine(_fixture.DataDir, "PhoneBook.xls");
-            Assert.True(books.Export(null, 0, file).Flag);
+            Assert.True(books.Export(null, groupId, file).Flag);
             Assert.Contains("老陈", File.ReadAllText(file));
 
             Assert.True(books.Remove(liu.Id.Value).Flag);
-            Assert.True(books.RemoveBatch(all[1].Id.ToString()).Flag);
-            Assert.Empty(books.GetAllByPage(null, 0).Data);
+            Assert.True(books.RemoveBatch(books.GetAllByPage(null, groupId).Data.Single().Id.ToString()).Flag);
+            Assert.Empty(books.GetAllByPage(null, groupId).Data);
         }
     }
 }

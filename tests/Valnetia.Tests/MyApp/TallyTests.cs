@@ -38,6 +38,8 @@ namespace Valnetia.Tests.MyApp
             Assert.True(payers.Add(new TallyPayerVo { TraderName = "李四", Money = 80.5m, AccountId = cash.Id, TraderTime = "2024-05-02", Remark = "运费" }).Flag);
             var list = payers.GetAllByPage("2024-01-01", "2024-12-31", "", null).Data;
             Assert.Equal(new[] { "李四", "张三" }, list.Select(x => x.TraderName));
+            Assert.Equal(new[] { 1L, 2L }, list.Select(x => x.Serial));
+            Assert.Equal(new decimal?[] { 200.5m, 120m }, list.Select(x => x.AccumulateMoney));
 
             var detail = payers.GetDetail(Convert.ToString(list[1].Id)).Data;
             Assert.Equal("13800000001", detail.TraderPhone);

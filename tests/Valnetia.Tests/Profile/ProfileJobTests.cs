@@ -37,6 +37,9 @@ namespace Valnetia.Tests.Profile
             Assert.True(purchaser.SaveBaseInfo(info).Flag);
             var saved = purchaser.BaseInfo().Data;
             Assert.Equal(new object[] { "老张", 1, "330000/330100/330102", "一号路" }, new object[] { saved.Nickname, saved.Gender, saved.Region, saved.Address });
+            info.Address = "";
+            Assert.True(purchaser.SaveBaseInfo(info).Flag);
+            Assert.Equal("", purchaser.BaseInfo().Data.Address);
 
             var file = Path.Combine(_fixture.DataDir, "avatar.png");
             File.WriteAllBytes(file, new byte[] { 0x89, 0x50, 0x4E, 0x47, 9 });
@@ -61,7 +64,7 @@ namespace Valnetia.Tests.Profile
             var refused = GBiz.PurchaserService.EditPassword(SmsCode(phone), AESUtils.EncodeAES("new"), AESUtils.EncodeAES("other"));
             Assert.Equal("两次密码输入不一致", refused.Mistake);
 
-            Assert.True(auth.SendEditPasswordCode(LocalSession.Username).Flag);
+            // 改正密码后用同一个验证码重试
             var changed = GBiz.PurchaserService.EditPassword(SmsCode(phone), AESUtils.EncodeAES("new"), AESUtils.EncodeAES("new"));
             Assert.True(changed.Flag, changed.Mistake);
             Assert.NotNull(changed.Data.ChangeTime);
@@ -110,6 +113,10 @@ namespace Valnetia.Tests.Profile
             Assert.Equal(2, first.Data.Count);
             Assert.True(long.Parse(first.Data[0].Id) > long.Parse(first.Data[1].Id));
             Assert.Single(GBiz.PurchaserService.LoginLog(device, today, today, 2, 2).Data);
+            // 按设备（手机APP）、按日期范围筛选
+            var phoneApp = System.Convert.ToInt32(GBiz.DataConstantService.GetLoginDevices()[2].DataValue);
+            Assert.Empty(GBiz.PurchaserService.LoginLog(phoneApp, today, today, 1, 10).Data);
+            Assert.Empty(GBiz.PurchaserService.LoginLog(device, "2000-01-01", "2000-01-02", 1, 10).Data);
         }
 
         /// <summary>

@@ -75,6 +75,8 @@ namespace Valnetia.Tests.PurchaseSale
             // 按收购商、按商品
             var shippers = remain.GetRemainInfoByShipperPage(null).Data;
             Assert.Equal(460d, shippers.Single(s => s.ShipperId == trade.Main.Id).RemainVolume);
+            // 收购商管理（ShipperMainPage）的结余数量
+            Assert.Equal(460d, GBiz.ShipperService.GetAllPage(null).Data.Single(s => s.Id == trade.Main.Id).RemainVolume);
             Assert.Equal(new[] { 300d, 160d }, remain.GetProductListByShipperId(trade.Main.Id, None, None).Data.Select(p => p.RemainVolume));
             var first = remain.GetRemainProductByPage(null).Data.Single(p => p.ProductFeatureName == "一级");
             Assert.Equal(2, first.ShipperNumber);
@@ -129,6 +131,11 @@ namespace Valnetia.Tests.PurchaseSale
             Assert.Equal(720d, report.GetCollectVolumeComparison(today, today, None, trade.Product.Id).Data
                 .Single(y => y.DayOfMonthCollectVolumes.Count > 0).DayOfMonthCollectVolumes.Single().Volume);
             Assert.Equal(2.55m, report.GetTrendFeaturePrice(today, today, None, trade.Product.Id).Data.First().AvgPrice);
+            // 本年：今天的价格按今天算（范围的结束日在今天之后）
+            var todayPrice = report.GetTrendFeaturePrice(today, today, None, trade.Product.Id).Data.First().ToDayPrice;
+            Assert.NotEqual(0m, todayPrice);
+            var year = report.GetTrendFeaturePrice(DateUtils.BeginOfCurrentYear().ToString("yyyy-MM-dd"), DateUtils.EndOfCurrentYear().ToString("yyyy-MM-dd"), None, trade.Product.Id);
+            Assert.Equal(todayPrice, year.Data.First().ToDayPrice);
         }
     }
 }

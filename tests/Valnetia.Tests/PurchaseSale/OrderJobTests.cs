@@ -36,6 +36,8 @@ namespace Valnetia.Tests.PurchaseSale
             var added = orders.AddCollectOrder(trade.Collect("张三", trade.Main, (10, 50, 2.5m), (4, 40, 2m)));
             Assert.True(added.Flag, added.Mistake);
             Assert.True(orders.AddCollectOrder(trade.Collect("李四", trade.Other, (2, 30, 3m))).Flag);
+            // 账户流水（AccountOrderRecordDialog）的“查看单据”按单据类型打开收购单
+            Assert.Equal(new[] { "collect" }, GBiz.AccountOrderLogService.GetAllPage(trade.Cash.Id, today, today).Data.Select(l => l.OrderTypeCode).Distinct());
 
             var list = orders.GetAllByPage(today, today, null, None, None, None, NoVolumes, None).Data;
             Assert.Equal(new[] { "李四", "张三" }, list.Select(o => o.FarmerName));
@@ -105,7 +107,12 @@ namespace Valnetia.Tests.PurchaseSale
             Assert.Equal(2, summary.OrderCount);
             Assert.Equal(340d, summary.TotalVolume);
             Assert.Equal(1040m, summary.TotalPrice);
-            Assert.Single(orders.GetAllByPage(today, today, null, None, None, new List<string> { trade.Product.ProductFeatures[1].Id }, NoVolumes, None).Data);
+            // 规格下拉框（按所选商品读出）选二级：只列、只合计二级的明细
+            var features = GBiz.ProductFeatureService.GetListByProductIdList(new List<string> { trade.Product.Id }).Data;
+            Assert.Equal(new[] { "苹果", "苹果" }, features.Select(f => f.ProductName));
+            var second = new List<string> { features[1].Id };
+            Assert.Equal(40d, orders.GetAllByPage(today, today, null, None, None, second, NoVolumes, None).Data.Single().ExchangeOrderItemList.Single().Volume);
+            Assert.Equal(40d, orders.GetSummary(today, today, null, None, None, second, NoVolumes, None).Data.TotalVolume);
 
             var wang = orders.GetOrderDetail(added.Data).Data;
             var edit = trade.Sale("王五", trade.Main, (5, 50, 3.2m), (1, 40, 2.5m));

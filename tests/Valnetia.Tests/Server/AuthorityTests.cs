@@ -66,6 +66,8 @@ namespace Valnetia.Tests.Server
             var ticket = Auth.FindPassword(phone, _fixture.Server.SmsCode(phone));
             Assert.True(ticket.Flag, ticket.Mistake);
             Assert.True(Auth.FindNewPassword(ticket.Data, DESUtils.EncryptDES("new", "YOUR_KEY"), DESUtils.EncryptDES("new", "YOUR_KEY")).Flag);
+            // 登录着的会话此后收到 8557（OtherChangePasswordAlertDialogHandler 弹出重新登录）
+            Assert.Equal(8557, GBiz.PurchaserService.CheckSingleLogin().Code);
             Assert.False(Auth.Login(phone, AESUtils.EncodeAES("old")).Flag);
             Assert.True(Auth.Login(phone, AESUtils.EncodeAES("new")).Flag);
         }
@@ -76,7 +78,13 @@ namespace Valnetia.Tests.Server
             var phone = _fixture.SignIn();
             Assert.Equal(0, GBiz.PurchaserService.CheckSingleLogin().Data.Status);
             GBiz.GetService<AuthorityHttpService>().LoginPhone(new LoginPhoneReqRO { Phone = phone, LoginCode = SendLoginCode(phone), DeviceId = "another-machine" });
-            Assert.Equal(1, GBiz.PurchaserService.CheckSingleLogin().Data.Status);
+            // 被另一台设备上较新的登录挤下线：8556（OtherLoginSuggestDialogHandler）
+            Assert.Equal(8556, GBiz.PurchaserService.CheckSingleLogin().Code);
+            // 在本机重新登录：另一台设备上的会话仍有效，提醒它的登录时间
+            Assert.True(Auth.Login(phone, AESUtils.EncodeAES("pw")).Flag);
+            var single = GBiz.PurchaserService.CheckSingleLogin().Data;
+            Assert.Equal(1, single.Status);
+            Assert.NotNull(single.LoginTime);
         }
 
         private string SendLoginCode(string phone)

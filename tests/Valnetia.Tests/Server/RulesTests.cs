@@ -38,6 +38,7 @@ namespace Valnetia.Tests.Server
             var today = DateUtils.Format(DateUtils.ToDay(), "yyyy-MM-dd");
             var logs = GBiz.AccountOrderLogService;
             Assert.Equal(new[] { 300m, 500m }, logs.GetAllPage(cash, today, today).Data.Select(l => l.AccumulatePrice));
+            Assert.Equal("account", logs.GetAllPage(cash, today, today).Data[0].OrderTypeCode);
             var summary = logs.GetAllSummary("-1", today, today).Data;
             Assert.Equal(new[] { 700m, 200m, 500m }, new[] { summary.InComePrice, summary.ExpendPrice, summary.RemainPrice });
             Assert.Empty(logs.GetAllPage(cash, "2000-01-01", "2000-01-02").Data);

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using SeldaTro.Model.Vo;
 using SeldaTro.Support;
+using SeldaTro.Utils;
 using Valnetia.Tests.Server;
 using Xunit;
 
@@ -53,8 +54,18 @@ namespace Valnetia.Tests.Setting
         public void ServerSettingsAreSavedAndListed()
         {
             var phone = _fixture.SignIn();
+            // 新账号：公司信息、库存设置页打开时读到空记录
+            Assert.True(GBiz.PurchaserCompanyService.GetDetail().Flag);
+            Assert.True(GBiz.PurchaserConfigService.GetStockConfig().Flag);
+            // 省、市、区县下拉框按上级编码逐级读出；保存后的完整地址由地区名称加详细地址组成（开单对话框、小票读它）
+            var province = GBiz.CommonService.GetProvinceList().Data.Single(x => x.Code == "330000");
+            var city = GBiz.CommonService.GetCityList(province.Code).Data.Single(x => x.Code == "330100");
+            var county = GBiz.CommonService.GetCountyList(city.Code).Data.Single(x => x.Code == "330102");
             var company = GBiz.PurchaserCompanyService.Save("青山果蔬", phone, "张三", "330000/330100/330102", "一号路", "苹果收购", null);
             Assert.True(company.Flag, company.Mistake);
+            Assert.Equal(province.Name + city.Name + county.Name + "一号路", company.Data.DetailAddress);
+            Assert.True(GBiz.AuthorityService.Login(phone, AESUtils.EncodeAES("pw")).Flag);
+            Assert.Equal(company.Data.DetailAddress, LocalSession.CompanyDetailAddress);
             Assert.Equal(new[] { "青山果蔬", "张三", "330000/330100/330102" }, new[] { GBiz.PurchaserCompanyService.GetDetail().Data.CompanyName, company.Data.Contact, company.Data.Region });
 
             Assert.True(GBiz.PurchaserConfigService.SaveStockConfig(3, 0, "2024-01-01", "2024-06-30").Flag);
@@ -71,10 +82,15 @@ namespace Valnetia.Tests.Setting
             Assert.Equal("一季度", sealing.GetAllByPage().Data.Single().Description);
 
             var expenses = GBiz.ExpenseConfigService;
-            Assert.True(expenses.AddExpenseConfig("运费", 1, "icon-1").Flag);
-            Assert.True(expenses.AddExpenseConfig("装卸费", 1, "icon-2").Flag);
+            // SettingExpenseDetailDialog 从图标列表中选一个（图标必选）
+            var icons = GBiz.ExpenseIconService.GetAll(1).Data;
+            Assert.NotEmpty(icons);
+            Assert.True(expenses.AddExpenseConfig("运费", 1, icons[0].Id).Flag);
+            Assert.True(expenses.AddExpenseConfig("装卸费", 1, icons[1].Id).Flag);
             var items = expenses.GetAllByPage(1).Data;
             Assert.Equal(new[] { "装卸费", "运费" }, items.Select(x => x.Name));
+            Assert.Equal(new[] { icons[1].Icon, icons[0].Icon }, items.Select(x => x.Icon));
+            Assert.Equal(new int?[] { 1, 2 }, items.Select(x => x.Serial));
             Assert.True(expenses.EditExpenseConfig(items[1].Id, "运输费", "icon-3").Flag);
             Assert.True(expenses.RemoveExpenseConfig(items[0].Id).Flag);
             Assert.Equal("运输费", expenses.GetAllByPage(1).Data.Single().Name);
@@ -90,6 +106,7 @@ namespace Valnetia.Tests.Setting
             Assert.True(GBiz.StockService.AddStock("一号冷库", 1, null).Flag);
             Assert.True(GBiz.ShipperService.AddShipper(new ShipperVo { Name = "孙记", Enabled = 1 }).Flag);
             Assert.True(GBiz.ShipperService.AddShipper(new ShipperVo { Name = "周家", Enabled = 1 }).Flag);
+            Assert.True(GBiz.PurchaserStaffService.AddStaffer(new PurchaserStaffVo { StaffName = "小周", StaffCode = "1001", Password = "abc12345", ConfrimPassword = "abc12345", Status = 1 }).Flag);
             var software = GBiz.SoftwareService;
 
             Assert.True(software.SendDataClearValidCode().Flag);
@@ -98,8 +115,11 @@ namespace Valnetia.Tests.Setting
             var ticket = software.ClearConfirm(_fixture.Server.SmsCode(phone));
             Assert.True(ticket.Flag, ticket.Mistake);
 
-            Assert.True(software.Clear(0, 0, 0, 0, 1, 0, ticket.Data, "确认清除").Flag);
+            Assert.Equal("请输入“确认清除”", software.Clear(0, 0, 0, 0, 1, 1, ticket.Data, "清除").Mistake);
+            Assert.Equal(2, GBiz.ShipperService.GetSimpleList().Data.Count);
+            Assert.True(software.Clear(0, 0, 0, 0, 1, 1, ticket.Data, "确认清除").Flag);
             Assert.Empty(GBiz.ShipperService.GetSimpleList().Data);
+            Assert.Empty(GBiz.PurchaserStaffService.GetAllPage(null).Data);
             Assert.Single(GBiz.StockService.GetSimpleAll().Data);
             Assert.Equal("票证无效或已过期，请返回上一页", software.Clear(0, 0, 1, 0, 0, 0, ticket.Data, "确认清除").Mistake);
             Assert.Single(GBiz.StockService.GetSimpleAll().Data);

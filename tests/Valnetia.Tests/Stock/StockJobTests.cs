@@ -37,7 +37,9 @@ namespace Valnetia.Tests.Stock
             Assert.True(GBiz.ProductService.AddProduct(new ProductVo { Name = "苹果", Enabled = 1, ProductFeatures = features }).Flag);
             var shippers = GBiz.ShipperService.GetSimpleList(1).Data;
             var apple = GBiz.ProductService.GetSimpleList().Data.Single();
-            apple.ProductFeatures = GBiz.ProductService.GetProductDetail(apple.Id).Data.ProductFeatures.OrderBy(x => x.Sequence).ToList();
+            // StockInChooseProductDialog 按商品读出各规格
+            apple.ProductFeatures = GBiz.ProductFeatureService.GetListByProductId(apple.Id).Data;
+            Assert.Equal(new[] { "大果", "中果" }, apple.ProductFeatures.Select(x => x.Name));
             return (GBiz.StockService.GetSimpleAll().Data.Single().Id, shippers.Single(x => x.Name == "孙记").Id, shippers.Single(x => x.Name == "周家").Id,
                 GBiz.AccountService.GetSimpleList(1).Data.Single().Id, apple);
         }
@@ -72,6 +74,8 @@ namespace Valnetia.Tests.Stock
             var rows = orders.GetAllByPage(null, null, null, -1, none, none, none, none).Data;
             Assert.Equal(3, rows.Count);
             Assert.Equal(new[] { 1, 2, 2 }, rows.Select(x => x.Status).OrderBy(x => x));
+            // 挂单只带日期存下，StockInPage 编辑挂单时按 yyyy-MM-dd HH:mm:ss 读回
+            Assert.Equal(new System.DateTime(2024, 5, 1), global::SeldaTro.Utils.DateUtils.ToDateTime(rows.Single(x => x.Status == 1).OrderTime, "yyyy-MM-dd HH:mm:ss"));
             Assert.Equal(15, orders.GetAllSummary(null, null, null, -1, none, none, none, none).Data.TotalInAmount);
 
             var order = orders.GetStockInOrder(saved.Data).Data;
@@ -112,6 +116,9 @@ namespace Valnetia.Tests.Stock
             var none = new List<string>();
             Assert.Equal(new[] { 6L, 5L }, Remain.GetAllByPage(null, null, none, none, none, none).Data.OrderBy(x => x.ProductFeatureName == "中果").Select(x => x.Amount));
             Assert.Equal(11, Remain.GetStockProductSummary(null, null, none, none, none, none).Data.TotalRemainAmount);
+            // 仓库管理（StockMainPage）：仓库的余量重量与有余量的客户数
+            var stockRow = GBiz.StockService.GetAllPage(null).Data.Single();
+            Assert.Equal((220m, 1), (stockRow.Volume, stockRow.CustomerCount));
             Assert.Equal(6, Remain.GetRemainAmountByProductId(apple.Id, stock, sun).Data.Single(x => x.FeatureId == big.Id).Amount);
 
             Assert.True(outs.CancelStockOutOrder(taken.Data).Flag);
