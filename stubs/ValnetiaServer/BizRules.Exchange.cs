@@ -294,8 +294,8 @@ namespace ValnetiaServer
             var sold = (decimal)Volume(sale) * cost;
             var profit = Price(sale) - sold;
             m["ProfitLossPrice"] = profit;
-            m["ProfitLossRate"] = sold == 0 ? 0 : Math.Round(profit / sold, 4);
-            m["ProfitRate"] = Price(sale) == 0 ? 0 : Math.Round(profit / Price(sale), 4);
+            m["ProfitLossRate"] = sold == 0 ? 0 : Math.Round(profit * 100 / sold, 2);
+            m["ProfitRate"] = Price(sale) == 0 ? 0 : Math.Round(profit * 100 / Price(sale), 2);
             m["TotalAssetPrice"] = Price(sale) + (decimal)m["RemainPrice"];
             return m;
         }
@@ -342,8 +342,8 @@ namespace ValnetiaServer
             report["TallyBookOutcomePrice"] = Sum("Applet/TallyPayer", "Money");
             var retained = business + (decimal)report["ExpenseIncomePrice"] + (decimal)report["TallyBookIncomePrice"] - (decimal)report["ExpenseOutcomePrice"] - (decimal)report["TallyBookOutcomePrice"];
             report["RetainedProfitPrice"] = retained;
-            report["ProductProfitRate"] = Rows("ExchangeSalePrice") == 0 ? 0 : Math.Round(gross / Rows("ExchangeSalePrice"), 4);
-            report["InvestmentRate"] = Rows("ExchangeCollectPrice") == 0 ? 0 : Math.Round(retained / Rows("ExchangeCollectPrice"), 4);
+            report["ProductProfitRate"] = Rows("ExchangeSalePrice") == 0 ? 0 : Math.Round(gross * 100 / Rows("ExchangeSalePrice"), 2);
+            report["InvestmentRate"] = Rows("ExchangeCollectPrice") == 0 ? 0 : Math.Round(retained * 100 / Rows("ExchangeCollectPrice"), 2);
             return report;
         }
     }

@@ -115,6 +115,8 @@ namespace Valnetia.Tests.PurchaseSale
             Assert.Equal(640m, first.ExchangeSalePrice);
             Assert.Equal(360d, first.RemainVolume);
             Assert.Equal(first.ExchangeSalePrice - (decimal)first.ExchangeSaleVolume * first.ExchangeCollectAvgPrice, first.ProfitLossPrice);
+            // 利润率是百分数（利润打印在后面加“%”）
+            Assert.Equal((double)System.Math.Round(first.ProfitLossPrice.Value * 100 / first.ExchangeSalePrice.Value, 2), first.ProfitRate);
             // 生成报表：记账本里记一笔支出后，净利润少了这笔钱
             var before = GBiz.ProfitService.StatisticsReport(today, today, None, trade.Product.Id, None).Data;
             Assert.Equal(1750m, before.ExchangeCollectPrice);

@@ -102,9 +102,9 @@ namespace Valnetia.ViewModels.PurchaseSale.Profit
             sum.ExchangeCollectAvgPrice = CalcUtils.DivideRoundValue(sum.ExchangeCollectPrice, sum.ExchangeCollectVolume);
             sum.ExchangeSaleAvgPrice = CalcUtils.DivideRoundValue(sum.ExchangeSalePrice, sum.ExchangeSaleVolume);
             sum.RemainAvgPrice = CalcUtils.DivideRoundValue(sum.RemainPrice, sum.RemainVolume);
-            // 盈亏率 = 盈亏 ÷ 已售成本（出售金额 - 盈亏），利润率 = 盈亏 ÷ 出售金额，同各行取4位
-            sum.ProfitLossRate = (double)CalcUtils.DivideRoundValue(sum.ProfitLossPrice, sum.ExchangeSalePrice - sum.ProfitLossPrice, 4);
-            sum.ProfitRate = (double)CalcUtils.DivideRoundValue(sum.ProfitLossPrice, sum.ExchangeSalePrice, 4);
+            // 盈亏率 = 盈亏 ÷ 已售成本（出售金额 - 盈亏），利润率 = 盈亏 ÷ 出售金额，同各行为百分数
+            sum.ProfitLossRate = (double)CalcUtils.DivideRoundValue(sum.ProfitLossPrice * 100, sum.ExchangeSalePrice - sum.ProfitLossPrice);
+            sum.ProfitRate = (double)CalcUtils.DivideRoundValue(sum.ProfitLossPrice * 100, sum.ExchangeSalePrice);
             SumProfitInfoList.Clear();
             SumProfitInfoList.Add(sum);
         }
