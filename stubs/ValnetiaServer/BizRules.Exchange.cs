@@ -277,8 +277,8 @@ namespace ValnetiaServer
                 m[prefix + "AvgPrice"] = Avg(Price(part), Volume(part));
                 m[prefix + "Tonnage"] = Math.Round(Volume(part) / 2000, 4);
                 m[prefix + "OrderCount"] = part.Select(l => l["Id"].ToString()).Distinct().Count();
+                m[prefix + "Amount"] = part.Sum(l => Int(l, "Amount", 0));
             }
-            m["Amount"] = lines.Sum(l => Int(l, "Amount", 0));
             m["RemnantVolume"] = lines.Sum(l => (double)Decimal(l, "RemnantVolume"));
             var remain = Volume(collect) - Volume(sale);
             var cost = Avg(Price(collect), Volume(collect));

@@ -74,6 +74,7 @@ namespace Valnetia.Tests.PurchaseSale
             // 收、售吨数：一级收560斤、售200斤，二级收160斤
             Assert.Equal(new[] { 0.28d, 0.08d }, form.Select(f => f.CollectTunnage));
             Assert.Equal(new[] { 0.1d, 0d }, form.Select(f => f.SaleTunnage));
+            Assert.Equal(new[] { 4L, 0L }, form.Select(f => f.SaleAmount));
 
             // 按收购商（带电话）、按商品
             var oldWang = GBiz.ShipperService.GetShipperDetail(trade.Other.Id).Data;
