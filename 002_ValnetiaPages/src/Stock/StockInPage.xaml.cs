@@ -636,6 +636,7 @@ namespace Valnetia.Pages.Stock
         {
             StockInViewModel stockInViewModel = this.DataContext as StockInViewModel;
             stockInViewModel.OrderId = null;
+            stockInViewModel.Sn = null;
             stockInViewModel.SelectedCustomerId = null;
             stockInViewModel.SelectedStockId = null;
             stockInViewModel.OrderTime = DateTime.Now;
