@@ -10,9 +10,9 @@ namespace Valnetia.SDK.Extension
         /// <summary>
         /// 数值转为字符串
         /// </summary>
-        public static string ToStr<T>(this T value, string format = null) where T : struct, IFormattable
+        public static string ToStr<T>(this T value) where T : struct, IFormattable
         {
-            return value.ToString(format, null);
+            return value.ToString(null, null);
         }
 
         /// <summary>

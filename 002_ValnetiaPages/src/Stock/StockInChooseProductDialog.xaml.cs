@@ -71,7 +71,7 @@ namespace Valnetia.Pages.Stock
         {
             var viewModel = DataContext as StockInChooseProductViewModel;
             var chosen = viewModel.Features.Where(x => !string.IsNullOrWhiteSpace(x.Amount)).ToList();
-            var wrong = chosen.FirstOrDefault(x => !NumberUtils.IsAmountWithBlank(x.Amount));
+            var wrong = chosen.FirstOrDefault(x => !CheckUtils.IsNumeric(x.Amount));
             if (wrong != null)
             {
                 Growl.Error("规格" + wrong.FeatureName + "的数量只能输入数字");

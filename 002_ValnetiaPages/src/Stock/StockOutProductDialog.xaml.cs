@@ -116,7 +116,7 @@ namespace Valnetia.Pages.Stock
                 if(string.IsNullOrWhiteSpace(outAmount))
                     continue;
                 //出库的数量校验
-                if (!NumberUtils.IsAmountWithBlank(outAmount))
+                if (!CheckUtils.IsNumeric(outAmount))
                 {
                     Growl.Error(checkedStockOutProductItemViewModel.ProductName + "出库的数量输入不正确");
                     return;

@@ -1,5 +1,3 @@
-using System.Globalization;
-
 namespace SeldaTro.Utils
 {
     /// <summary>
@@ -13,14 +11,6 @@ namespace SeldaTro.Utils
         public static bool IsNumericWithBlank(string value)
         {
             return string.IsNullOrWhiteSpace(value) || decimal.TryParse(value.Trim(), out _);
-        }
-
-        /// <summary>
-        /// 为空白或是件数（只有数字的整数，不带符号、小数点与千分位）
-        /// </summary>
-        public static bool IsAmountWithBlank(string value)
-        {
-            return string.IsNullOrWhiteSpace(value) || long.TryParse(value.Trim(), NumberStyles.None, CultureInfo.InvariantCulture, out _);
         }
     }
 }

@@ -114,7 +114,6 @@ namespace Valnetia.Tests.Stock
                 StockId = stock, StockCustomerId = sun, AccountId = account, OrderTime = "2024-05-02", Status = 2,
                 StockOutOrderItemList = new List<StockOutOrderItemVo> { new StockOutOrderItemVo { Sequence = 1, ProductId = apple.Id, ProductFeatureId = big.Id, Amount = amount, SingleVolume = 20 } }
             };
-            Assert.Equal(new[] { true, true, false, false, false }, new[] { " ", "4", "2.5", "1,000", "-1" }.Select(NumberUtils.IsAmountWithBlank));
             Assert.False(outs.AddStockOutOrder(OutOrder(12)).Flag);
             var taken = outs.AddStockOutOrder(OutOrder(4));
             Assert.True(taken.Flag, taken.Mistake);
