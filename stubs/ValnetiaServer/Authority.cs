@@ -81,11 +81,22 @@ namespace ValnetiaServer
             new[] { "日志", "log:buyer 购买记录", "log:login 登录日志", "log:operation 操作日志" }
         };
 
+        /// <summary>
+        /// 会员产品表：开通会员对话框列出，支付单按选中的产品生成
+        /// </summary>
+        private static readonly JObject[] MemberProducts =
+        {
+            new JObject { ["Id"] = "1", ["Name"] = "年度会员", ["ShortName"] = "年卡", ["Remark"] = "365 天，全部功能", ["SalePrice"] = 998m, ["SavePrice"] = 200m, ["Enabled"] = 1, ["Recommended"] = 1 },
+            new JObject { ["Id"] = "2", ["Name"] = "季度会员", ["ShortName"] = "季卡", ["Remark"] = "90 天，全部功能", ["SalePrice"] = 298m, ["SavePrice"] = 50m, ["Enabled"] = 1, ["Recommended"] = 0 },
+            new JObject { ["Id"] = "3", ["Name"] = "月度会员", ["ShortName"] = "月卡", ["Remark"] = "30 天，全部功能", ["SalePrice"] = 108m, ["SavePrice"] = 0m, ["Enabled"] = 1, ["Recommended"] = 0 }
+        };
+
         private readonly StandInServer _server;
         private readonly List<Account> _accounts = new List<Account>();
         private readonly Dictionary<string, JObject> _tickets = new Dictionary<string, JObject>();
         private readonly Dictionary<string, Session> _sessions = new Dictionary<string, Session>();
         private readonly Random _random = new Random();
+        private int _payOrders;
         public readonly Dictionary<string, string> Codes = new Dictionary<string, string>();
 
         public Authority(StandInServer server)
@@ -395,8 +406,21 @@ namespace ValnetiaServer
                 }
                 case "Main/purchaser/checkSingleLogin":
                     return new JObject { ["Status"] = session.OtherLoginTime == null ? 0 : 1, ["LoginTime"] = session.OtherLoginTime };
+                case "Main/purchaser/listMemberProduct":
+                    return new JArray(MemberProducts);
                 case "Main/purchaser/createMemberPayOrder":
-                    throw new Refusal("支付通道未接入，无法创建支付订单");
+                {
+                    var product = MemberProducts.FirstOrDefault(p => Str(p, "Id") == Str(req, "memberProductId")) ?? throw new Refusal("会员产品不存在");
+                    var id = (++_payOrders).ToString();
+                    var sn = "HY" + DateTime.Now.ToString("yyyyMMdd") + id.PadLeft(5, '0');
+                    // 支付服务不在这里：支付地址是替身文件存储里的一段说明，订单始终未支付
+                    var payPage = Encoding.UTF8.GetBytes("支付服务不在此处（后端服务器替身）：订单 " + sn + " 未支付");
+                    return new JObject
+                    {
+                        ["Id"] = id, ["Sn"] = sn, ["MemberProductId"] = product["Id"], ["MemberProductName"] = product["Name"], ["MemberProductShortName"] = product["ShortName"],
+                        ["SalePrice"] = product["SalePrice"], ["SavePrice"] = product["SavePrice"], ["PayUrl"] = _server.AddFile(payPage, "pay-" + sn + ".txt")
+                    };
+                }
                 case "Main/purchaser/checkMemberOrderStatus":
                     return 0;
                 case "Main/purchaser/loginLog":
@@ -411,7 +435,7 @@ namespace ValnetiaServer
                 case "Main/purchaser/editBaseInfo":
                 case "Main/purchaser/saveAvatar":
                     if (session.Staff != null) throw new Refusal("子账号不能修改主账号资料");
-                    foreach (var name in ProfileFields.Where(n => req.GetValue(n, StringComparison.OrdinalIgnoreCase) != null)) account.Client[name] = req.GetValue(name, StringComparison.OrdinalIgnoreCase);
+                    foreach (var name in ProfileFields.Where(n => req.GetValue(n, StringComparison.OrdinalIgnoreCase) is JToken t && t.Type != JTokenType.Null)) account.Client[name] = req.GetValue(name, StringComparison.OrdinalIgnoreCase);
                     return action == "saveAvatar" ? account.Client["Avatar"] : null;
                 case "Main/purchaser/editPassword":
                     account.Password = NewPassword(req);

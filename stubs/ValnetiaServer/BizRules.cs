@@ -22,7 +22,10 @@ namespace ValnetiaServer
             ["Main/CollectOrder"] = r => -Decimal(r, "TotalPrice"),
             ["Main/SaleOrder"] = r => Decimal(r, "TotalPrice"),
             ["Applet/TallyPayee"] = r => Decimal(r, "Money"),
-            ["Applet/TallyPayer"] = r => -Decimal(r, "Money")
+            ["Applet/TallyPayer"] = r => -Decimal(r, "Money"),
+            // 入库、出库单的其他费用是收到的服务费；挂单（1）与撤销（3）的单据不动钱
+            ["Main/StockInOrder"] = r => Int(r, "Status", 0) == 2 ? Decimal(r, "OtherPrice") : 0,
+            ["Main/StockOutOrder"] = r => Int(r, "Status", 0) == 2 ? Decimal(r, "OtherPrice") : 0
         };
 
         /// <summary>
@@ -30,7 +33,8 @@ namespace ValnetiaServer
         /// </summary>
         private static readonly Dictionary<string, string> DataTypeCodes = new Dictionary<string, string>
         {
-            ["Main/Expense"] = "expense", ["Main/CollectOrder"] = "collect", ["Main/SaleOrder"] = "sale", ["Applet/TallyPayee"] = "tallyPayee", ["Applet/TallyPayer"] = "tallyPayer"
+            ["Main/Expense"] = "expense", ["Main/CollectOrder"] = "collect", ["Main/SaleOrder"] = "sale", ["Applet/TallyPayee"] = "tallyPayee", ["Applet/TallyPayer"] = "tallyPayer",
+            ["Main/StockInOrder"] = "stockin", ["Main/StockOutOrder"] = "stockout"
         };
 
         /// <summary>
@@ -79,8 +83,8 @@ namespace ValnetiaServer
                 var (old, now) = (before.ContainsKey(r) ? before[r] : null, list.Contains(r) ? r : null);
                 if (kind >= 0) Trace(session, kind, old, now);
                 if (money == null || old != null && now != null && Str(old, "AccountId") == Str(now, "AccountId") && money(old) == money(now)) continue;
-                if (old != null) Post(session, Find(accounts, Str(old, "AccountId"), false), -money(old), "撤销", Str(r, "Description"), r, DataTypeCodes[mapping]);
-                if (now != null) Post(session, Find(accounts, Str(now, "AccountId"), false), money(now), money(now) >= 0 ? "收入" : "支出", Str(r, "Description"), r, DataTypeCodes[mapping]);
+                if (old != null && money(old) != 0) Post(session, Find(accounts, Str(old, "AccountId"), false), -money(old), "撤销", Str(r, "Description"), r, DataTypeCodes[mapping]);
+                if (now != null && money(now) != 0) Post(session, Find(accounts, Str(now, "AccountId"), false), money(now), money(now) >= 0 ? "收入" : "支出", Str(r, "Description"), r, DataTypeCodes[mapping]);
             }
             return answer;
         }

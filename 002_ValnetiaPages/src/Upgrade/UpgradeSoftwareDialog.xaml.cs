@@ -141,7 +141,7 @@ namespace Valnetia.Pages.Upgrade {
 
                 this.Dispatcher.Invoke(
                     () => {
-                        DialogHost.Hide("MainDialogHost");
+                        DialogHost.Hide("MainDialogHost", this);
                         if (_upgradeCompleteDialog == null) {
                             _upgradeCompleteDialog = new UpgradeCompleteDialog();
                         }

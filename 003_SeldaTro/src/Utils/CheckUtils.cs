@@ -16,11 +16,12 @@ namespace SeldaTro.Utils
         }
 
         /// <summary>
-        /// 是否全为数字
+        /// 是否全为数字（0-9，不超出 long 的范围）
         /// </summary>
         public static bool IsNumeric(string value)
         {
-            return value != null && Regex.IsMatch(value, @"^\d+$");
+            long number;
+            return value != null && Regex.IsMatch(value, "^[0-9]+$") && long.TryParse(value, out number);
         }
     }
 }

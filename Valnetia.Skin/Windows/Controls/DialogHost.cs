@@ -140,11 +140,7 @@ namespace Valnetia.Skin.Windows.Controls
             }
 
             dialogLayer.Children.Add(mask);
-            // 对话框开着时，下面的内容不接受输入
-            if (Content is UIElement beneath)
-            {
-                beneath.IsEnabled = false;
-            }
+            EnableTopOnly();
             if (overlay == null)
             {
                 overlay = OverlayAdorner.Attach(this, dialogLayer);
@@ -172,14 +168,27 @@ namespace Valnetia.Skin.Windows.Controls
             return dialogLayer.Children.OfType<Border>().FirstOrDefault(m => ((Grid) m.Child).Children.Contains(dialog));
         }
 
+        /// <summary>
+        /// 只有最上面的对话框接受输入；没有对话框时，下面的内容才接受输入
+        /// </summary>
+        private void EnableTopOnly()
+        {
+            var count = dialogLayer.Children.Count;
+            for (var i = 0; i < count; i++)
+            {
+                dialogLayer.Children[i].IsEnabled = i == count - 1;
+            }
+            if (Content is UIElement beneath)
+            {
+                beneath.IsEnabled = count == 0;
+            }
+        }
+
         private void Remove(Border mask)
         {
             ((Grid) mask.Child).Children.Clear();
             dialogLayer.Children.Remove(mask);
-            if (dialogLayer.Children.Count == 0 && Content is UIElement beneath)
-            {
-                beneath.IsEnabled = true;
-            }
+            EnableTopOnly();
             if (dialogLayer.Children.Count == 0 && overlay != null)
             {
                 overlay.Detach();

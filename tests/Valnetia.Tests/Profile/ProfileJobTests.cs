@@ -46,6 +46,9 @@ namespace Valnetia.Tests.Profile
             var link = GBiz.ImageService.Upload(file);
             Assert.True(purchaser.ChangeAvatar(link.Data).Flag);
             Assert.Equal(link.Data, LocalSession.Avatar);
+            // 基本资料不带头像：保存后头像还在
+            Assert.True(purchaser.SaveBaseInfo(info).Flag);
+            Assert.Equal(link.Data, purchaser.BaseInfo().Data.Avatar);
             Assert.True(purchaser.SaveFeedback("13900000000", "希望增加导出", new List<string> { link.Data }).Flag);
 
             Assert.True(GBiz.AuthorityService.Login(other, AESUtils.EncodeAES("pw")).Flag);
@@ -120,18 +123,20 @@ namespace Valnetia.Tests.Profile
         }
 
         /// <summary>
-        /// ProfileOpenMemberDialog / ProfileMemberBuyOrderPage：支付单由替身拒绝（会员保持未付费），没有会员订单
+        /// ProfileOpenMemberDialog 列出会员产品并生成支付单，ProfilePayQrCodeDialog 查询到的始终是未支付（会员保持未付费）；
+        /// ProfileMemberBuyOrderPage 没有会员订单
         /// </summary>
         [Fact]
         public void MembershipCannotBePaidAgainstTheStandIn()
         {
             _fixture.SignIn();
             var purchaser = GBiz.PurchaserService;
-            Assert.True(purchaser.ListMemberProduct().Flag);
-            var refused = purchaser.CreateMemberPayOrder("1");
-            Assert.False(refused.Flag);
-            Assert.Equal("支付通道未接入，无法创建支付订单", refused.Mistake);
-            Assert.Equal(0, purchaser.CheckMemberOrderStatus("1").Data);
+            var product = purchaser.ListMemberProduct().Data[1];
+            var order = purchaser.CreateMemberPayOrder(product.Id).Data;
+            Assert.Equal(new object[] { product.Name, product.SalePrice, product.SavePrice }, new object[] { order.MemberProductName, order.SalePrice, order.SavePrice });
+            Assert.StartsWith(_fixture.Server.Address, order.PayUrl);
+            Assert.Equal(0, purchaser.CheckMemberOrderStatus(order.Id).Data);
+            Assert.Equal("会员产品不存在", purchaser.CreateMemberPayOrder("0").Mistake);
             Assert.Empty(purchaser.ListMemberOrder(1, 30).Data);
             Assert.False(LocalSession.IsMember);
         }

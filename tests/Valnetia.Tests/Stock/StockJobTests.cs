@@ -90,6 +90,14 @@ namespace Valnetia.Tests.Stock
             var hung = orders.FetchStockInOrder(rows.Single(x => x.Status == 1).Id).Data;
             Assert.True(orders.AddStockInOrder(hung).Flag);
             Assert.DoesNotContain(orders.GetAllByPage(null, null, null, -1, none, none, none, none).Data, x => x.Status == 1);
+
+            // 其他费用记入结算账户：挂单不记，撤销记回；AccountOrderRecordDialog 按 stockin 与单据 Id 打开
+            var today = DateUtils.Format(DateUtils.ToDay(), "yyyy-MM-dd");
+            var logs = GBiz.AccountOrderLogService.GetAllPage(account, today, today).Data;
+            Assert.Equal(new[] { 5m, -5m, 5m }, logs.Select(l => l.Price).Reverse());
+            Assert.Equal(new[] { "stockin" }, logs.Select(l => l.OrderTypeCode).Distinct());
+            Assert.Equal(saved.Data, logs.Last().DataId);
+            Assert.Equal(5m, GBiz.AccountService.GetAccountDetail(account).Data.RemainPrice);
         }
 
         /// <summary>
@@ -111,9 +119,11 @@ namespace Valnetia.Tests.Stock
             var big = apple.ProductFeatures[0];
             StockOutOrderVo OutOrder(long amount) => new StockOutOrderVo
             {
-                StockId = stock, StockCustomerId = sun, AccountId = account, OrderTime = "2024-05-02", Status = 2,
+                StockId = stock, StockCustomerId = sun, AccountId = account, OrderTime = "2024-05-02", OtherPrice = amount, Status = 2,
                 StockOutOrderItemList = new List<StockOutOrderItemVo> { new StockOutOrderItemVo { Sequence = 1, ProductId = apple.Id, ProductFeatureId = big.Id, Amount = amount, SingleVolume = 20 } }
             };
+            // StockOutProductDialog 只放过 long 装得下的半角数字，再 Convert.ToInt64
+            Assert.Equal(new[] { true, false, false }, new[] { "4", "５", "99999999999999999999" }.Select(CheckUtils.IsNumeric));
             Assert.False(outs.AddStockOutOrder(OutOrder(12)).Flag);
             var taken = outs.AddStockOutOrder(OutOrder(4));
             Assert.True(taken.Flag, taken.Mistake);
@@ -136,6 +146,8 @@ namespace Valnetia.Tests.Stock
             var hungId = outs.HangStockOutOrder(OutOrder(2)).Data;
             Assert.True(outs.AddStockOutOrder(outs.FetchStockOutOrder(hungId).Data).Flag);
             Assert.Equal(new[] { 2 }, outs.GetAllByPage(null, null, null, -1, none, none, none, none).Data.Select(x => x.Status));
+            var today = DateUtils.Format(DateUtils.ToDay(), "yyyy-MM-dd");
+            Assert.Equal(new[] { 2m, -4m, 4m }, GBiz.AccountOrderLogService.GetAllPage(account, today, today).Data.Where(l => l.OrderTypeCode == "stockout").Select(l => l.Price));
         }
 
         /// <summary>

@@ -28,11 +28,13 @@ namespace Valnetia.Support.DialogHandler
 
         public BizRemoteVo Handle(BizRemoteVo bizRemoteVo)
         {
-            if (!handled)
+            if (handled)
             {
-                handled = true;
-                DialogHost.Show(CreateDialog(bizRemoteVo));
+                // 对话框已弹出过：往后传，由链的最后一个提示错误信息
+                return bizRemoteVo;
             }
+            handled = true;
+            DialogHost.Show(CreateDialog(bizRemoteVo));
             return null;
         }
 
