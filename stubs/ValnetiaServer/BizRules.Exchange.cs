@@ -320,7 +320,7 @@ namespace ValnetiaServer
         }
 
         /// <summary>
-        /// 利润报表：采销毛利，减去出入库杂费与考勤工资，加上记账收支与日常收支
+        /// 利润报表：采销毛利，减去已完成出入库单的杂费与考勤工资，加上记账收支与日常收支
         /// </summary>
         private JObject Profit(string tenant, JObject req, JArray rows)
         {
@@ -331,9 +331,11 @@ namespace ValnetiaServer
             var report = new JObject();
             foreach (var name in new[] { "ExchangeCollectPrice", "ExchangeSalePrice", "RemainActualCost", "RemainProfitLossCost" }) report[name] = Rows(name);
             var gross = Rows("ExchangeSalePrice") - (Rows("ExchangeCollectPrice") - Rows("RemainActualCost"));
-            var business = gross - Sum("Main/StockInOrder", "OtherPrice") - Sum("Main/StockOutOrder", "OtherPrice") - Sum("Applet/Register", "SalaryPrice");
+            bool Done(JObject r) => Int(r, "Status", 0) == 2;
+            var stock = Sum("Main/StockInOrder", "OtherPrice", Done) + Sum("Main/StockOutOrder", "OtherPrice", Done);
+            var business = gross - stock - Sum("Applet/Register", "SalaryPrice");
             report["GrossProfitPrice"] = gross;
-            report["StockOtherPrice"] = Sum("Main/StockInOrder", "OtherPrice") + Sum("Main/StockOutOrder", "OtherPrice");
+            report["StockOtherPrice"] = stock;
             report["AttendanceSalaryPrice"] = Sum("Applet/Register", "SalaryPrice");
             report["BusinessProfitPrice"] = business;
             report["ExpenseIncomePrice"] = Sum("Main/Expense", "Money", r => Int(r, "Type", 0) == 2);

@@ -23,9 +23,9 @@ namespace ValnetiaServer
             ["Main/SaleOrder"] = r => Decimal(r, "TotalPrice"),
             ["Applet/TallyPayee"] = r => Decimal(r, "Money"),
             ["Applet/TallyPayer"] = r => -Decimal(r, "Money"),
-            // 入库、出库单的其他费用是收到的服务费；挂单（1）与撤销（3）的单据不动钱
-            ["Main/StockInOrder"] = r => Int(r, "Status", 0) == 2 ? Decimal(r, "OtherPrice") : 0,
-            ["Main/StockOutOrder"] = r => Int(r, "Status", 0) == 2 ? Decimal(r, "OtherPrice") : 0
+            // 入库、出库单的其他费用是从结算账户付出的费用；挂单（1）与撤销（3）的单据不动钱
+            ["Main/StockInOrder"] = r => Int(r, "Status", 0) == 2 ? -Decimal(r, "OtherPrice") : 0,
+            ["Main/StockOutOrder"] = r => Int(r, "Status", 0) == 2 ? -Decimal(r, "OtherPrice") : 0
         };
 
         /// <summary>

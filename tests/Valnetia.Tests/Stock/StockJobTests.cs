@@ -91,13 +91,15 @@ namespace Valnetia.Tests.Stock
             Assert.True(orders.AddStockInOrder(hung).Flag);
             Assert.DoesNotContain(orders.GetAllByPage(null, null, null, -1, none, none, none, none).Data, x => x.Status == 1);
 
-            // 其他费用记入结算账户：挂单不记，撤销记回；AccountOrderRecordDialog 按 stockin 与单据 Id 打开
+            // 其他费用从结算账户付出：挂单不记，撤销记回；AccountOrderRecordDialog 按 stockin 与单据 Id 打开
             var today = DateUtils.Format(DateUtils.ToDay(), "yyyy-MM-dd");
             var logs = GBiz.AccountOrderLogService.GetAllPage(account, today, today).Data;
-            Assert.Equal(new[] { 5m, -5m, 5m }, logs.Select(l => l.Price).Reverse());
+            Assert.Equal(new[] { -5m, 5m, -5m }, logs.Select(l => l.Price).Reverse());
             Assert.Equal(new[] { "stockin" }, logs.Select(l => l.OrderTypeCode).Distinct());
             Assert.Equal(saved.Data, logs.Last().DataId);
-            Assert.Equal(5m, GBiz.AccountService.GetAccountDetail(account).Data.RemainPrice);
+            Assert.Equal(-5m, GBiz.AccountService.GetAccountDetail(account).Data.RemainPrice);
+            // ProfitTablePage 的利润报表只减已完成单据的其他费用（撤销的、挂单时的不算）
+            Assert.Equal(5m, GBiz.ProfitService.StatisticsReport("2024-05-01", "2024-05-01", none, apple.Id, none).Data.StockOtherPrice);
         }
 
         /// <summary>
@@ -147,7 +149,7 @@ namespace Valnetia.Tests.Stock
             Assert.True(outs.AddStockOutOrder(outs.FetchStockOutOrder(hungId).Data).Flag);
             Assert.Equal(new[] { 2 }, outs.GetAllByPage(null, null, null, -1, none, none, none, none).Data.Select(x => x.Status));
             var today = DateUtils.Format(DateUtils.ToDay(), "yyyy-MM-dd");
-            Assert.Equal(new[] { 2m, -4m, 4m }, GBiz.AccountOrderLogService.GetAllPage(account, today, today).Data.Where(l => l.OrderTypeCode == "stockout").Select(l => l.Price));
+            Assert.Equal(new[] { -2m, 4m, -4m }, GBiz.AccountOrderLogService.GetAllPage(account, today, today).Data.Where(l => l.OrderTypeCode == "stockout").Select(l => l.Price));
         }
 
         /// <summary>
