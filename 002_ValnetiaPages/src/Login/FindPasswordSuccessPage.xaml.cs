@@ -53,9 +53,29 @@ namespace Valnetia.Pages.Login
             }
         }
 
+        private bool ChangeCloseTimer(int dueTime, int period)
+        {
+            Timer timer = closeTimer;
+            if (timer == null)
+            {
+                return false;
+            }
+            try
+            {
+                return timer.Change(dueTime, period);
+            }
+            catch (ObjectDisposedException)
+            {
+                return false;
+            }
+        }
+
         private void CalcValidCodeTime(object state)
         {
-            closeTimer.Change(-1, -1);
+            if (!ChangeCloseTimer(-1, -1))
+            {
+                return;
+            }
             closeEffectiveTime--;
             Dispatcher.Invoke(new Action(() =>
             {
@@ -64,14 +84,14 @@ namespace Valnetia.Pages.Login
             }));
             if (closeEffectiveTime <= 0)
             {
-                closeTimer.Change(-1, -1);
+                ChangeCloseTimer(-1, -1);
                 Dispatcher.Invoke(new Action(() =>
                 {
                     loginWindow.RedirectPasswordLoginPage(null);
                 }));
                 return;
             }
-            closeTimer.Change(1000, 1000);
+            ChangeCloseTimer(1000, 1000);
         }
     }
 }
