@@ -14,6 +14,7 @@ namespace Valnetia.Pages.Login
         private Timer closeTimer;
         private int closeEffectiveTime;
         private LoginWindow loginWindow;
+        private readonly object closeTimerLock = new object();
 
         public RegisterUserSuccessPage(LoginWindow loginWindow)
         {
@@ -23,11 +24,14 @@ namespace Valnetia.Pages.Login
 
         private void BtnLogin_Click(object sender, RoutedEventArgs e)
         {
-            if(this.closeTimer != null)
+            lock (this.closeTimerLock)
             {
-                this.closeTimer.Change(-1, -1);
-                this.closeTimer.Dispose();
-                this.closeTimer = null;
+                if(this.closeTimer != null)
+                {
+                    this.closeTimer.Change(-1, -1);
+                    this.closeTimer.Dispose();
+                    this.closeTimer = null;
+                }
             }
             this.loginWindow.RedirectPasswordLoginPage(null);
         }
@@ -47,9 +51,25 @@ namespace Valnetia.Pages.Login
             }
         }
 
+        private bool ChangeCloseTimer(int dueTime, int period)
+        {
+            lock (this.closeTimerLock)
+            {
+                if (this.closeTimer == null)
+                {
+                    return false;
+                }
+                this.closeTimer.Change(dueTime, period);
+                return true;
+            }
+        }
+
         private void CalcValidCodeTime(object state)
         {
-            this.closeTimer.Change(-1, -1);
+            if (!this.ChangeCloseTimer(-1, -1))
+            {
+                return;
+            }
             this.closeEffectiveTime--;
             this.Dispatcher.Invoke(new System.Action(() =>
             {
@@ -57,14 +77,17 @@ namespace Valnetia.Pages.Login
             }));
             if (this.closeEffectiveTime <= 0)
             {
-                this.closeTimer.Change(-1, -1);
+                if (!this.ChangeCloseTimer(-1, -1))
+                {
+                    return;
+                }
                 this.Dispatcher.Invoke(new System.Action(() =>
                 {
                     this.loginWindow.RedirectPasswordLoginPage(null);
                 }));
                 return;
             }
-            this.closeTimer.Change(1000, 1000);
+            this.ChangeCloseTimer(1000, 1000);
         }
     }
 }
