@@ -128,7 +128,12 @@ namespace Valnetia.Pages.Login
             {
                 return;
             }
-            this.checkLoginTimer.Change(-1, -1);
+            Timer timer = this.checkLoginTimer;
+            if (timer == null)
+            {
+                return;
+            }
+            timer.Change(-1, -1);
             BizVo<LoginRespVo> remoteResult = GBiz.AuthorityService.LoginByScan(ticket);
             
             if (remoteResult.Flag)
@@ -187,7 +192,11 @@ namespace Valnetia.Pages.Login
 
                     }
                     //继续执行检测登录
-                    checkLoginTimer.Change(1000, 1000);
+                    timer = this.checkLoginTimer;
+                    if (timer != null)
+                    {
+                        timer.Change(1000, 1000);
+                    }
                 }
                 //如果扫描登录状态为超时
                 else if (loginRespVo.ScanLoginStatus == 3)
@@ -206,7 +215,11 @@ namespace Valnetia.Pages.Login
                     this.Dispatcher.Invoke(() =>
                     {
                     });
-                    checkLoginTimer.Change(1000, 1000);
+                    timer = this.checkLoginTimer;
+                    if (timer != null)
+                    {
+                        timer.Change(1000, 1000);
+                    }
                 }
 
             }
