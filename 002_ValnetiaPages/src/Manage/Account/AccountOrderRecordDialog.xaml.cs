@@ -199,6 +199,7 @@ namespace Valnetia.Pages.Manage.Account{
             string accountId = vm.AccountId;
             string sTime = null;
             string eTime = null;
+            canNextRefreshPage = false;
             var pageIndex = ++vm.PageIndex;
             var pageSize = vm.PageSize;
             if (vm.StartDateTime.HasValue)
@@ -211,6 +212,7 @@ namespace Valnetia.Pages.Manage.Account{
                 if (!mainBizVo.Flag)
                 {
                     Dispatcher.Invoke(() => { return UIHelper.HandleRemoteResult(mainBizVo); });
+                    canNextRefreshPage = true;
                     return;
                 }
                 var vos = mainBizVo.Data;
@@ -239,6 +241,10 @@ namespace Valnetia.Pages.Manage.Account{
                 if (vos == null || vos.Count == 0)
                 {
                     canNextRefreshPage = false;
+                }
+                else
+                {
+                    canNextRefreshPage = true;
                 }
             }));
         }
