@@ -247,7 +247,8 @@ namespace Valnetia.Pages.Manage.Product
                         ProductFeatureViewModel productFeatureViewModel = new ProductFeatureViewModel
                         {
                             FeatureId = productFeatureVo.Id,
-                            FeatureName = productFeatureVo.Name
+                            FeatureName = productFeatureVo.Name,
+                            Sequence = productFeatureVo.Sequence
                         };
 
                         vm.ProductFeatures.Add(productFeatureViewModel);
