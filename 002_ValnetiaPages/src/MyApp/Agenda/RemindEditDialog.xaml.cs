@@ -63,6 +63,14 @@ namespace Valnetia.Pages.MyApp.Agenda
                             RefreshRemindLevel();
                         });
                     }
+                    else
+                    {
+                        this.Dispatcher.Invoke(() =>
+                        {
+                            DialogHost.Hide("MainDialogHost");
+                            UIHelper.HandleRemoteResult(bizVo);
+                        });
+                    }
                 });
             }
         }
