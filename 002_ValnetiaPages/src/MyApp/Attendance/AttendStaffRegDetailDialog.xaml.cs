@@ -72,6 +72,7 @@ namespace Valnetia.Pages.MyApp.Attendance
             var attendStaffRegDetailViewModel = DataContext as AttendStaffRegDetailViewModel;
             var staffId = attendStaffRegDetailViewModel.StaffId; //考勤登记员工Id
             var pageIndex = attendStaffRegDetailViewModel.PageIndex = 1; //页码
+            canRefreshPage = true;
             var pageSize = attendStaffRegDetailViewModel.PageSize; //单页数据条数
 
             BusyIndicator.Show();
