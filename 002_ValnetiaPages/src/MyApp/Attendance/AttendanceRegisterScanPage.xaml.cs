@@ -68,10 +68,13 @@ namespace Valnetia.Pages.MyApp.Attendance
         {
             AttendanceRegisterScanViewModel attendanceRegisterScanViewModel = this.DataContext as AttendanceRegisterScanViewModel;
             DateTime attendanceDate = attendanceRegisterScanViewModel.AttendanceDate;
+            System.Threading.ManualResetEvent dayListReady = new System.Threading.ManualResetEvent(false);
 
             //月份考勤月视图
             FutureUtils.QueueWorkItem(delegate
             {
+                try
+                {
                 var attendanceMonthVo = GBiz.AttendanceRegisterService.GetDayListByMonth(attendanceDate);
 
                 if (!attendanceMonthVo.Flag)
@@ -128,6 +131,11 @@ namespace Valnetia.Pages.MyApp.Attendance
                                           }
                                       }
                                   });
+                }
+                finally
+                {
+                    dayListReady.Set();
+                }
             }, WorkItemPriority.AboveNormal);
 
             //月份考勤摘要
@@ -142,6 +150,8 @@ namespace Valnetia.Pages.MyApp.Attendance
                                               }
 
                                               List<AttendScanVo> attendScanVoList = attendSummaryVo.Data;
+
+                                              dayListReady.WaitOne();
 
                                               if (attendScanVoList != null)
                                               {
