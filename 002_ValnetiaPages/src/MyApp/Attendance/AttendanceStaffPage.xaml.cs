@@ -17,6 +17,7 @@ namespace Valnetia.Pages.MyApp.Attendance
     {
         private bool canRefreshPage = true;
         private int series = 1;
+        private int searchVersion;
         private StaffAddDialog _staffAddDialog;
         private StaffEditDialog _staffEditDialog;
         private StaffDeleteDialog deptDeleteDialog;
@@ -54,6 +55,7 @@ namespace Valnetia.Pages.MyApp.Attendance
             int pageIndex = attendanceStaffViewModel.PageIndex = 1;
             int pageSize = attendanceStaffViewModel.PageSize;
             canRefreshPage = true;
+            searchVersion++;
 
             BusyIndicator.Show();
             FutureUtils.QueueWorkItem(() =>
@@ -144,6 +146,7 @@ namespace Valnetia.Pages.MyApp.Attendance
             string keyword = attendanceStaffViewModel.Keyword;
             int pageIndex = attendanceStaffViewModel.PageIndex += 1;
             int pageSize = attendanceStaffViewModel.PageSize;
+            int version = searchVersion;
 
             FutureUtils.QueueWorkItem(() =>
             {
@@ -161,6 +164,10 @@ namespace Valnetia.Pages.MyApp.Attendance
                 {
                     Dispatcher.Invoke(() =>
                     {
+                        if (version != searchVersion)
+                        {
+                            return;
+                        }
                         foreach (StaffVo vo in deptVoList)
                         {
                             AttendStaffViewModel model = new AttendStaffViewModel
@@ -181,7 +188,7 @@ namespace Valnetia.Pages.MyApp.Attendance
                         }
                     });
                 }
-                else
+                else if (version == searchVersion)
                 {
                     canRefreshPage = false;
                 }
