@@ -36,19 +36,19 @@ namespace Valnetia.Pages.MyApp.Attendance
                 return;
             }
 
-            if (NumberUtils.IsNumericWithBlank(deptDetailViewModel.AllTimeSalary))
+            if (!NumberUtils.IsNumericWithBlank(deptDetailViewModel.AllTimeSalary))
             {
                 Growl.Error("预全工薪资数据格式不正确");
                 return;
             }
 
-            if (NumberUtils.IsNumericWithBlank(deptDetailViewModel.PartTimeSalary))
+            if (!NumberUtils.IsNumericWithBlank(deptDetailViewModel.PartTimeSalary))
             {
                 Growl.Error("半工薪资数据格式不正确");
                 return;
             }
 
-            if (NumberUtils.IsNumericWithBlank(deptDetailViewModel.EarlyTimeSalary))
+            if (!NumberUtils.IsNumericWithBlank(deptDetailViewModel.EarlyTimeSalary))
             {
                 Growl.Error("早工薪资数据格式不正确");
                 return;
