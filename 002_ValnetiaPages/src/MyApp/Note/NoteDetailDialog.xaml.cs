@@ -50,6 +50,10 @@ namespace Valnetia.Pages.MyApp.Note
 
                     if (!result.Flag)
                     {
+                        Dispatcher.Invoke(() =>
+                        {
+                            UIHelper.HandleRemoteResult(result);
+                        });
                         return;
                     }
 
