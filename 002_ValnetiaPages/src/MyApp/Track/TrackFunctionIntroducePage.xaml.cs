@@ -109,6 +109,12 @@ namespace Valnetia.Pages.MyApp.Track
                 this.GrdLoading.Visibility = Visibility.Hidden;
                 this.downloading = false;
                 String videoPath = System.IO.Path.Combine((SystemUtils.ResourcesDir()), "track.mp4");
+                if (e.Error != null || e.Cancelled)
+                {
+                    File.Delete(videoPath);
+                    Growl.Error("TrackGrowlPanel", "加载介绍视频失败了");
+                    return;
+                }
                 this.MeIntroduce.Source = new Uri(videoPath);
                 this.MeIntroduce.Play();
                 this.BtnPay.Visibility = Visibility.Hidden;
