@@ -206,7 +206,18 @@ namespace Valnetia.Pages.MyApp.Track
 
                         if (viewModel.TrackTemplate != null)
                         {
-                            viewModel.ProductCityCode = viewModel.TrackTemplate.ProductCityCode;
+                            if (viewModel.ProductCityRegions.Any(x => x.Code == viewModel.TrackTemplate.ProductCityCode))
+                            {
+                                viewModel.ProductCityCode = viewModel.TrackTemplate.ProductCityCode;
+                            }
+                            else
+                            {
+                                viewModel.ProductCityCode = null;
+                                viewModel.TrackTemplate.ProductCityCode = null;
+                                viewModel.TrackTemplate.ProductCityName = null;
+                                viewModel.TrackTemplate.ProductDistrictCode = null;
+                                viewModel.TrackTemplate.ProductDistrictName = null;
+                            }
                         }
                     });
                 }, WorkItemPriority.Low);
@@ -320,7 +331,18 @@ namespace Valnetia.Pages.MyApp.Track
 
                         if (viewModel.TrackTemplate != null)
                         {
-                            viewModel.EnterpriseCityCode = viewModel.TrackTemplate.EnterpriseCityCode;
+                            if (viewModel.EnterpriseCityRegions.Any(x => x.Code == viewModel.TrackTemplate.EnterpriseCityCode))
+                            {
+                                viewModel.EnterpriseCityCode = viewModel.TrackTemplate.EnterpriseCityCode;
+                            }
+                            else
+                            {
+                                viewModel.EnterpriseCityCode = null;
+                                viewModel.TrackTemplate.EnterpriseCityCode = null;
+                                viewModel.TrackTemplate.EnterpriseCityName = null;
+                                viewModel.TrackTemplate.EnterpriseDistrictCode = null;
+                                viewModel.TrackTemplate.EnterpriseDistrictName = null;
+                            }
                         }
                     });
                 }, WorkItemPriority.Low);
