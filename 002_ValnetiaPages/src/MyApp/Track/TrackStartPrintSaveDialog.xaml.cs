@@ -59,6 +59,13 @@ namespace Valnetia.Pages.MyApp.Track
                 return;
             }
 
+            if (!viewModel.ListingDate.HasValue || trackRouteViewModels.Any(x => !x.TrackTime.HasValue))
+            {
+                Growl.Error("TrackGrowlPanel", "上市日期和追溯时间不能为空");
+                saving = false;
+                return;
+            }
+
             TrackTemplateVo trackTemplateVo = new TrackTemplateVo();
             trackTemplateVo.Id = viewModel.Id;
             trackTemplateVo.Name = viewModel.Name;
