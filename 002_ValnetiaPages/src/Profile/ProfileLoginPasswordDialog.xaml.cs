@@ -1,3 +1,4 @@
+using System;
 using System.Threading;
 using System.Windows;
 using System.Windows.Controls;
@@ -119,7 +120,19 @@ namespace Valnetia.Pages.Profile
 
         private void CalcCodeLostTime(object state)
         {
-            codeTimer.Change(-1, -1);
+            Timer timer = codeTimer;
+            if (timer == null)
+            {
+                return;
+            }
+            try
+            {
+                timer.Change(-1, -1);
+            }
+            catch (ObjectDisposedException)
+            {
+                return;
+            }
             int codeTimeout = 0;
             Dispatcher.Invoke(() =>
             {
@@ -129,11 +142,10 @@ namespace Valnetia.Pages.Profile
             });
             if (codeTimeout <= 0)
             {
-                codeTimer.Change(-1, -1);
-                if (codeTimer != null)
+                timer.Dispose();
+                if (Interlocked.CompareExchange(ref codeTimer, null, timer) != timer)
                 {
-                    codeTimer.Dispose();
-                    codeTimer = null;
+                    return;
                 }
                 Dispatcher.Invoke(() =>
                 {
@@ -141,9 +153,15 @@ namespace Valnetia.Pages.Profile
                     BtnGetValidCode.Visibility = Visibility.Visible;
                 });
             }
-            else
+            else if (codeTimer == timer)
             {
-                codeTimer.Change(1000, 1000); //1000ms后启动，间隔值1000ms
+                try
+                {
+                    timer.Change(1000, 1000); //1000ms后启动，间隔值1000ms
+                }
+                catch (ObjectDisposedException)
+                {
+                }
             }
         }
 
