@@ -261,7 +261,10 @@ namespace Valnetia.Pages.PurchaseSale.Collect
                 }
                 Dispatcher.Invoke(() =>
                 {
-                    viewModel.ClearingMode = Convert.ToString(orderConfigVo.Payment);
+                    if (string.IsNullOrWhiteSpace(viewModel.ClearingMode))
+                    {
+                        viewModel.ClearingMode = Convert.ToString(orderConfigVo.Payment);
+                    }
                 });
                 canFeatureLoad = true;
                 canDropList = true;
@@ -889,7 +892,7 @@ namespace Valnetia.Pages.PurchaseSale.Collect
                             editing = false;
                             if (!remoteVo.Flag)
                             {
-                                UIHelper.HandleRemoteResult(remoteVo);
+                                Dispatcher.Invoke(() => UIHelper.HandleRemoteResult(remoteVo));
                                 return;
                             }
                             Dispatcher.Invoke(() =>
@@ -973,6 +976,11 @@ namespace Valnetia.Pages.PurchaseSale.Collect
             if (string.IsNullOrWhiteSpace(collectOrderMainViewModel.ProductId) || currentProduct == null)
             {
                 Growl.Error("商品不能为空");
+                return;
+            }
+            if (collectOrderMainViewModel.OrderTime == null)
+            {
+                Growl.Error("业务时间不能为空");
                 return;
             }
 
