@@ -237,8 +237,8 @@ namespace Valnetia.Pages.PurchaseSale.Remain
         {
             RemainFormViewModel viewModel = DataContext as RemainFormViewModel;
             // 搜索时间
-            string sTime = viewModel.StartDateTime.Value.ToString("yyyy-MM-dd");
-            string eTime = viewModel.EndDateTime.Value.ToString("yyyy-MM-dd");
+            string sTime = viewModel.StartDateTime?.ToString("yyyy-MM-dd");
+            string eTime = viewModel.EndDateTime?.ToString("yyyy-MM-dd");
             // 商品名称
             List<string> shipperNameList = GetSearchShipperNameList();
             string productName = "";
@@ -299,6 +299,11 @@ namespace Valnetia.Pages.PurchaseSale.Remain
                 }
             }
             RemainFormInfoViewModel sumRemainFormInfoViewModel = viewModel.RemainFormInfos.FirstOrDefault(x => x.FeatureId == "0");
+            if (sumRemainFormInfoViewModel == null)
+            {
+                Growl.Error("没有可打印的数据");
+                return;
+            }
             RemainFormInfoPrintVo sumRemainFormInfoPrintVo = new RemainFormInfoPrintVo();
             sumRemainFormInfoPrintVo.FeatureId = "0";
             sumRemainFormInfoPrintVo.FeatureName = "合计";
