@@ -236,7 +236,9 @@ namespace Valnetia.Pages.PurchaseSale.Sale {
                 }
 
                 Dispatcher.Invoke(() => {
-                    vm.ClearingMode = Convert.ToString(orderConfigVo.Payment);
+                    if (string.IsNullOrWhiteSpace(vm.ClearingMode)) {
+                        vm.ClearingMode = Convert.ToString(orderConfigVo.Payment);
+                    }
                 });
 
                 _canFeatureLoad = true;
@@ -788,7 +790,7 @@ namespace Valnetia.Pages.PurchaseSale.Sale {
                             _editing = false;
 
                             if (!bizVo.Flag) {
-                                UIHelper.HandleRemoteResult(bizVo);
+                                Dispatcher.Invoke(() => UIHelper.HandleRemoteResult(bizVo));
                                 return;
                             }
 
@@ -840,6 +842,10 @@ namespace Valnetia.Pages.PurchaseSale.Sale {
             //商品
             if (string.IsNullOrWhiteSpace(vm.ProductId) || productViewModel == null) {
                 Growl.Error("商品不能为空");
+                return;
+            }
+            if (!vm.OrderTime.HasValue) {
+                Growl.Error("业务时间不能为空");
                 return;
             }
             var exchangeSaleOrderPrintVo = new ExchangeSaleOrderPrintVo {
