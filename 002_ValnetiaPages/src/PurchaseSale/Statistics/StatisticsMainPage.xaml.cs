@@ -935,8 +935,8 @@ namespace Valnetia.Pages.PurchaseSale.Statistics
                 }
                 string sDateTime = vm.StartDateTime.Value.ToString("yyyy-MM-dd");
                 string eDateTime = vm.EndDateTime.Value.ToString("yyyy-MM-dd"); ;
-                var shipperNameList = GetSearchShipperNameList();
-                var singleVolumeList = GetSearchSingleVolumeList();
+                var shipperNameList = this.Dispatcher.Invoke(() => GetSearchShipperNameList());
+                var singleVolumeList = this.Dispatcher.Invoke(() => GetSearchSingleVolumeList());
                 string productName = "";
                 var p = vm.ProductList.FirstOrDefault(t => t.Id == vm.SearchProductId);
                 if(p != null)
