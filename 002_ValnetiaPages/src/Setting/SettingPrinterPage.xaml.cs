@@ -101,8 +101,6 @@ namespace Valnetia.Pages.Setting
                 if (localPrinterBizVo.Flag == false)
                 {
                     this.Dispatcher.Invoke(() => { return UIHelper.HandleRemoteResult(localPrinterBizVo); });
-                    canSaved = true;
-                    return;
                 }
             
                 // 加载远程数据失败
