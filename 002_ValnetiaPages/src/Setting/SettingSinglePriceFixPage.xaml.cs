@@ -96,7 +96,10 @@ namespace Valnetia.Pages.Setting
                 var productFeatureBizVo = GBiz.PurchaserConfigService.SaveFeatureConfigData("fix", productId, productFeatureVoList);
                 if (!productFeatureBizVo.Flag)
                 {
-                    UIHelper.HandleRemoteResult(productFeatureBizVo);
+                    this.Dispatcher.Invoke(() =>
+                    {
+                        UIHelper.HandleRemoteResult(productFeatureBizVo);
+                    });
                     return;
                 }
                 GBiz.DataConfigService.SetDataConfig("UsedSettingFixProduct", productId);
