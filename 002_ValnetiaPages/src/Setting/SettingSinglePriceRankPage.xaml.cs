@@ -69,6 +69,11 @@ namespace Valnetia.Pages.Setting
                         UIHelper.HandleRemoteResult(featureBizVo);
                         return;
                     }
+                    if (!configBizVo.Flag)
+                    {
+                        UIHelper.HandleRemoteResult(configBizVo);
+                        return;
+                    }
                     viewModel.RankSinglePrices.Clear();
                     foreach (var featureVo in featureBizVo.Data)
                     {
