@@ -520,14 +520,14 @@ namespace Valnetia.Pages.Stock
 
             foreach (var product in productItems)
             {
-                if (product.Volume <= 0.0)
+                if (product.Volume.GetValueOrDefault() <= 0.0)
                 {
-                    if (product.SingleVolume <= 0.0)
+                    if (product.SingleVolume.GetValueOrDefault() <= 0.0)
                     {
                         Growl.Error("每件重量不可为空");
                         return;
                     }
-                    if (product.Amount <= 0L)
+                    if (product.Amount.GetValueOrDefault() <= 0L)
                     {
                         Growl.Error("数量不可为空");
                         return;
@@ -560,9 +560,9 @@ namespace Valnetia.Pages.Stock
                     ProductName = stockItem.ProductName,
                     ProductFeatureId = stockItem.ProductFeatureId,
                     ProductFeatureName = stockItem.ProductFeatureName,
-                    Amount = stockItem.Amount.Value,
-                    Volume = stockItem.Volume.Value,
-                    SingleVolume = stockItem.SingleVolume.Value
+                    Amount = stockItem.Amount.GetValueOrDefault(),
+                    Volume = stockItem.Volume.GetValueOrDefault(),
+                    SingleVolume = stockItem.SingleVolume.GetValueOrDefault()
                 });
             }
             stockInOrderVo.StockInOrderItemList = stockInOrderItemVoList;
@@ -724,9 +724,9 @@ namespace Valnetia.Pages.Stock
                     ProductName = stockItem.ProductName,
                     ProductFeatureId = stockItem.ProductFeatureId,
                     ProductFeatureName = stockItem.ProductFeatureName,
-                    Amount = stockItem.Amount.Value,
-                    Volume = stockItem.Volume.Value,
-                    SingleVolume = stockItem.SingleVolume.Value
+                    Amount = stockItem.Amount.GetValueOrDefault(),
+                    Volume = stockItem.Volume.GetValueOrDefault(),
+                    SingleVolume = stockItem.SingleVolume.GetValueOrDefault()
                 });
             }
             stockInOrderVo.StockInOrderItemList = stockInOrderItemVoList;
