@@ -72,7 +72,7 @@ namespace Valnetia.Pages.Upgrade {
             if (webClient.ResponseHeaders["Content-Disposition"] != null) {
                 contentDisposition = new ContentDisposition(webClient.ResponseHeaders["Content-Disposition"]);
             }
-            string fileName = string.IsNullOrEmpty(contentDisposition?.FileName) ? Path.GetFileName(webClient.ResponseUri.AbsolutePath) : contentDisposition.FileName;
+            string fileName = string.IsNullOrEmpty(contentDisposition?.FileName) ? Path.GetFileName(webClient.ResponseUri.AbsolutePath) : Path.GetFileName(contentDisposition.FileName);
             string fileDir = Path.Combine(AppUtils.GetMainDir(), "app." + upgradeSoftwareViewModel.Version);
             if (!Directory.Exists(fileDir)) {
                 Directory.CreateDirectory(fileDir);
@@ -109,7 +109,8 @@ namespace Valnetia.Pages.Upgrade {
                     int totalZipLen = dir.Count;
                     int unZipLen = 0;
                     foreach (ZipStorer.ZipFileEntry entry in dir) {
-                        if (zip.ExtractFile(entry, Path.Combine(fileDir, entry.FilenameInZip))) {
+                        string entryPath = Path.GetFullPath(Path.Combine(fileDir, entry.FilenameInZip));
+                        if (entryPath.StartsWith(fileDir.TrimEnd(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar, StringComparison.OrdinalIgnoreCase) && zip.ExtractFile(entry, entryPath)) {
                             unZipLen++;
                         }
                         this.Dispatcher.Invoke(
