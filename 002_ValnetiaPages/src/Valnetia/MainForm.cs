@@ -85,6 +85,7 @@ namespace Valnetia
             {
                 StreamReader reader = File.OpenText(dialog.FileName);
                 this.TextBox.Text = reader.ReadToEnd();
+                this.directory = dialog.FileName;
                 reader.Close();
             }
         }
