@@ -290,10 +290,10 @@ namespace Valnetia.ViewModels.PurchaseSale.Sale
             this.BuyerName = string.Empty;
             this.BuyerPhone = string.Empty;
             this.BuyerId = string.Empty;
-            this.accountId = null;
+            this.AccountId = null;
             this.ShipperId = null;
             this.Remark = null;
-            this.orderId = null;
+            this.OrderId = null;
             this.ResetProductFeatures();
         }
 
