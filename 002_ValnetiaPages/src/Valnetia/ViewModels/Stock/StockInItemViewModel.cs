@@ -108,6 +108,10 @@ namespace Valnetia.ViewModels.Stock
             {
                 Volume = amount.Value * singleVolume.Value;
             }
+            else
+            {
+                Volume = null;
+            }
             stockInViewModel.Summary();
         }
     }
