@@ -120,7 +120,7 @@ namespace SeldaTro.Service
             var printDriver = conf.PrinterDriver;
             var paperType = conf.SmallPageType;
             var left = conf.SmallLeftMargin.GetValueOrDefault();
-            var top = conf.SmallLeftMargin.GetValueOrDefault();
+            var top = conf.SmallTopMargin.GetValueOrDefault();
             var printer = PrinterFactory.GetPrinter(printName, left, top, (PaperWidth)paperType);
             printer.DefaultPen.DashStyle = System.Drawing.Drawing2D.DashStyle.Dash;
             printer.IsAutoRefreshRowWidth = false;
