@@ -371,6 +371,7 @@ namespace SeldaTro.Service
                             if (eo != null)
                             {
                                 ExchangeCollectOrderPrintVo vo = new ExchangeCollectOrderPrintVo();
+                                vo.Id = eo.Id;
                                 vo.FarmerName = eo.FarmerName;
                                 vo.FarmerPhone = eo.FarmerPhone;
                                 vo.ProductName = eo.ProductName;
