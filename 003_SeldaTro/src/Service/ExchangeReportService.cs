@@ -44,7 +44,7 @@ namespace SeldaTro.Service
                 return BizVo.Failure<List<ReportDayOfMonthCollectVolumeVo>>(httpResp.Code, httpResp.Mistake);
             }
 
-            List<ExchangeReportVolumeRespRO> supSo = httpResp.Data;
+            List<ExchangeReportVolumeRespRO> supSo = httpResp.Data ?? new List<ExchangeReportVolumeRespRO>();
             List<ReportDayOfMonthCollectVolumeVo> returnVal = new List<ReportDayOfMonthCollectVolumeVo>();
             foreach (var s in supSo)
             {
@@ -84,7 +84,7 @@ namespace SeldaTro.Service
                 return BizVo.Failure<List<ReportFeatureVolumeVo>>(httpResp.Code, httpResp.Mistake);
             }
 
-            List<ExchangeReportFeatureVolumeRespRO> supSo = httpResp.Data;
+            List<ExchangeReportFeatureVolumeRespRO> supSo = httpResp.Data ?? new List<ExchangeReportFeatureVolumeRespRO>();
             List<ReportFeatureVolumeVo> returnVal = new List<ReportFeatureVolumeVo>();
             foreach (var s in supSo)
             {
@@ -126,7 +126,7 @@ namespace SeldaTro.Service
                 return BizVo.Failure<List<ReportTrendFeaturePriceVo>>(httpResp.Code, httpResp.Mistake);
             }
 
-            List<ExchangeReportTrendFeaturePriceRespRO> supSo = httpResp.Data;
+            List<ExchangeReportTrendFeaturePriceRespRO> supSo = httpResp.Data ?? new List<ExchangeReportTrendFeaturePriceRespRO>();
             List<ReportTrendFeaturePriceVo> returnVal = new List<ReportTrendFeaturePriceVo>();
             foreach (var s in supSo)
             {
@@ -245,7 +245,7 @@ namespace SeldaTro.Service
                 return BizVo.Failure<List<ReportYearCollectVolumeVo>>(httpResp.Code, httpResp.Mistake);
             }
 
-            List<ExchangeReportQualityComparisonRespRO> supSo = httpResp.Data;
+            List<ExchangeReportQualityComparisonRespRO> supSo = httpResp.Data ?? new List<ExchangeReportQualityComparisonRespRO>();
             List<ReportYearCollectVolumeVo> returnVal = new List<ReportYearCollectVolumeVo>();
             foreach (var s in supSo)
             {
@@ -297,7 +297,7 @@ namespace SeldaTro.Service
                 return BizVo.Failure<List<ReportRankingShipperVo>>(httpResp.Code, httpResp.Mistake);
             }
 
-            List<ExchangeReportRankingShipperRespRO> supSo = httpResp.Data;
+            List<ExchangeReportRankingShipperRespRO> supSo = httpResp.Data ?? new List<ExchangeReportRankingShipperRespRO>();
             List<ReportRankingShipperVo> returnVal = new List<ReportRankingShipperVo>();
             foreach (var s in supSo)
             {
