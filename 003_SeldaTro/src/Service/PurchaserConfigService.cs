@@ -299,7 +299,7 @@ namespace SeldaTro.Service
 				}
 				if (string.IsNullOrWhiteSpace(printerName))
 				{
-					printerName = printerPCs.FirstOrDefault();
+					printerName = printerPCs?.FirstOrDefault();
 				}
                 purchaserConfigPrinterVo.SmallPrinterName = printerName;
                 purchaserConfigPrinterVo.PrinterDriver = "SmallPrinter";
