@@ -60,7 +60,7 @@ namespace SeldaTro.Service
                 {
                     var smsGroupReceiverAddReqRO = new SmsGroupReceiverAddReqRO();
                     smsGroupReceiverAddReqRO.ReceiverId = smsGroupReceiverVo.ReceiverId;
-                    smsGroupReceiverAddReqRO.ReceiverName = smsGroupReceiverVo.Phone;
+                    smsGroupReceiverAddReqRO.ReceiverName = smsGroupReceiverVo.ReceiverName;
                     smsGroupReceiverAddReqRO.Phone = smsGroupReceiverVo.Phone;
                     smsGroupReceiverAddReqRO.FromType = smsGroupReceiverVo.FromType;
                     smsGroupReceiverAddReqROList.Add(smsGroupReceiverAddReqRO);

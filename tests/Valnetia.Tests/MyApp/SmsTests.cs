@@ -38,6 +38,7 @@ namespace Valnetia.Tests.MyApp
             var detail = sms.GetDetail(groups[1].Id.Value).Data;
             Assert.Equal("周六停收一天", detail.Content);
             Assert.Equal(receivers.Select(x => x.Phone), detail.SmsGroupReceiverList.Select(x => x.Phone));
+            Assert.Equal(receivers.Select(x => x.ReceiverName), detail.SmsGroupReceiverList.Select(x => x.ReceiverName));
         }
     }
 }
