@@ -17,6 +17,7 @@ namespace Valnetia.Skin.Windows.Controls
         private static readonly List<BusyIndicator> Indicators = new List<BusyIndicator>();
         private static readonly Dictionary<UIElement, OverlayAdorner> Overlays = new Dictionary<UIElement, OverlayAdorner>();
         private static UIElement defaultTarget;
+        private static readonly List<UIElement> DefaultTargets = new List<UIElement>();
 
         public BusyIndicator()
         {
@@ -49,6 +50,10 @@ namespace Valnetia.Skin.Windows.Controls
                 if (hostName == null)
                 {
                     defaultTarget = target;
+                    if (!DefaultTargets.Contains(target))
+                    {
+                        DefaultTargets.Add(target);
+                    }
                 }
 
                 Remove(target);
@@ -80,6 +85,14 @@ namespace Valnetia.Skin.Windows.Controls
         {
             UiThread.Run(() =>
             {
+                if (hostName == null)
+                {
+                    foreach (var defaultHost in DefaultTargets)
+                    {
+                        Remove(defaultHost);
+                    }
+                    DefaultTargets.Clear();
+                }
                 var target = hostName == null ? defaultTarget : Target(hostName);
                 if (target != null)
                 {
