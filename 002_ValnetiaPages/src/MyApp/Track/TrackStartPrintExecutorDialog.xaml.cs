@@ -100,6 +100,11 @@ namespace Valnetia.Pages.MyApp.Track
                 Growl.Error("TrackGrowlPanel", "追溯信息至少要有一条");
                 return;
             }
+            if (!trackTemplateViewModel.ListingDate.HasValue || trackRouteViewModels.Any(x => !x.TrackTime.HasValue))
+            {
+                Growl.Error("TrackGrowlPanel", "上市日期和追溯时间不能为空");
+                return;
+            }
             TrackTemplateVo trackTemplateVo = new TrackTemplateVo
             {
                 Id = trackTemplateViewModel.Id,
