@@ -958,6 +958,11 @@ namespace Valnetia.Pages.PurchaseSale.Sale
                 Growl.Error("商品不能为空");
                 return;
             }
+            if (!saleOrderMainViewModel.OrderTime.HasValue)
+            {
+                Growl.Error("业务时间不能为空");
+                return;
+            }
 
             var exchangeSaleOrderPrintVo = new ExchangeSaleOrderPrintVo();
             exchangeSaleOrderPrintVo.Id = saleOrderMainViewModel.OrderId;
