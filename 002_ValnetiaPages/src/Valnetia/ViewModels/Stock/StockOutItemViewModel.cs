@@ -102,6 +102,10 @@ namespace Valnetia.ViewModels.Stock
             {
                 Volume = amount.Value * singleVolume.Value;
             }
+            else
+            {
+                Volume = null;
+            }
         }
     }
 }
