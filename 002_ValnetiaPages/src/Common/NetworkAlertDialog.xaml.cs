@@ -95,9 +95,29 @@ namespace Valnetia.Pages.Common
             });
         }
 
+        private bool ChangeTryConnectTimer(int dueTime, int period)
+        {
+            Timer timer = tryConnectTimer;
+            if (timer == null)
+            {
+                return false;
+            }
+            try
+            {
+                return timer.Change(dueTime, period);
+            }
+            catch (ObjectDisposedException)
+            {
+                return false;
+            }
+        }
+
         private void CalcTryConnectTime(object state)
         {
-            tryConnectTimer.Change(Timeout.Infinite, Timeout.Infinite);
+            if (!ChangeTryConnectTimer(Timeout.Infinite, Timeout.Infinite))
+            {
+                return;
+            }
 
             tryConnectTime--;
 
@@ -108,7 +128,7 @@ namespace Valnetia.Pages.Common
 
             if (tryConnectTime <= 0)
             {
-                tryConnectTimer.Change(Timeout.Infinite, Timeout.Infinite);
+                ChangeTryConnectTimer(Timeout.Infinite, Timeout.Infinite);
 
                 Dispatcher.Invoke(() =>
                 {
@@ -125,7 +145,7 @@ namespace Valnetia.Pages.Common
             }
             else
             {
-                tryConnectTimer.Change(1000, 1000);
+                ChangeTryConnectTimer(1000, 1000);
             }
         }
     }

@@ -90,7 +90,19 @@ namespace Valnetia.Pages.Setting
 
         private void CalcCodeLostTime(object state)
         {
-            codeTimer.Change(-1, -1);
+            Timer timer = codeTimer;
+            if (timer == null)
+            {
+                return;
+            }
+            try
+            {
+                timer.Change(-1, -1);
+            }
+            catch (System.ObjectDisposedException)
+            {
+                return;
+            }
 
             var timeout = 0;
             Dispatcher.Invoke(() =>
@@ -102,12 +114,10 @@ namespace Valnetia.Pages.Setting
 
             if (timeout <= 0)
             {
-                codeTimer.Change(-1, -1);
-
-                if (codeTimer != null)
+                timer.Dispose();
+                if (Interlocked.CompareExchange(ref codeTimer, null, timer) != timer)
                 {
-                    codeTimer.Dispose();
-                    codeTimer = null;
+                    return;
                 }
 
                 Dispatcher.Invoke(() =>
@@ -116,9 +126,15 @@ namespace Valnetia.Pages.Setting
                     BtnGetValidCode.Visibility = Visibility.Visible;
                 });
             }
-            else
+            else if (codeTimer == timer)
             {
-                codeTimer.Change(1000, 1000);
+                try
+                {
+                    timer.Change(1000, 1000);
+                }
+                catch (System.ObjectDisposedException)
+                {
+                }
             }
         }
 
