@@ -115,23 +115,23 @@ namespace SeldaTro.Service
                     {
                         foreach (var outitem in outItemList)
                         {
-                            var itemitem = new ExchangeCollectOrderItemVo();
-                            itemitem.Id = outitem.Id;
-                            itemitem.FeatureId = outitem.FeatureId;
-                            itemitem.FeatureName = outitem.FeatureName;
-                            itemitem.FeatureSequence = outitem.FeatureSequence;
-                            itemitem.UnitPrice = outitem.UnitPrice;
-                            itemitem.SingleVolume = outitem.SingleVolume;
-                            itemitem.Amount = outitem.Amount;
-                            itemitem.RemnantVolume = outitem.RemnantVolume;
-                            itemitem.OrderId = outitem.OrderId;
-                            itemitem.OrderSn = outitem.OrderSn;
-                            itemitem.Volume = outitem.Volume.GetValueOrDefault();
-                            itemitem.Price = outitem.Price;
-                            itemitem.LastUpdateTime = outitem.LastUpdateTime;
-                            itemitem.AddTime = outitem.AddTime;
+                            var orderItem = new ExchangeCollectOrderItemVo();
+                            orderItem.Id = outitem.Id;
+                            orderItem.FeatureId = outitem.FeatureId;
+                            orderItem.FeatureName = outitem.FeatureName;
+                            orderItem.FeatureSequence = outitem.FeatureSequence;
+                            orderItem.UnitPrice = outitem.UnitPrice;
+                            orderItem.SingleVolume = outitem.SingleVolume;
+                            orderItem.Amount = outitem.Amount;
+                            orderItem.RemnantVolume = outitem.RemnantVolume;
+                            orderItem.OrderId = outitem.OrderId;
+                            orderItem.OrderSn = outitem.OrderSn;
+                            orderItem.Volume = outitem.Volume.GetValueOrDefault();
+                            orderItem.Price = outitem.Price;
+                            orderItem.LastUpdateTime = outitem.LastUpdateTime;
+                            orderItem.AddTime = outitem.AddTime;
 
-                            itemsList.Add(itemitem);
+                            itemsList.Add(orderItem);
                         }
                     }
                     vo.ExchangeOrderItemList = itemsList;
@@ -259,23 +259,23 @@ namespace SeldaTro.Service
             {
                 foreach (var outitem in outItemList)
                 {
-                    var itemitem = new ExchangeCollectOrderItemVo();
-                    itemitem.Id = outitem.Id;
-                    itemitem.FeatureId = outitem.FeatureId;
-                    itemitem.FeatureName = outitem.FeatureName;
-                    itemitem.FeatureSequence = outitem.FeatureSequence;
-                    itemitem.UnitPrice = outitem.UnitPrice;
-                    itemitem.SingleVolume = outitem.SingleVolume;
-                    itemitem.Amount = outitem.Amount;
-                    itemitem.RemnantVolume = outitem.RemnantVolume;
-                    itemitem.OrderId = outitem.OrderId;
-                    itemitem.OrderSn = outitem.OrderSn;
-                    itemitem.Volume = outitem.Volume.GetValueOrDefault();
-                    itemitem.Price = outitem.Price;
-                    itemitem.LastUpdateTime = outitem.LastUpdateTime;
-                    itemitem.AddTime = outitem.AddTime;
+                    var orderItem = new ExchangeCollectOrderItemVo();
+                    orderItem.Id = outitem.Id;
+                    orderItem.FeatureId = outitem.FeatureId;
+                    orderItem.FeatureName = outitem.FeatureName;
+                    orderItem.FeatureSequence = outitem.FeatureSequence;
+                    orderItem.UnitPrice = outitem.UnitPrice;
+                    orderItem.SingleVolume = outitem.SingleVolume;
+                    orderItem.Amount = outitem.Amount;
+                    orderItem.RemnantVolume = outitem.RemnantVolume;
+                    orderItem.OrderId = outitem.OrderId;
+                    orderItem.OrderSn = outitem.OrderSn;
+                    orderItem.Volume = outitem.Volume.GetValueOrDefault();
+                    orderItem.Price = outitem.Price;
+                    orderItem.LastUpdateTime = outitem.LastUpdateTime;
+                    orderItem.AddTime = outitem.AddTime;
 
-                    itemsList.Add(itemitem);
+                    itemsList.Add(orderItem);
                 }
             }
             vo.ExchangeOrderItemList = itemsList;
@@ -306,13 +306,13 @@ namespace SeldaTro.Service
 
             foreach (var outitem in outItemList)
             {
-                var itemitem = new ExchangeCollectOrderItemAddReqRO();
-                itemitem.FeatureId = outitem.FeatureId;
-                itemitem.SingleVolume = outitem.SingleVolume;
-                itemitem.Amount = outitem.Amount;
-                itemitem.RemnantVolume = outitem.RemnantVolume;
-                itemitem.UnitPrice = outitem.UnitPrice;
-                itemsList.Add(itemitem);
+                var orderItem = new ExchangeCollectOrderItemAddReqRO();
+                orderItem.FeatureId = outitem.FeatureId;
+                orderItem.SingleVolume = outitem.SingleVolume;
+                orderItem.Amount = outitem.Amount;
+                orderItem.RemnantVolume = outitem.RemnantVolume;
+                orderItem.UnitPrice = outitem.UnitPrice;
+                itemsList.Add(orderItem);
 
                 //计算本地存储的收购单价
                 ProductFeatureConfigDataVo configDataVo = new ProductFeatureConfigDataVo();
@@ -364,10 +364,10 @@ namespace SeldaTro.Service
                 {
                     if (printerConfig.SmallSaveAndAutoPrintChecked)
                     {
-                        var rr = GetOrderDetail(orderId);
-                        if (rr.Flag)
+                        var detailResult = GetOrderDetail(orderId);
+                        if (detailResult.Flag)
                         {
-                            var eo = rr.Data;
+                            var eo = detailResult.Data;
                             if (eo != null)
                             {
                                 ExchangeCollectOrderPrintVo vo = new ExchangeCollectOrderPrintVo();
@@ -378,20 +378,20 @@ namespace SeldaTro.Service
                                 vo.Sn = eo.Sn;
                                 vo.OrderTime = DateUtils.FormatYmh(Convert.ToDateTime(eo.OrderTime));
                                 vo.Remark = eo.Remark;
-                                var itemitem = new List<ExchangeCollectOrderItemPrintVo>();
+                                var printItems = new List<ExchangeCollectOrderItemPrintVo>();
                                 foreach (var outitem in eo.ExchangeOrderItemList)
                                 {
-                                    var itemitemitem = new ExchangeCollectOrderItemPrintVo();
-                                    itemitemitem.FeatureName = outitem.FeatureName;
-                                    itemitemitem.UnitPrice = outitem.UnitPrice;
-                                    itemitemitem.Amount = outitem.Amount;
-                                    itemitemitem.SingleVolume = outitem.SingleVolume;
-                                    itemitemitem.RemnantVolume = outitem.RemnantVolume;
-                                    itemitemitem.Volume = outitem.Volume;
-                                    itemitemitem.Price = outitem.Price;
-                                    itemitem.Add(itemitemitem);
+                                    var printItem = new ExchangeCollectOrderItemPrintVo();
+                                    printItem.FeatureName = outitem.FeatureName;
+                                    printItem.UnitPrice = outitem.UnitPrice;
+                                    printItem.Amount = outitem.Amount;
+                                    printItem.SingleVolume = outitem.SingleVolume;
+                                    printItem.RemnantVolume = outitem.RemnantVolume;
+                                    printItem.Volume = outitem.Volume;
+                                    printItem.Price = outitem.Price;
+                                    printItems.Add(printItem);
                                 }
-                                ExchangeCollectOrderItemSumPrintVo itiemsize = new ExchangeCollectOrderItemSumPrintVo();
+                                ExchangeCollectOrderItemSumPrintVo itemSum = new ExchangeCollectOrderItemSumPrintVo();
 
                                 //计算总计
                                 long? TotalAmount = null;
@@ -415,28 +415,28 @@ namespace SeldaTro.Service
                                     TotalRemnantVolume = eo.ExchangeOrderItemList.Where(cdi => cdi.RemnantVolume.HasValue).Sum(cdi => cdi.RemnantVolume);
                                 }
 
-                                itiemsize.FeatureName = "合计";
-                                itiemsize.Amount = TotalAmount;
-                                itiemsize.RemnantVolume = TotalRemnantVolume;
-                                itiemsize.Volume = TotalSingleVolume;
-                                itiemsize.Price = TotalPrice;
+                                itemSum.FeatureName = "合计";
+                                itemSum.Amount = TotalAmount;
+                                itemSum.RemnantVolume = TotalRemnantVolume;
+                                itemSum.Volume = TotalSingleVolume;
+                                itemSum.Price = TotalPrice;
                                 if (TotalSingleVolume != null && TotalPrice != null)
                                 {
                                     if (TotalSingleVolume.Value == 0)
                                     {
-                                        itiemsize.UnitPrice = 0;
+                                        itemSum.UnitPrice = 0;
                                     }
                                     else
                                     {
-                                        itiemsize.UnitPrice = CalcUtils.DivideRoundValue(TotalPrice.GetValueOrDefault(), TotalSingleVolume.GetValueOrDefault());
+                                        itemSum.UnitPrice = CalcUtils.DivideRoundValue(TotalPrice.GetValueOrDefault(), TotalSingleVolume.GetValueOrDefault());
                                     }
                                 }
                                 else
                                 {
-                                    itiemsize.UnitPrice = null;
+                                    itemSum.UnitPrice = null;
                                 }
-                                vo.ExchangeOrderItemList = itemitem;
-                                vo.ExchangeCollectOrderItemSum = itiemsize;
+                                vo.ExchangeOrderItemList = printItems;
+                                vo.ExchangeCollectOrderItemSum = itemSum;
                                 PrintExchangeCollectOrder(vo);
                             }
                         }
@@ -468,13 +468,13 @@ namespace SeldaTro.Service
             var itemsList = new List<ExchangeCollectOrderItemEditReqRO>();
             foreach (var outitem in outItemList)
             {
-                var itemitem = new ExchangeCollectOrderItemEditReqRO();
-                itemitem.FeatureId = outitem.FeatureId;
-                itemitem.SingleVolume = outitem.SingleVolume;
-                itemitem.Amount = outitem.Amount;
-                itemitem.RemnantVolume = outitem.RemnantVolume;
-                itemitem.UnitPrice = outitem.UnitPrice;
-                itemsList.Add(itemitem);
+                var orderItem = new ExchangeCollectOrderItemEditReqRO();
+                orderItem.FeatureId = outitem.FeatureId;
+                orderItem.SingleVolume = outitem.SingleVolume;
+                orderItem.Amount = outitem.Amount;
+                orderItem.RemnantVolume = outitem.RemnantVolume;
+                orderItem.UnitPrice = outitem.UnitPrice;
+                itemsList.Add(orderItem);
             }
             dto.ExchangeOrderItemList = itemsList;
 
@@ -598,17 +598,17 @@ namespace SeldaTro.Service
                 List<double> singleVolumeList, List<string> accountIdList,
                 string saveFileName, Action<long, long, int> downloadingAction)
         {
-            var dd = new ExchangeCollectOrderScanReqRO();
-            dd.StartTime = sTime;
-            dd.EndTime = eTime;
-            dd.Keyword = keyword;
-            dd.ShipperIdList = shipperIdList;
-            dd.ProductIdList = productIdList;
-            dd.FeatureIdList = featureIdList;
-            dd.SingleVolumeList = singleVolumeList;
-            dd.AccountIdList = accountIdList;
+            var scanReqRO = new ExchangeCollectOrderScanReqRO();
+            scanReqRO.StartTime = sTime;
+            scanReqRO.EndTime = eTime;
+            scanReqRO.Keyword = keyword;
+            scanReqRO.ShipperIdList = shipperIdList;
+            scanReqRO.ProductIdList = productIdList;
+            scanReqRO.FeatureIdList = featureIdList;
+            scanReqRO.SingleVolumeList = singleVolumeList;
+            scanReqRO.AccountIdList = accountIdList;
 
-            var remoteResponse = ExchangeCollectOrderHttpService.ListSummary(dd);
+            var remoteResponse = ExchangeCollectOrderHttpService.ListSummary(scanReqRO);
             if (remoteResponse == null)
             {
                 return BizVo.Failure(1500, "您的网络状态异常，请检查后重试！");
@@ -821,15 +821,15 @@ namespace SeldaTro.Service
             decimal totalPrice = 0;
             decimal totalAvgPrice = 0;
 
-            dd.PageSize = 1000;
-            dd.PageIndex = 0;
+            scanReqRO.PageSize = 1000;
+            scanReqRO.PageIndex = 0;
             List<ExchangeCollectOrderExcelVo> allList = new List<ExchangeCollectOrderExcelVo>();
 
             List<ExchangeCollectOrderRespRO> allLists = null;
             do
             {
-                dd.PageIndex += 1;
-                var r1 = ExchangeCollectOrderHttpService.List(dd);
+                scanReqRO.PageIndex += 1;
+                var r1 = ExchangeCollectOrderHttpService.List(scanReqRO);
                 if (r1 == null)
                 {
                     return BizVo.Failure(1500, "您的网络状态异常，请检查后重试！");
@@ -862,54 +862,54 @@ namespace SeldaTro.Service
                         {
                             foreach (var outitem in outItemList)
                             {
-                                var itemitem = new ExchangeCollectOrderExcelVo();
-                                itemitem.SourceName = EnumNameUtils.GetNameFromSource(item.Source);
+                                var orderItem = new ExchangeCollectOrderExcelVo();
+                                orderItem.SourceName = EnumNameUtils.GetNameFromSource(item.Source);
 
-                                itemitem.Sn = item.Sn;
-                                itemitem.FarmerName = item.FarmerName;
-                                itemitem.FarmerPhone = item.FarmerPhone;
+                                orderItem.Sn = item.Sn;
+                                orderItem.FarmerName = item.FarmerName;
+                                orderItem.FarmerPhone = item.FarmerPhone;
 
-                                itemitem.ProductId = item.ProductId;
-                                itemitem.ProductName = item.ProductName;
+                                orderItem.ProductId = item.ProductId;
+                                orderItem.ProductName = item.ProductName;
 
-                                itemitem.FeatureId = outitem.FeatureId;
-                                itemitem.FeatureName = outitem.FeatureName;
-                                itemitem.UnitPrice = outitem.UnitPrice;
-                                itemitem.Amount = outitem.Amount;
-                                itemitem.SingleVolume = outitem.SingleVolume;
-                                itemitem.RemnantVolume = outitem.RemnantVolume;
-                                itemitem.Volume = outitem.Volume.GetValueOrDefault();
-                                itemitem.Price = outitem.Price;
+                                orderItem.FeatureId = outitem.FeatureId;
+                                orderItem.FeatureName = outitem.FeatureName;
+                                orderItem.UnitPrice = outitem.UnitPrice;
+                                orderItem.Amount = outitem.Amount;
+                                orderItem.SingleVolume = outitem.SingleVolume;
+                                orderItem.RemnantVolume = outitem.RemnantVolume;
+                                orderItem.Volume = outitem.Volume.GetValueOrDefault();
+                                orderItem.Price = outitem.Price;
 
-                                itemitem.ShipperId = item.ShipperId;
-                                itemitem.ShipperName = item.ShipperName;
+                                orderItem.ShipperId = item.ShipperId;
+                                orderItem.ShipperName = item.ShipperName;
 
-                                itemitem.AccountId = item.AccountId;
-                                itemitem.AccountName = item.AccountName;
+                                orderItem.AccountId = item.AccountId;
+                                orderItem.AccountName = item.AccountName;
 
-                                itemitem.WorkerId = item.WorkerId;
-                                itemitem.WorkerName = item.WorkerName;
+                                orderItem.WorkerId = item.WorkerId;
+                                orderItem.WorkerName = item.WorkerName;
 
-                                itemitem.Remark = item.Remark;
+                                orderItem.Remark = item.Remark;
 
-                                itemitem.OrderTime = item.OrderTime;
-                                itemitem.LastUpdateTime = item.LastUpdateTime;
+                                orderItem.OrderTime = item.OrderTime;
+                                orderItem.LastUpdateTime = item.LastUpdateTime;
 
-                                if (!itemitem.Amount.HasValue || !itemitem.Amount.HasValue)
+                                if (!orderItem.Amount.HasValue || !orderItem.Amount.HasValue)
                                 {
-                                    itemitem.Amount = 0;
+                                    orderItem.Amount = 0;
                                 }
-                                if (!itemitem.SingleVolume.HasValue || !itemitem.SingleVolume.HasValue)
+                                if (!orderItem.SingleVolume.HasValue || !orderItem.SingleVolume.HasValue)
                                 {
-                                    itemitem.SingleVolume = 0;
+                                    orderItem.SingleVolume = 0;
                                 }
-                                if (!itemitem.RemnantVolume.HasValue || !itemitem.RemnantVolume.HasValue)
+                                if (!orderItem.RemnantVolume.HasValue || !orderItem.RemnantVolume.HasValue)
                                 {
-                                    itemitem.RemnantVolume = 0;
+                                    orderItem.RemnantVolume = 0;
                                 }
-                                if (!itemitem.Price.HasValue || !itemitem.Price.HasValue)
+                                if (!orderItem.Price.HasValue || !orderItem.Price.HasValue)
                                 {
-                                    itemitem.Price = 0;
+                                    orderItem.Price = 0;
                                 }
 
                                 IRow row8_13 = sheet.CreateRow(rowIndex);
@@ -933,49 +933,49 @@ namespace SeldaTro.Service
                                 ICell rowCell17_8 = row8_13.CreateCell(16);
                                 ICell rowCell18_8 = row8_13.CreateCell(17);
 
-                                rowCell1_8.SetCellValue(itemitem.SourceName);
+                                rowCell1_8.SetCellValue(orderItem.SourceName);
                                 rowCell1_8.CellStyle = rowCell1_8_CellStyle;
-                                rowCell2_8.SetCellValue(itemitem.Sn);
+                                rowCell2_8.SetCellValue(orderItem.Sn);
                                 rowCell2_8.CellStyle = rowCell1_8_CellStyle;
-                                rowCell3_8.SetCellValue(itemitem.FarmerName);
+                                rowCell3_8.SetCellValue(orderItem.FarmerName);
                                 rowCell3_8.CellStyle = rowCell1_8_CellStyle;
-                                rowCell4_8.SetCellValue(itemitem.FarmerPhone);
+                                rowCell4_8.SetCellValue(orderItem.FarmerPhone);
                                 rowCell4_8.CellStyle = rowCell1_8_CellStyle;
-                                rowCell5_8.SetCellValue(itemitem.ProductName);
+                                rowCell5_8.SetCellValue(orderItem.ProductName);
                                 rowCell5_8.CellStyle = rowCell1_8_CellStyle;
-                                rowCell6_8.SetCellValue(itemitem.FeatureName);
+                                rowCell6_8.SetCellValue(orderItem.FeatureName);
                                 rowCell6_8.CellStyle = rowCell1_8_CellStyle;
-                                rowCell7_8.SetCellValue(itemitem.UnitPrice.ToStr());
+                                rowCell7_8.SetCellValue(orderItem.UnitPrice.ToStr());
                                 rowCell7_8.CellStyle = rowCell1_8_CellStyle;
-                                rowCell8_8.SetCellValue(itemitem.Amount.ToStr());
+                                rowCell8_8.SetCellValue(orderItem.Amount.ToStr());
                                 rowCell8_8.CellStyle = rowCell1_8_CellStyle;
-                                rowCell9_8.SetCellValue(itemitem.SingleVolume.ToStr());
+                                rowCell9_8.SetCellValue(orderItem.SingleVolume.ToStr());
                                 rowCell9_8.CellStyle = rowCell1_8_CellStyle;
-                                rowCell10_8.SetCellValue(itemitem.RemnantVolume.ToStr());
+                                rowCell10_8.SetCellValue(orderItem.RemnantVolume.ToStr());
                                 rowCell10_8.CellStyle = rowCell1_8_CellStyle;
-                                rowCell11_8.SetCellValue(itemitem.Volume.ToStr());
+                                rowCell11_8.SetCellValue(orderItem.Volume.ToStr());
                                 rowCell11_8.CellStyle = rowCell1_8_CellStyle;
-                                rowCell12_8.SetCellValue(itemitem.Price.ToStr());
+                                rowCell12_8.SetCellValue(orderItem.Price.ToStr());
                                 rowCell12_8.CellStyle = rowCell1_8_CellStyle;
-                                rowCell13_8.SetCellValue(itemitem.ShipperName);
+                                rowCell13_8.SetCellValue(orderItem.ShipperName);
                                 rowCell13_8.CellStyle = rowCell1_8_CellStyle;
-                                rowCell14_8.SetCellValue(itemitem.AccountName);
+                                rowCell14_8.SetCellValue(orderItem.AccountName);
                                 rowCell14_8.CellStyle = rowCell1_8_CellStyle;
-                                rowCell15_8.SetCellValue(itemitem.WorkerName);
+                                rowCell15_8.SetCellValue(orderItem.WorkerName);
                                 rowCell15_8.CellStyle = rowCell1_8_CellStyle;
-                                rowCell16_8.SetCellValue(itemitem.Remark);
+                                rowCell16_8.SetCellValue(orderItem.Remark);
                                 rowCell16_8.CellStyle = rowCell1_8_CellStyle;
-                                rowCell17_8.SetCellValue(itemitem.OrderTime);
+                                rowCell17_8.SetCellValue(orderItem.OrderTime);
                                 rowCell17_8.CellStyle = rowCell1_8_CellStyle;
-                                rowCell18_8.SetCellValue(itemitem.LastUpdateTime);
+                                rowCell18_8.SetCellValue(orderItem.LastUpdateTime);
                                 rowCell18_8.CellStyle = rowCell1_8_CellStyle;
 
                                 rowIndex++;
-                                totalSingleVolume += itemitem.RemnantVolume.GetValueOrDefault();
-                                totalAmount += itemitem.Amount.GetValueOrDefault();
-                                totalVolume += itemitem.Volume.GetValueOrDefault();
-                                totalPrice += itemitem.Price.GetValueOrDefault();
-                                allList.Add(itemitem);
+                                totalSingleVolume += orderItem.RemnantVolume.GetValueOrDefault();
+                                totalAmount += orderItem.Amount.GetValueOrDefault();
+                                totalVolume += orderItem.Volume.GetValueOrDefault();
+                                totalPrice += orderItem.Price.GetValueOrDefault();
+                                allList.Add(orderItem);
 
                                 downloadingAction(allList.Count, summary.RecordCount.GetValueOrDefault(), 2);
                             }
@@ -1124,18 +1124,18 @@ namespace SeldaTro.Service
                 List<double> singleVolumeList, List<string> accountIdList, bool isDisplayAll,
                 string saveFileName)
         {
-            var dd = new ExchangeCollectOrderScanReqRO();
-            dd.StartTime = sTime;
-            dd.EndTime = eTime;
-            dd.Keyword = keyword;
-            dd.ShipperIdList = shipperIdList;
-            dd.ProductIdList = productIdList;
-            dd.FeatureIdList = featureIdList;
-            dd.SingleVolumeList = singleVolumeList;
-            dd.AccountIdList = accountIdList;
-            dd.DisplayAll = isDisplayAll ? 1 : 0;
+            var scanReqRO = new ExchangeCollectOrderScanReqRO();
+            scanReqRO.StartTime = sTime;
+            scanReqRO.EndTime = eTime;
+            scanReqRO.Keyword = keyword;
+            scanReqRO.ShipperIdList = shipperIdList;
+            scanReqRO.ProductIdList = productIdList;
+            scanReqRO.FeatureIdList = featureIdList;
+            scanReqRO.SingleVolumeList = singleVolumeList;
+            scanReqRO.AccountIdList = accountIdList;
+            scanReqRO.DisplayAll = isDisplayAll ? 1 : 0;
 
-            var remoteResponse = ExchangeCollectOrderHttpService.ListExport(dd);
+            var remoteResponse = ExchangeCollectOrderHttpService.ListExport(scanReqRO);
             if (remoteResponse == null)
             {
                 return BizVo.Failure(1500, "您的网络状态异常，请检查后重试！");
@@ -1196,12 +1196,12 @@ namespace SeldaTro.Service
         /// <returns></returns>
         public BizVo PrintExchangeCollectOrder(ExchangeCollectOrderPrintVo exchangeCollectOrderPrintVo)
         {
-            var ss = GBiz.PurchaserConfigService.GetPrinter();
-            if (!ss.Flag)
+            var printerResult = GBiz.PurchaserConfigService.GetPrinter();
+            if (!printerResult.Flag)
             {
-                return BizVo.Failure(ss.Code, ss.Mistake);
+                return BizVo.Failure(printerResult.Code, printerResult.Mistake);
             }
-            PurchaserConfigPrinterVo printerData = ss.Data;
+            PurchaserConfigPrinterVo printerData = printerResult.Data;
             if (String.IsNullOrWhiteSpace(printerData.SmallPrinterName))
             {
                 return BizVo.Failure("请在“设置”-“打印设置”中选择打印机。");
@@ -1213,16 +1213,16 @@ namespace SeldaTro.Service
 
             EnterpriseCardVo enterpriseCardVo = null;
 
-            var vvvv = GBiz.EnterpriseCardService.Get();
-            if (vvvv.Flag && vvvv.Data != null)
+            var enterpriseCardResult = GBiz.EnterpriseCardService.Get();
+            if (enterpriseCardResult.Flag && enterpriseCardResult.Data != null)
             {
-                string cardRoleIds = vvvv.Data.ConfigValue;
+                string cardRoleIds = enterpriseCardResult.Data.ConfigValue;
                 if (!String.IsNullOrWhiteSpace(cardRoleIds))
                 {
                     var tmpArr = cardRoleIds.Split(',');
                     if (tmpArr.Contains("PUARCHASE")) //使用收货类型
                     {
-                        enterpriseCardVo = vvvv.Data;
+                        enterpriseCardVo = enterpriseCardResult.Data;
                     }
                 }
             }
