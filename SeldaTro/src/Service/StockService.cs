@@ -30,21 +30,21 @@ namespace SeldaTro.Service
             if (remote == null) return BizVo.Failure<List<StockVo>>("服务器发生错了,原因：无效数据");
             if (remote.Code != 1000 /*success*/) return BizVo.Failure<List<StockVo>>(remote.Code, remote.Mistake);
             List<StockVo> list = new List<StockVo>();
-            List<StockRespRO> shipperRoList = remote.Data;
-            if (shipperRoList != null && shipperRoList.Count > 0)
+            List<StockRespRO> stockRoList = remote.Data;
+            if (stockRoList != null && stockRoList.Count > 0)
             {
-                foreach (var comment in shipperRoList)
+                foreach (var stockRespRO in stockRoList)
                 {
                     StockVo item = new StockVo();
-                    item.Id = comment.Id;
-                    item.Name = comment.Name;
-                    item.Volume = comment.Volume.GetValueOrDefault();
-                    item.CustomerCount = comment.CustomCount.GetValueOrDefault(); 
-                    item.Description = comment.Description;
-                    item.Enabled = comment.Enabled.GetValueOrDefault();
-                    item.Description = comment.Description;
-                    item.AddTime = comment.AddTime;
-                    item.LastUpdateTime = comment.LastUpdateTime;
+                    item.Id = stockRespRO.Id;
+                    item.Name = stockRespRO.Name;
+                    item.Volume = stockRespRO.Volume.GetValueOrDefault();
+                    item.CustomerCount = stockRespRO.CustomCount.GetValueOrDefault(); 
+                    item.Description = stockRespRO.Description;
+                    item.Enabled = stockRespRO.Enabled.GetValueOrDefault();
+                    item.Description = stockRespRO.Description;
+                    item.AddTime = stockRespRO.AddTime;
+                    item.LastUpdateTime = stockRespRO.LastUpdateTime;
                     list.Add(item);
                 }
             }
@@ -67,21 +67,21 @@ namespace SeldaTro.Service
             if (remote == null) return BizVo.Failure<List<StockVo>>("服务器发生错了,原因：无效数据");
             if (remote.Code != 1000 /*success*/) return BizVo.Failure<List<StockVo>>(remote.Code, remote.Mistake);
             List<StockVo> list = new List<StockVo>();
-            List<StockRespRO> shipperRoList = remote.Data;
-            if (shipperRoList != null && shipperRoList.Count > 0)
+            List<StockRespRO> stockRoList = remote.Data;
+            if (stockRoList != null && stockRoList.Count > 0)
             {
-                foreach (var comment in shipperRoList)
+                foreach (var stockRespRO in stockRoList)
                 {
                     StockVo item = new StockVo();
-                    item.Id = comment.Id;
-                    item.Name = comment.Name;
-                    item.Volume = comment.Volume.GetValueOrDefault();
-                    item.CustomerCount = comment.CustomCount.GetValueOrDefault();
-                    item.Description = comment.Description;
-                    item.Enabled = comment.Enabled.GetValueOrDefault();
-                    item.Description = comment.Description;
-                    item.AddTime = comment.AddTime;
-                    item.LastUpdateTime = comment.LastUpdateTime;
+                    item.Id = stockRespRO.Id;
+                    item.Name = stockRespRO.Name;
+                    item.Volume = stockRespRO.Volume.GetValueOrDefault();
+                    item.CustomerCount = stockRespRO.CustomCount.GetValueOrDefault();
+                    item.Description = stockRespRO.Description;
+                    item.Enabled = stockRespRO.Enabled.GetValueOrDefault();
+                    item.Description = stockRespRO.Description;
+                    item.AddTime = stockRespRO.AddTime;
+                    item.LastUpdateTime = stockRespRO.LastUpdateTime;
                     list.Add(item);
                 }
             }

@@ -56,7 +56,7 @@ namespace Valnetia.Pages.Setting
         {
             canSaved = false;
 
-            SettingPrinterViewModel settingWarningViewModel = this.DataContext as SettingPrinterViewModel;
+            SettingPrinterViewModel settingPrinterViewModel = this.DataContext as SettingPrinterViewModel;
 
             // 获取本机打印机
             var getLocalPrinterWir = FutureUtils.QueueWorkItem(state =>
@@ -67,7 +67,7 @@ namespace Valnetia.Pages.Setting
                     var printerNames = localPrinterBizVo.Data;
                     this.Dispatcher.Invoke(() =>
                     {
-                        settingWarningViewModel.SmallPrinters.Clear();
+                        settingPrinterViewModel.SmallPrinters.Clear();
                         if (printerNames != null && printerNames.Count > 0)
                         {
                             foreach (string printerName in printerNames)
@@ -75,7 +75,7 @@ namespace Valnetia.Pages.Setting
                                 PrinterViewModel printerViewModel = new PrinterViewModel();
                                 printerViewModel.Id = printerName;
                                 printerViewModel.Name = printerName;
-                                settingWarningViewModel.SmallPrinters.Add(printerViewModel);
+                                settingPrinterViewModel.SmallPrinters.Add(printerViewModel);
                             }
                         }
                     });
@@ -120,23 +120,23 @@ namespace Valnetia.Pages.Setting
                         CboBoxSmallPrinterCount.ItemsSource = printerCountDictionary;
                         CboBoxSmallPrinterType.ItemsSource = printerDriverDictionary;
 
-                        settingWarningViewModel.SmallPrinterCount = purchaserConfigPrinterVo.SmallPrinterCount;
+                        settingPrinterViewModel.SmallPrinterCount = purchaserConfigPrinterVo.SmallPrinterCount;
 
-                        settingWarningViewModel.IsSmallPrintAddress = purchaserConfigPrinterVo.SmallPrintAddressChecked;
-                        settingWarningViewModel.IsSmallPrintContact =
+                        settingPrinterViewModel.IsSmallPrintAddress = purchaserConfigPrinterVo.SmallPrintAddressChecked;
+                        settingPrinterViewModel.IsSmallPrintContact =
                             purchaserConfigPrinterVo.SmallPrintContactChecked;
-                        settingWarningViewModel.IsSmallPrintCompanyName = true;
-                        settingWarningViewModel.IsSmallPrintPhone = purchaserConfigPrinterVo.SmallPrintPhoneChecked;
-                        settingWarningViewModel.IsSmallSaveAndAutoPrint =
+                        settingPrinterViewModel.IsSmallPrintCompanyName = true;
+                        settingPrinterViewModel.IsSmallPrintPhone = purchaserConfigPrinterVo.SmallPrintPhoneChecked;
+                        settingPrinterViewModel.IsSmallSaveAndAutoPrint =
                             purchaserConfigPrinterVo.SmallSaveAndAutoPrintChecked;
-                        settingWarningViewModel.IsSmallPrintOrderRemark =
+                        settingPrinterViewModel.IsSmallPrintOrderRemark =
                             purchaserConfigPrinterVo.SmallPrintOrderRemarkChecked;
-                        settingWarningViewModel.SmallPrinterName = purchaserConfigPrinterVo.SmallPrinterName;
-                        settingWarningViewModel.MarkPrinterName = purchaserConfigPrinterVo.MarkPrinterName;
-                        settingWarningViewModel.SmallPrinterType = purchaserConfigPrinterVo.SmallPageType;
-                        settingWarningViewModel.SmallLeftMargin =
+                        settingPrinterViewModel.SmallPrinterName = purchaserConfigPrinterVo.SmallPrinterName;
+                        settingPrinterViewModel.MarkPrinterName = purchaserConfigPrinterVo.MarkPrinterName;
+                        settingPrinterViewModel.SmallPrinterType = purchaserConfigPrinterVo.SmallPageType;
+                        settingPrinterViewModel.SmallLeftMargin =
                             purchaserConfigPrinterVo.SmallLeftMargin.ToStr();
-                        settingWarningViewModel.SmallTopMargin =
+                        settingPrinterViewModel.SmallTopMargin =
                             purchaserConfigPrinterVo.SmallTopMargin.ToStr();
 
                         if (purchaserConfigPrinterVo.SmallPageType == 110)

@@ -158,15 +158,15 @@ namespace Valnetia.Pages.Manage.Account
 
             Task<Dictionary<string, int>> loadEnabledDataTask = LoadEnabledData();
 
-            Task<BizVo<AccountVo>> shipperDetailTask = Task.Run(() => GBiz.AccountService.GetAccountDetail(id)); ;
+            Task<BizVo<AccountVo>> accountDetailTask = Task.Run(() => GBiz.AccountService.GetAccountDetail(id)); ;
             BusyIndicator.Show();
 
-            Task.WhenAll(loadEnabledDataTask, shipperDetailTask).ContinueWith(task =>
+            Task.WhenAll(loadEnabledDataTask, accountDetailTask).ContinueWith(task =>
             {
                 BusyIndicator.Hide();
                 if (task.IsCompleted)
                 {
-                    var bizVo = shipperDetailTask.Result;
+                    var bizVo = accountDetailTask.Result;
                     if (!bizVo.Flag)
                     {
                         UIHelper.HandleRemoteResult(bizVo);

@@ -188,18 +188,18 @@ namespace Valnetia.Pages.MyApp.Attendance
                                           }, WorkItemPriority.AboveNormal);
         }
 
-        private void setSummaryDayOfWeekViewModel(AttendDayOfWeekViewModel attendDayOfWeekViewModel, AttendScanVo mondayAttendScanVo)
+        private void setSummaryDayOfWeekViewModel(AttendDayOfWeekViewModel attendDayOfWeekViewModel, AttendScanVo attendScanVo)
         {
             attendDayOfWeekViewModel.RegisterCount = 0;
             attendDayOfWeekViewModel.UserName = null;
             attendDayOfWeekViewModel.Attends.Clear();
 
-            if (mondayAttendScanVo != null)
+            if (attendScanVo != null)
             {
-                attendDayOfWeekViewModel.RegisterCount = mondayAttendScanVo.RegisterCount.GetValueOrDefault();
-                attendDayOfWeekViewModel.UserName = mondayAttendScanVo.UserName;
+                attendDayOfWeekViewModel.RegisterCount = attendScanVo.RegisterCount.GetValueOrDefault();
+                attendDayOfWeekViewModel.UserName = attendScanVo.UserName;
 
-                List<AttendVo> attendList = mondayAttendScanVo.AttendList;
+                List<AttendVo> attendList = attendScanVo.AttendList;
 
                 if (attendList != null)
                 {

@@ -75,15 +75,15 @@ namespace Valnetia.Pages.MyApp.Attendance
                     return;
                 }
 
-                List<StaffVo> deptVoList = bizVo.Data;
+                List<StaffVo> staffVoList = bizVo.Data;
                 Dispatcher.Invoke(() =>
                 {
                     attendanceStaffViewModel.Staffs.Clear();
 
                     series = 1;
-                    if (deptVoList != null && deptVoList.Count > 0)
+                    if (staffVoList != null && staffVoList.Count > 0)
                     {
-                        foreach (StaffVo vo in deptVoList)
+                        foreach (StaffVo vo in staffVoList)
                         {
                             AttendStaffViewModel model = new AttendStaffViewModel
                             {
@@ -159,8 +159,8 @@ namespace Valnetia.Pages.MyApp.Attendance
                     return;
                 }
 
-                List<StaffVo> deptVoList = bizVo.Data;
-                if (deptVoList != null && deptVoList.Count > 0)
+                List<StaffVo> staffVoList = bizVo.Data;
+                if (staffVoList != null && staffVoList.Count > 0)
                 {
                     Dispatcher.Invoke(() =>
                     {
@@ -168,7 +168,7 @@ namespace Valnetia.Pages.MyApp.Attendance
                         {
                             return;
                         }
-                        foreach (StaffVo vo in deptVoList)
+                        foreach (StaffVo vo in staffVoList)
                         {
                             AttendStaffViewModel model = new AttendStaffViewModel
                             {

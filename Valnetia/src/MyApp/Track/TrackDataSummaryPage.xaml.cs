@@ -171,11 +171,11 @@ namespace Valnetia.Pages.MyApp.Track
 							vm.ScanTrends.Add(viewModel);
 						}
 
-						var test = maxScanTime.Subtract(minScanTime).Days;
-						if (test > 15)
+						var trendDays = maxScanTime.Subtract(minScanTime).Days;
+						if (trendDays > 15)
 						{
 							maxScanTime = minScanTime.AddDays(15);
-							vm.ScrollTrendMaximum = test - 15;
+							vm.ScrollTrendMaximum = trendDays - 15;
 							ScrollBarTrend.Value = 0;
 							ScrollBarTrend.Visibility = Visibility.Visible;
 						}

@@ -120,25 +120,25 @@ namespace Valnetia.Pages.PurchaseSale.Sale {
                     _warnConfigVo.RemnantVolumeWarning = orderConfigVo.RemnantVolumeWarning.ToDouble();
                 }
 
-                var collectOrderVo = detailBizVo.Data;
+                var saleOrderVo = detailBizVo.Data;
                 var productVoList = productBizVo.Data;
                 var accountVoList = accountBizVo.Data;
                 var shipperVoList = shipperBizVo.Data;
-                var collectOrderItemVoList = collectOrderVo.ExchangeOrderItemList;
-                _seftProductId = collectOrderVo.ProductId;
+                var saleOrderItemVoList = saleOrderVo.ExchangeOrderItemList;
+                _seftProductId = saleOrderVo.ProductId;
 
                 Dispatcher.Invoke(() => {
                     vm.SaleDetailItems.Clear();
                     _selfItemList.Clear();
 
-                    vm.OrderSn = collectOrderVo.Sn;
-                    vm.WorkerName = collectOrderVo.WorkerName;
-                    vm.BuyerId = collectOrderVo.BuyerId;
-                    vm.BuyerName = collectOrderVo.BuyerName;
-                    vm.BuyerPhone = collectOrderVo.BuyerPhone;
-                    vm.ClearingMode = Convert.ToString(collectOrderVo.ClearingMode);
-                    vm.OrderTime = Convert.ToDateTime(collectOrderVo.OrderTime);
-                    vm.Remark = collectOrderVo.Remark;
+                    vm.OrderSn = saleOrderVo.Sn;
+                    vm.WorkerName = saleOrderVo.WorkerName;
+                    vm.BuyerId = saleOrderVo.BuyerId;
+                    vm.BuyerName = saleOrderVo.BuyerName;
+                    vm.BuyerPhone = saleOrderVo.BuyerPhone;
+                    vm.ClearingMode = Convert.ToString(saleOrderVo.ClearingMode);
+                    vm.OrderTime = Convert.ToDateTime(saleOrderVo.OrderTime);
+                    vm.Remark = saleOrderVo.Remark;
                 });
 
                 Dispatcher.BeginInvoke(new Action(() => {
@@ -164,10 +164,10 @@ namespace Valnetia.Pages.PurchaseSale.Sale {
                         }
                     }
                     //可能商品被删 添加原来商品
-                    if (!vm.Products.Any(x => x.Id == collectOrderVo.ProductId)) {
-                        vm.Products.Add(new ProductViewModel {Id = collectOrderVo.ProductId, Name = collectOrderVo.ProductName});
+                    if (!vm.Products.Any(x => x.Id == saleOrderVo.ProductId)) {
+                        vm.Products.Add(new ProductViewModel {Id = saleOrderVo.ProductId, Name = saleOrderVo.ProductName});
                     }
-                    vm.ProductId = collectOrderVo.ProductId;
+                    vm.ProductId = saleOrderVo.ProductId;
                 }));
 
                 Dispatcher.BeginInvoke(new Action(() => {
@@ -179,10 +179,10 @@ namespace Valnetia.Pages.PurchaseSale.Sale {
                         }
                     }
                     //可能账户被删 添加原来账户
-                    if (!vm.Accounts.Any(x => x.Id == collectOrderVo.AccountId)) {
-                        vm.Accounts.Add(new AccountViewModel {Id = collectOrderVo.AccountId, Name = collectOrderVo.AccountName});
+                    if (!vm.Accounts.Any(x => x.Id == saleOrderVo.AccountId)) {
+                        vm.Accounts.Add(new AccountViewModel {Id = saleOrderVo.AccountId, Name = saleOrderVo.AccountName});
                     }
-                    vm.AccountId = collectOrderVo.AccountId;
+                    vm.AccountId = saleOrderVo.AccountId;
                 }));
 
                 Dispatcher.BeginInvoke(new Action(() => {
@@ -194,16 +194,16 @@ namespace Valnetia.Pages.PurchaseSale.Sale {
                         }
                     }
                     //可能供应商被删 添加原来供应商
-                    if (!vm.Shippers.Any(x => x.Id == collectOrderVo.ShipperId)) {
-                        vm.Shippers.Add(new ShipperViewModel {Id = collectOrderVo.ShipperId, Name = collectOrderVo.ShipperName});
+                    if (!vm.Shippers.Any(x => x.Id == saleOrderVo.ShipperId)) {
+                        vm.Shippers.Add(new ShipperViewModel {Id = saleOrderVo.ShipperId, Name = saleOrderVo.ShipperName});
                     }
-                    vm.ShipperId = collectOrderVo.ShipperId;
+                    vm.ShipperId = saleOrderVo.ShipperId;
                 }));
 
                 Dispatcher.Invoke(() => {
                     vm.RankExecuted = true;
 
-                    foreach (var d in collectOrderItemVoList) {
+                    foreach (var d in saleOrderItemVoList) {
                         var itemViewModel = new SaleOrderDetailItemViewModel {
                             Id = d.Id,
                             FeatureId = d.FeatureId,
@@ -232,7 +232,7 @@ namespace Valnetia.Pages.PurchaseSale.Sale {
                 });
 
                 if (GBiz.PurchaserConfigService.IsOpenOrderDisplayRemain()) {
-                    InitDisplayRemain(collectOrderVo.ProductId, vm.ShipperId);
+                    InitDisplayRemain(saleOrderVo.ProductId, vm.ShipperId);
                 }
 
                 Dispatcher.Invoke(() => {
