@@ -168,7 +168,7 @@ namespace Valnetia.Pages.Login
 
         public void DisplayMistake(BizRemoteVo bizRemoteVo)
         {
-            if (bizRemoteVo.Code == 8555)
+            if (bizRemoteVo.Code == RemoteCode.InvalidAuthCode)
             {
                 UIHelper.HandleRemoteResult(bizRemoteVo);
             }

@@ -210,7 +210,7 @@ namespace Valnetia.Pages.Login
 
         public void DisplayMistake(BizRemoteVo bizRemoteVo)
         {
-            if (bizRemoteVo.Code != 8555)
+            if (bizRemoteVo.Code != RemoteCode.InvalidAuthCode)
             {
                 BrdMistake.Visibility = Visibility.Visible;
                 TxtBlkMistake.Text = bizRemoteVo.Mistake;

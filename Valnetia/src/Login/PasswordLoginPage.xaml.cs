@@ -162,7 +162,7 @@ namespace Valnetia.Pages.Login
 
         public void DisplayMistake(BizRemoteVo bizRemoteVo)
         {
-            if(bizRemoteVo.Code != 8555)
+            if(bizRemoteVo.Code != RemoteCode.InvalidAuthCode)
             {
                 this.BrdMistake.Visibility = Visibility.Visible;
                 this.TxtBlkMistake.Text = bizRemoteVo.Mistake;

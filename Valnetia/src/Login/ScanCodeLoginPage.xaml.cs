@@ -252,7 +252,7 @@ namespace Valnetia.Pages.Login
 
         public void DisplayMistake(BizRemoteVo bizRemoteVo)
         {
-            if (bizRemoteVo.Code != 8555)
+            if (bizRemoteVo.Code != RemoteCode.InvalidAuthCode)
             {
                 BrdMistake.Visibility = System.Windows.Visibility.Visible;
                 TxtBlkMistake.Text = bizRemoteVo.Mistake;
