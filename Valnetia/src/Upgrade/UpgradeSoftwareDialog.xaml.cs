@@ -115,7 +115,7 @@ namespace Valnetia.Pages.Upgrade {
                         }
                         this.Dispatcher.Invoke(
                             () => {
-                                int percent = (int)(unZipLen * 20 / totalZipLen) + 80;
+                                int percent = unZipLen * 20 / totalZipLen + 80;
                                 upgradeSoftwareViewModel.Percent = percent;
                             }
                         );

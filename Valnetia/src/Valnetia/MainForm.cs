@@ -109,14 +109,14 @@ namespace Valnetia
                 {
                     writer = File.CreateText(dialog.FileName);
                     writer.Write(this.TextBox.Text);
-                    this.directory = dialog.FileName.ToString();
-                    base.Text = this.directory.ToString();
+                    this.directory = dialog.FileName;
+                    base.Text = this.directory;
                     writer.Close();
                 }
             }
             else if (this.directory != null)
             {
-                writer = File.CreateText(this.directory.ToString());
+                writer = File.CreateText(this.directory);
                 writer.Write(this.TextBox.Text);
                 writer.Close();
             }
