@@ -16,7 +16,6 @@ namespace Valnetia.Skin.Windows.Controls
     {
         private static readonly List<BusyIndicator> Indicators = new List<BusyIndicator>();
         private static readonly Dictionary<UIElement, OverlayAdorner> Overlays = new Dictionary<UIElement, OverlayAdorner>();
-        private static UIElement defaultTarget;
         private static readonly List<UIElement> DefaultTargets = new List<UIElement>();
 
         public BusyIndicator()
@@ -49,7 +48,6 @@ namespace Valnetia.Skin.Windows.Controls
                 }
                 if (hostName == null)
                 {
-                    defaultTarget = target;
                     if (!DefaultTargets.Contains(target))
                     {
                         DefaultTargets.Add(target);
@@ -79,7 +77,7 @@ namespace Valnetia.Skin.Windows.Controls
         }
 
         /// <summary>
-        /// 取下忙碌遮罩
+        /// 取下忙碌遮罩：hostName 为空时取下所有不带名称显示的遮罩（各窗口的）
         /// </summary>
         public static void Hide(string hostName = null)
         {
@@ -92,8 +90,9 @@ namespace Valnetia.Skin.Windows.Controls
                         Remove(defaultHost);
                     }
                     DefaultTargets.Clear();
+                    return;
                 }
-                var target = hostName == null ? defaultTarget : Target(hostName);
+                var target = Target(hostName);
                 if (target != null)
                 {
                     Remove(target);

@@ -14,7 +14,6 @@ namespace Valnetia.Pages.Login
         private Timer closeTimer;
         private int closeEffectiveTime;
         private LoginWindow loginWindow;
-        private readonly object closeTimerLock = new object();
 
         public RegisterUserSuccessPage(LoginWindow loginWindow)
         {
@@ -24,14 +23,11 @@ namespace Valnetia.Pages.Login
 
         private void BtnLogin_Click(object sender, RoutedEventArgs e)
         {
-            lock (this.closeTimerLock)
+            if(this.closeTimer != null)
             {
-                if(this.closeTimer != null)
-                {
-                    this.closeTimer.Change(-1, -1);
-                    this.closeTimer.Dispose();
-                    this.closeTimer = null;
-                }
+                this.closeTimer.Change(-1, -1);
+                this.closeTimer.Dispose();
+                this.closeTimer = null;
             }
             this.loginWindow.RedirectPasswordLoginPage(null);
         }
@@ -53,14 +49,18 @@ namespace Valnetia.Pages.Login
 
         private bool ChangeCloseTimer(int dueTime, int period)
         {
-            lock (this.closeTimerLock)
+            Timer timer = this.closeTimer;
+            if (timer == null)
             {
-                if (this.closeTimer == null)
-                {
-                    return false;
-                }
-                this.closeTimer.Change(dueTime, period);
-                return true;
+                return false;
+            }
+            try
+            {
+                return timer.Change(dueTime, period);
+            }
+            catch (System.ObjectDisposedException)
+            {
+                return false;
             }
         }
 
@@ -77,10 +77,7 @@ namespace Valnetia.Pages.Login
             }));
             if (this.closeEffectiveTime <= 0)
             {
-                if (!this.ChangeCloseTimer(-1, -1))
-                {
-                    return;
-                }
+                this.ChangeCloseTimer(-1, -1);
                 this.Dispatcher.Invoke(new System.Action(() =>
                 {
                     this.loginWindow.RedirectPasswordLoginPage(null);
