@@ -69,7 +69,7 @@ namespace Valnetia.SDK.Remote
                 }
             }
             string mapping = type.GetCustomAttribute<HttpMappingAttribute>()?.Value ?? string.Empty;
-            string baseUrl = serverAddress.TrimEnd('/') + "/" + mapping.Trim('/');
+            string baseUrl = (serverAddress.TrimEnd('/') + "/" + mapping.Trim('/')).TrimEnd('/');
             return Activator.CreateInstance(proxyType, new RemoteProxy(baseUrl, type.GetMethods()));
         }
 

@@ -56,6 +56,12 @@ namespace Valnetia.Tests.SDK
             RemoteResponse<Reply<Seen>> Upload([ParamMapping("imageFile", IsFile = true)] string imageFile);
         }
 
+        public interface RootHttpService
+        {
+            [GetMapping("ping")]
+            RemoteResponse<Reply<Seen>> Ping();
+        }
+
         private readonly HttpListener listener = new HttpListener();
         private readonly string address = "http://127.0.0.1:" + FreePort() + "/";
 
@@ -150,6 +156,7 @@ namespace Valnetia.Tests.SDK
 
             Assert.Equal("GET", seen.Method);
             Assert.Equal("/Applet/Echo/view?id=a%20b", seen.Path);
+            Assert.Equal("/ping", RemoteProxy.Create<RootHttpService>(address).Ping().Body.Data.Path);
         }
 
         [Fact]
